@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using PelbeRiaDal;
-using Org.Mentalis.Network.ProxySocket;
 using System.Net.Sockets;
 using System.Web.UI.WebControls;
 using System.Web;

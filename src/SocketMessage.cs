@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Net.Sockets;
+using System.Text;
 
 namespace SystemBase
 {
@@ -89,6 +91,23 @@ namespace SystemBase
                 c = "80 " + (H16.Length == 1 ? "0" + H16 : H16);
             }                
             return c;
+        }
+
+        /// <summary>
+        /// Sends the message text as one UDP datagram to host:port; a host name is resolved.
+        /// </summary>
+        public void UDPSendMSG(string msg, string host, int port)
+        {
+            UdpClient udp = new UdpClient();
+            try
+            {
+                byte[] data = Encoding.UTF8.GetBytes(msg);
+                udp.Send(data, data.Length, host, port);
+            }
+            finally
+            {
+                udp.Close();
+            }
         }
     }
 }
