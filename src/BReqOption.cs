@@ -126,7 +126,7 @@ namespace SystemBase
 				{
 
 					tempDAL.CmdType=CmdType.StoreProcedure;
-					tempDAL.ExecNonQuery("BReqOptionSelDel_sp", "'" + "zh-tw" + "'","'" + "DELETE" + "'",CUtility.Quote(m_TypeCode));
+					tempDAL.ExecNonQuery("BReqOptionSelDel_sp", "'" + "zh-tw" + "'","'" + "DELETE" + "'",CUtility.Quote(m_TypeCode),CUtility.Quote(m_OptionCode));
 					tempDAL.ExecNonQuery("BReqOptionItemSelDel_sp", "'" + "zh-tw" + "'","'" + "DELETE_DETAIL" + "'",m_OptionID);
 				}
 				else

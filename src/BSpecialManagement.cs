@@ -201,7 +201,7 @@ namespace SystemBase
             {
                 oDal = new CDAL();
                 oDal.CmdType = CmdType.StoreProcedure;
-                myReader = oDal.ExecReader("usp_BSpecialManagementSelDel", "'zh-tw'", "'ONE'", RowID);
+                myReader = oDal.ExecReader("usp_BSpecialManagementSelDel", "'zh-tw'", "'ONE'", nRowID);
 
                 if (myReader.Read())
                 {

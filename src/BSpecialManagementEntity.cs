@@ -165,7 +165,7 @@ namespace SystemBase
                 if (whichAction == "DELETE")
                 {
                     oDal.CmdType = PelbeRiaDal.CmdType.StoreProcedure;
-                    oDal.ExecNonQuery("usp_BSpecialManagementSelDel", "'zh-tw'", "'DELETE'", PelbeRiaDal.CUtility.Quote(_deptCode));
+                    oDal.ExecNonQuery("usp_BSpecialManagementSelDel", "'zh-tw'", "'DELETE'", PelbeRiaDal.CUtility.Quote(_deptCode), PelbeRiaDal.CUtility.Quote(_levelCode));
                 }
                 else
                 {

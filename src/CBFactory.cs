@@ -176,6 +176,7 @@ namespace SystemBase
 						,"'zh-tw'"
 						,"'DELETE'"
 						,CUtility.Quote(m_AreaCode)
+						,CUtility.Quote(m_FactoryCode)
 						);
 
 				}

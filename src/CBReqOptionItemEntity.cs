@@ -163,7 +163,7 @@ namespace SystemBase
 				{	oDAL.CmdType = CmdType.StoreProcedure;
 					oDAL.ExecNonQuery("BReqOptionItemSelDel_sp","'zh-tw'", 
 					"'DELETE'",
-					m_OptionID);
+					m_OptionID, CUtility.Quote(m_ItemCode));
 				}
 				else
 				{
