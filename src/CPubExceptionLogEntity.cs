@@ -132,8 +132,8 @@ namespace SystemBase
 
             }
 
-            // 判斷如果是新增資料則 Key 不應為零
-            if (lsMode == "NEW")
+            // 判斷如果不是新增資料則 Key 不應為零
+            if (lsMode != "NEW")
             {
                 if (SeqNO == 0)
                 {

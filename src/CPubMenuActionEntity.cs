@@ -252,6 +252,7 @@ namespace SystemBase
 						,"'zh-tw'",
 						"'DELETE'"
 						,CUtility.Quote(m_FunctionCode)
+						,CUtility.Quote(m_ActionCode)
 						);
 				}
 				else

@@ -201,6 +201,7 @@ namespace SystemBase
 						,"'zh-tw'",
 						"'DELETE'"
 						,CUtility.Quote(m_RoleID)
+						,CUtility.Quote(m_UserID)
 						);
 				}
 				else
