@@ -108,14 +108,15 @@ DELIMITER //
 
 CREATE OR REPLACE PROCEDURE BAreaSelDel_sp(p_Lang VARCHAR(10), p_Action VARCHAR(30), p_Arg1 VARCHAR(4000), p_Arg2 VARCHAR(4000))
 BEGIN
-	DECLARE v_Size INT DEFAULT CAST(p_Arg2 AS INT);
-	DECLARE v_Off INT DEFAULT (GREATEST(CAST(p_Arg1 AS INT), 1) - 1) * v_Size;
+	DECLARE v_N1 INT DEFAULT IF(p_Arg1 REGEXP '^-?[0-9]+$', p_Arg1, NULL);
+	DECLARE v_N2 INT DEFAULT IF(p_Arg2 REGEXP '^-?[0-9]+$', p_Arg2, NULL);
+	DECLARE v_Off INT DEFAULT (GREATEST(COALESCE(v_N1, 1), 1) - 1) * v_N2;
 	IF p_Action = 'COUNT' THEN SELECT COUNT(*) FROM BArea;
 	ELSEIF p_Action = 'EXISTS' THEN SELECT EXISTS(SELECT 1 FROM BArea WHERE AreaCode = p_Arg1);
-	ELSEIF p_Action = 'PAGE' THEN SELECT * FROM BArea ORDER BY AreaCode LIMIT v_Off, v_Size;
+	ELSEIF p_Action = 'PAGE' THEN SELECT * FROM BArea ORDER BY AreaCode LIMIT v_Off, v_N2;
 	ELSEIF p_Action IN ('ONE', 'ONE_BY_ID', 'ALL') THEN
 		SELECT * FROM BArea WHERE p_Action = 'ALL' OR (p_Action = 'ONE' AND AreaCode = p_Arg1)
-			OR (p_Action = 'ONE_BY_ID' AND RowID = p_Arg1) ORDER BY AreaCode;
+			OR (p_Action = 'ONE_BY_ID' AND RowID = v_N1) ORDER BY AreaCode;
 	ELSEIF p_Action = 'DELETE' THEN
 		DELETE FROM BFactory WHERE AreaCode = p_Arg1;
 		DELETE FROM BArea WHERE AreaCode = p_Arg1;
@@ -140,12 +141,13 @@ END //
 
 CREATE OR REPLACE PROCEDURE BFactorySelDel_sp(p_Lang VARCHAR(10), p_Action VARCHAR(30), p_Arg1 VARCHAR(4000), p_Arg2 VARCHAR(4000))
 BEGIN
+	DECLARE v_N1 INT DEFAULT IF(p_Arg1 REGEXP '^-?[0-9]+$', p_Arg1, NULL);
 	IF p_Action = 'COUNT' THEN SELECT COUNT(*) FROM BFactory;
 	ELSEIF p_Action = 'EXISTS' THEN SELECT EXISTS(SELECT 1 FROM BFactory WHERE AreaCode = p_Arg1 AND FactoryCode = p_Arg2);
 	ELSEIF p_Action IN ('ONE', 'ONE_BY_ID', 'ALL', 'DETAIL') THEN
 		SELECT * FROM BFactory WHERE p_Action = 'ALL' OR (p_Action = 'DETAIL' AND AreaCode = p_Arg1)
 			OR (p_Action = 'ONE' AND AreaCode = p_Arg1 AND FactoryCode = p_Arg2)
-			OR (p_Action = 'ONE_BY_ID' AND RowID = p_Arg1) ORDER BY AreaCode, FactoryCode;
+			OR (p_Action = 'ONE_BY_ID' AND RowID = v_N1) ORDER BY AreaCode, FactoryCode;
 	ELSEIF p_Action = 'DELETE' THEN
 		DELETE FROM BFactory WHERE AreaCode = p_Arg1 AND FactoryCode = p_Arg2;
 		SELECT ROW_COUNT() > 0;
@@ -173,14 +175,15 @@ END //
 -- Documents are inserted and updated by CBDocumentEntity's own SQL.
 CREATE OR REPLACE PROCEDURE BDocumentSelDel_sp(p_Lang VARCHAR(10), p_Action VARCHAR(30), p_Arg1 VARCHAR(4000), p_Arg2 VARCHAR(4000))
 BEGIN
-	DECLARE v_Size INT DEFAULT CAST(p_Arg2 AS INT);
-	DECLARE v_Off INT DEFAULT (GREATEST(CAST(p_Arg1 AS INT), 1) - 1) * v_Size;
+	DECLARE v_N1 INT DEFAULT IF(p_Arg1 REGEXP '^-?[0-9]+$', p_Arg1, NULL);
+	DECLARE v_N2 INT DEFAULT IF(p_Arg2 REGEXP '^-?[0-9]+$', p_Arg2, NULL);
+	DECLARE v_Off INT DEFAULT (GREATEST(COALESCE(v_N1, 1), 1) - 1) * v_N2;
 	IF p_Action = 'COUNT' THEN SELECT COUNT(*) FROM BDocument;
 	ELSEIF p_Action = 'EXISTS' THEN SELECT EXISTS(SELECT 1 FROM BDocument WHERE RowID = p_Arg1);
 	ELSEIF p_Action = 'ONE_NO_CONTENT' THEN
 		SELECT RowID, ReqNO, FileName, FileType, FileLength, CAST(NULL AS BINARY) AS FileContent,
 			ExpandName, CreateBy, CreateDt FROM BDocument WHERE RowID = p_Arg1;
-	ELSEIF p_Action = 'PAGE' THEN SELECT * FROM BDocument ORDER BY CreateDt, RowID LIMIT v_Off, v_Size;
+	ELSEIF p_Action = 'PAGE' THEN SELECT * FROM BDocument ORDER BY CreateDt, RowID LIMIT v_Off, v_N2;
 	ELSEIF p_Action IN ('ONE_WITH_CONTENT', 'DETAIL', 'ALL') THEN
 		SELECT * FROM BDocument WHERE p_Action = 'ALL' OR (p_Action = 'DETAIL' AND ReqNO = p_Arg1)
 			OR (p_Action = 'ONE_WITH_CONTENT' AND RowID = p_Arg1) ORDER BY CreateDt, RowID;
@@ -195,6 +198,7 @@ END //
 -- reader's columns, as the given API does.
 CREATE OR REPLACE PROCEDURE BProjectNameSelDel_sp(p_Lang VARCHAR(10), p_Action VARCHAR(30), p_Arg1 TEXT, p_Arg2 VARCHAR(4000))
 BEGIN
+	DECLARE v_N1 INT DEFAULT IF(p_Arg1 REGEXP '^-?[0-9]+$', p_Arg1, NULL);
 	IF p_Action = 'COUNT' THEN SELECT COUNT(*) FROM BProjectName;
 	ELSEIF p_Action = 'EXISTS' THEN SELECT EXISTS(SELECT 1 FROM BProjectName WHERE Code = p_Arg1);
 	ELSEIF p_Action IN ('ONE', 'ONE_BY_ID', 'ALL', 'DETAIL') THEN
@@ -202,7 +206,7 @@ BEGIN
 			(SELECT v.ItemCDesc FROM BReqOptionItem_vw v WHERE v.TypeCode = 'PUBLIC' AND v.OptionCode = 'SYSTYPE' AND v.ItemCode = p.SysType LIMIT 1) AS SysTypeName,
 			(SELECT e.EmpName FROM Bemployee_VW e WHERE e.EmpNO = p.PM LIMIT 1) AS PMName
 		FROM BProjectName p WHERE p_Action = 'ALL' OR (p_Action = 'ONE' AND Code = p_Arg1)
-			OR (p_Action = 'ONE_BY_ID' AND ID = p_Arg1) OR (p_Action = 'DETAIL' AND SysType = p_Arg1)
+			OR (p_Action = 'ONE_BY_ID' AND ID = v_N1) OR (p_Action = 'DETAIL' AND SysType = p_Arg1)
 		ORDER BY SysType, Code;
 	ELSEIF p_Action = 'WHERE' THEN
 		SET @BProjectName_sql = CONCAT('SELECT * FROM (SELECT p.*, ',
@@ -241,14 +245,15 @@ END //
 -- Deleting a request type removes its options and their items.
 CREATE OR REPLACE PROCEDURE BRequestTypeSelDel_sp(p_Lang VARCHAR(10), p_Action VARCHAR(30), p_Arg1 VARCHAR(4000), p_Arg2 VARCHAR(4000))
 BEGIN
-	DECLARE v_Size INT DEFAULT CAST(p_Arg2 AS INT);
-	DECLARE v_Off INT DEFAULT (GREATEST(CAST(p_Arg1 AS INT), 1) - 1) * v_Size;
+	DECLARE v_N1 INT DEFAULT IF(p_Arg1 REGEXP '^-?[0-9]+$', p_Arg1, NULL);
+	DECLARE v_N2 INT DEFAULT IF(p_Arg2 REGEXP '^-?[0-9]+$', p_Arg2, NULL);
+	DECLARE v_Off INT DEFAULT (GREATEST(COALESCE(v_N1, 1), 1) - 1) * v_N2;
 	IF p_Action = 'COUNT' THEN SELECT COUNT(*) FROM BRequestType;
 	ELSEIF p_Action = 'EXISTS' THEN SELECT EXISTS(SELECT 1 FROM BRequestType WHERE ReqCode = p_Arg1);
-	ELSEIF p_Action = 'PAGE' THEN SELECT * FROM BRequestType ORDER BY ReqCode LIMIT v_Off, v_Size;
+	ELSEIF p_Action = 'PAGE' THEN SELECT * FROM BRequestType ORDER BY ReqCode LIMIT v_Off, v_N2;
 	ELSEIF p_Action IN ('ONE', 'ONE_BY_ID', 'ALL') THEN
 		SELECT * FROM BRequestType WHERE p_Action = 'ALL' OR (p_Action = 'ONE' AND ReqCode = p_Arg1)
-			OR (p_Action = 'ONE_BY_ID' AND RowID = p_Arg1) ORDER BY ReqCode;
+			OR (p_Action = 'ONE_BY_ID' AND RowID = v_N1) ORDER BY ReqCode;
 	ELSEIF p_Action = 'DELETE' THEN
 		DELETE i FROM BReqOptionItem i JOIN BReqOption o ON o.OptionID = i.OptionID WHERE o.TypeCode = p_Arg1;
 		DELETE FROM BReqOption WHERE TypeCode = p_Arg1;
@@ -275,20 +280,21 @@ END //
 -- Deleting an option removes its items. GET_ID gives 0 when there is no such option.
 CREATE OR REPLACE PROCEDURE BReqOptionSelDel_sp(p_Lang VARCHAR(10), p_Action VARCHAR(30), p_Arg1 VARCHAR(4000), p_Arg2 VARCHAR(4000))
 BEGIN
-	DECLARE v_Size INT DEFAULT CAST(p_Arg2 AS INT);
-	DECLARE v_Off INT DEFAULT (GREATEST(CAST(p_Arg1 AS INT), 1) - 1) * v_Size;
+	DECLARE v_N1 INT DEFAULT IF(p_Arg1 REGEXP '^-?[0-9]+$', p_Arg1, NULL);
+	DECLARE v_N2 INT DEFAULT IF(p_Arg2 REGEXP '^-?[0-9]+$', p_Arg2, NULL);
+	DECLARE v_Off INT DEFAULT (GREATEST(COALESCE(v_N1, 1), 1) - 1) * v_N2;
 	IF p_Action = 'COUNT' THEN SELECT COUNT(*) FROM BReqOption;
 	ELSEIF p_Action = 'EXISTS' THEN SELECT EXISTS(SELECT 1 FROM BReqOption WHERE TypeCode = p_Arg1 AND OptionCode = p_Arg2);
 	ELSEIF p_Action = 'GET_ID' THEN
 		SELECT COALESCE((SELECT OptionID FROM BReqOption WHERE TypeCode = p_Arg1 AND OptionCode = p_Arg2), 0);
 	ELSEIF p_Action = 'PAGE' THEN
 		SELECT o.*, t.ReqCDesc AS ReqDesc FROM BReqOption o LEFT JOIN BRequestType t ON t.ReqCode = o.TypeCode
-		ORDER BY o.TypeCode, o.OptionCode LIMIT v_Off, v_Size;
+		ORDER BY o.TypeCode, o.OptionCode LIMIT v_Off, v_N2;
 	ELSEIF p_Action IN ('ONE', 'ONE_BY_ID', 'ALL', 'DETAIL') THEN
 		SELECT o.*, t.ReqCDesc AS ReqDesc FROM BReqOption o LEFT JOIN BRequestType t ON t.ReqCode = o.TypeCode
 		WHERE p_Action = 'ALL' OR (p_Action = 'DETAIL' AND o.TypeCode = p_Arg1)
 			OR (p_Action = 'ONE' AND o.TypeCode = p_Arg1 AND o.OptionCode = p_Arg2)
-			OR (p_Action = 'ONE_BY_ID' AND o.OptionID = p_Arg1) ORDER BY o.TypeCode, o.OptionCode;
+			OR (p_Action = 'ONE_BY_ID' AND o.OptionID = v_N1) ORDER BY o.TypeCode, o.OptionCode;
 	ELSEIF p_Action = 'DELETE' THEN
 		DELETE i FROM BReqOptionItem i JOIN BReqOption o ON o.OptionID = i.OptionID
 		WHERE o.TypeCode = p_Arg1 AND o.OptionCode = p_Arg2;
@@ -321,31 +327,32 @@ END //
 
 CREATE OR REPLACE PROCEDURE BReqOptionItemSelDel_sp(p_Lang VARCHAR(10), p_Action VARCHAR(30), p_Arg1 VARCHAR(4000), p_Arg2 VARCHAR(4000))
 BEGIN
+	DECLARE v_N1 INT DEFAULT IF(p_Arg1 REGEXP '^-?[0-9]+$', p_Arg1, NULL);
 	IF p_Action = 'COUNT' THEN SELECT COUNT(*) FROM BReqOptionItem;
-	ELSEIF p_Action = 'EXISTS' THEN SELECT EXISTS(SELECT 1 FROM BReqOptionItem WHERE OptionID = p_Arg1 AND ItemCode = p_Arg2);
-	ELSEIF p_Action = 'EXISTS2' THEN SELECT EXISTS(SELECT 1 FROM BReqOptionItem WHERE RowID = p_Arg1);
+	ELSEIF p_Action = 'EXISTS' THEN SELECT EXISTS(SELECT 1 FROM BReqOptionItem WHERE OptionID = v_N1 AND ItemCode = p_Arg2);
+	ELSEIF p_Action = 'EXISTS2' THEN SELECT EXISTS(SELECT 1 FROM BReqOptionItem WHERE RowID = v_N1);
 	ELSEIF p_Action IN ('ONE', 'ONE_BY_ID', 'DETAIL_BY_ID', 'DETAIL_BY_TYPECODE', 'DETAIL') THEN
 		SELECT * FROM BReqOptionItem_vw
-		WHERE (p_Action = 'ONE' AND OptionID = p_Arg1 AND ItemCode = p_Arg2)
-			OR (p_Action = 'ONE_BY_ID' AND RowID = p_Arg1) OR (p_Action = 'DETAIL_BY_ID' AND OptionID = p_Arg1)
+		WHERE (p_Action = 'ONE' AND OptionID = v_N1 AND ItemCode = p_Arg2)
+			OR (p_Action = 'ONE_BY_ID' AND RowID = v_N1) OR (p_Action = 'DETAIL_BY_ID' AND OptionID = v_N1)
 			OR (p_Action = 'DETAIL_BY_TYPECODE' AND TypeCode = p_Arg1)
 			OR (p_Action = 'DETAIL' AND TypeCode = p_Arg1 AND OptionCode = p_Arg2)
 		ORDER BY TypeCode, OptionCode, OrderBy, ItemCode;
 	ELSEIF p_Action = 'DELETE' THEN
-		DELETE FROM BReqOptionItem WHERE OptionID = p_Arg1 AND ItemCode = p_Arg2;
+		DELETE FROM BReqOptionItem WHERE OptionID = v_N1 AND ItemCode = p_Arg2;
 		SELECT ROW_COUNT() > 0;
-	ELSEIF p_Action = 'DELETE_DETAIL' THEN DELETE FROM BReqOptionItem WHERE OptionID = p_Arg1; SELECT 1;
+	ELSEIF p_Action = 'DELETE_DETAIL' THEN DELETE FROM BReqOptionItem WHERE OptionID = v_N1; SELECT 1;
 	ELSE SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = 'BReqOptionItemSelDel_sp: unknown action';
 	END IF;
 END //
 
--- OrderBy arrives as text (NULL or '' when unset).
+-- OrderBy arrives as text ('' when unset); other than a whole number it is stored as NULL.
 CREATE OR REPLACE PROCEDURE BReqOptionItemNewEdt_sp(p_Lang VARCHAR(10), p_Action VARCHAR(10), p_OptionID INT,
 	p_ItemCode VARCHAR(50), p_ItemCDesc VARCHAR(200), p_ItemEDesc VARCHAR(200), p_Note VARCHAR(500),
 	p_OrderBy VARCHAR(20), p_LastEditBy VARCHAR(20), p_LastEditDt DATETIME, p_RowID INT)
 BEGIN
 	DECLARE v_OptionID INT DEFAULT IF(COALESCE(p_OptionID, 0) = 0, @BReqOption_LastID, p_OptionID);
-	DECLARE v_OrderBy INT DEFAULT CAST(NULLIF(TRIM(p_OrderBy), '') AS INT);
+	DECLARE v_OrderBy INT DEFAULT IF(TRIM(p_OrderBy) REGEXP '^-?[0-9]+$', TRIM(p_OrderBy), NULL);
 	IF p_Action = 'NEW' THEN
 		INSERT INTO BReqOptionItem (OptionID, ItemCode, ItemCDesc, ItemEDesc, Note, OrderBy, LastEditBy, LastEditDt)
 		VALUES (v_OptionID, p_ItemCode, p_ItemCDesc, p_ItemEDesc, p_Note, v_OrderBy, p_LastEditBy, COALESCE(p_LastEditDt, NOW()));
@@ -358,14 +365,15 @@ END //
 
 CREATE OR REPLACE PROCEDURE DeviceTypeSelDel_sp(p_Lang VARCHAR(10), p_Action VARCHAR(30), p_Arg1 VARCHAR(4000), p_Arg2 VARCHAR(4000))
 BEGIN
-	DECLARE v_Size INT DEFAULT CAST(p_Arg2 AS INT);
-	DECLARE v_Off INT DEFAULT (GREATEST(CAST(p_Arg1 AS INT), 1) - 1) * v_Size;
+	DECLARE v_N1 INT DEFAULT IF(p_Arg1 REGEXP '^-?[0-9]+$', p_Arg1, NULL);
+	DECLARE v_N2 INT DEFAULT IF(p_Arg2 REGEXP '^-?[0-9]+$', p_Arg2, NULL);
+	DECLARE v_Off INT DEFAULT (GREATEST(COALESCE(v_N1, 1), 1) - 1) * v_N2;
 	IF p_Action = 'COUNT' THEN SELECT COUNT(*) FROM DeviceType;
-	ELSEIF p_Action = 'EXISTS' THEN SELECT EXISTS(SELECT 1 FROM DeviceType WHERE DeviceTypeID = p_Arg1);
-	ELSEIF p_Action = 'PAGE' THEN SELECT * FROM DeviceType ORDER BY DeviceTypeID LIMIT v_Off, v_Size;
+	ELSEIF p_Action = 'EXISTS' THEN SELECT EXISTS(SELECT 1 FROM DeviceType WHERE DeviceTypeID = v_N1);
+	ELSEIF p_Action = 'PAGE' THEN SELECT * FROM DeviceType ORDER BY DeviceTypeID LIMIT v_Off, v_N2;
 	ELSEIF p_Action IN ('ONE', 'ALL', 'ALL2') THEN
-		SELECT * FROM DeviceType WHERE p_Action <> 'ONE' OR DeviceTypeID = p_Arg1 ORDER BY DeviceTypeID;
-	ELSEIF p_Action = 'DELETE' THEN DELETE FROM DeviceType WHERE DeviceTypeID = p_Arg1; SELECT ROW_COUNT() > 0;
+		SELECT * FROM DeviceType WHERE p_Action <> 'ONE' OR DeviceTypeID = v_N1 ORDER BY DeviceTypeID;
+	ELSEIF p_Action = 'DELETE' THEN DELETE FROM DeviceType WHERE DeviceTypeID = v_N1; SELECT ROW_COUNT() > 0;
 	ELSE SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = 'DeviceTypeSelDel_sp: unknown action';
 	END IF;
 END //
@@ -391,11 +399,12 @@ END //
 
 CREATE OR REPLACE PROCEDURE NoticeSelDel_sp(p_Lang VARCHAR(10), p_Action VARCHAR(30), p_Arg1 VARCHAR(4000), p_Arg2 VARCHAR(4000))
 BEGIN
-	DECLARE v_Size INT DEFAULT CAST(p_Arg2 AS INT);
-	DECLARE v_Off INT DEFAULT (GREATEST(CAST(p_Arg1 AS INT), 1) - 1) * v_Size;
+	DECLARE v_N1 INT DEFAULT IF(p_Arg1 REGEXP '^-?[0-9]+$', p_Arg1, NULL);
+	DECLARE v_N2 INT DEFAULT IF(p_Arg2 REGEXP '^-?[0-9]+$', p_Arg2, NULL);
+	DECLARE v_Off INT DEFAULT (GREATEST(COALESCE(v_N1, 1), 1) - 1) * v_N2;
 	IF p_Action = 'COUNT' THEN SELECT COUNT(*) FROM Notice;
 	ELSEIF p_Action = 'EXISTS' THEN SELECT EXISTS(SELECT 1 FROM Notice WHERE RowGuid = p_Arg1);
-	ELSEIF p_Action = 'PAGE' THEN SELECT * FROM Notice ORDER BY CreaDate DESC, RowGuid LIMIT v_Off, v_Size;
+	ELSEIF p_Action = 'PAGE' THEN SELECT * FROM Notice ORDER BY CreaDate DESC, RowGuid LIMIT v_Off, v_N2;
 	ELSEIF p_Action IN ('ONE', 'ALL') THEN
 		SELECT * FROM Notice WHERE p_Action = 'ALL' OR RowGuid = p_Arg1 ORDER BY CreaDate DESC, RowGuid;
 	ELSEIF p_Action = 'DELETE' THEN DELETE FROM Notice WHERE RowGuid = p_Arg1; SELECT ROW_COUNT() > 0;
@@ -422,11 +431,12 @@ END //
 
 CREATE OR REPLACE PROCEDURE AttachmentSelDel_sp(p_Lang VARCHAR(10), p_Action VARCHAR(30), p_Arg1 VARCHAR(4000), p_Arg2 VARCHAR(4000))
 BEGIN
-	DECLARE v_Size INT DEFAULT CAST(p_Arg2 AS INT);
-	DECLARE v_Off INT DEFAULT (GREATEST(CAST(p_Arg1 AS INT), 1) - 1) * v_Size;
+	DECLARE v_N1 INT DEFAULT IF(p_Arg1 REGEXP '^-?[0-9]+$', p_Arg1, NULL);
+	DECLARE v_N2 INT DEFAULT IF(p_Arg2 REGEXP '^-?[0-9]+$', p_Arg2, NULL);
+	DECLARE v_Off INT DEFAULT (GREATEST(COALESCE(v_N1, 1), 1) - 1) * v_N2;
 	IF p_Action = 'COUNT' THEN SELECT COUNT(*) FROM Attachment;
 	ELSEIF p_Action = 'EXISTS' THEN SELECT EXISTS(SELECT 1 FROM Attachment WHERE UniqueFileName = p_Arg1);
-	ELSEIF p_Action = 'PAGE' THEN SELECT * FROM Attachment ORDER BY RecordID LIMIT v_Off, v_Size;
+	ELSEIF p_Action = 'PAGE' THEN SELECT * FROM Attachment ORDER BY RecordID LIMIT v_Off, v_N2;
 	ELSEIF p_Action IN ('ONE', 'DETAIL', 'DETAIL_TYPE', 'ALL') THEN
 		SELECT * FROM Attachment WHERE p_Action = 'ALL' OR (p_Action = 'ONE' AND UniqueFileName = p_Arg1)
 			OR (p_Action = 'DETAIL' AND ReqNO = p_Arg1) OR (p_Action = 'DETAIL_TYPE' AND ReqNO = p_Arg1 AND Type = p_Arg2)
@@ -454,12 +464,13 @@ END //
 -- that department and level. DELETE2: by RowID.
 CREATE OR REPLACE PROCEDURE usp_BSpecialManagementSelDel(p_Lang VARCHAR(10), p_Action VARCHAR(30), p_Arg1 VARCHAR(4000), p_Arg2 VARCHAR(4000))
 BEGIN
-	DECLARE v_Size INT DEFAULT CAST(p_Arg2 AS INT);
-	DECLARE v_Off INT DEFAULT (GREATEST(CAST(p_Arg1 AS INT), 1) - 1) * v_Size;
+	DECLARE v_N1 INT DEFAULT IF(p_Arg1 REGEXP '^-?[0-9]+$', p_Arg1, NULL);
+	DECLARE v_N2 INT DEFAULT IF(p_Arg2 REGEXP '^-?[0-9]+$', p_Arg2, NULL);
+	DECLARE v_Off INT DEFAULT (GREATEST(COALESCE(v_N1, 1), 1) - 1) * v_N2;
 	IF p_Action = 'COUNT' THEN SELECT COUNT(*) FROM BSpecialManagement;
 	ELSEIF p_Action = 'EXISTS' THEN SELECT EXISTS(SELECT 1 FROM BSpecialManagement WHERE DeptCode = p_Arg1 AND LevelCode = p_Arg2);
-	ELSEIF p_Action = 'PAGE' THEN SELECT * FROM BSpecialManagement ORDER BY RowID LIMIT v_Off, v_Size;
-	ELSEIF p_Action = 'ONE' AND p_Arg2 IS NULL THEN SELECT * FROM BSpecialManagement WHERE RowID = p_Arg1;
+	ELSEIF p_Action = 'PAGE' THEN SELECT * FROM BSpecialManagement ORDER BY RowID LIMIT v_Off, v_N2;
+	ELSEIF p_Action = 'ONE' AND p_Arg2 IS NULL THEN SELECT * FROM BSpecialManagement WHERE RowID = v_N1;
 	ELSEIF p_Action = 'ONE' THEN
 		SELECT * FROM BSpecialManagement WHERE DeptCode = p_Arg1 AND LevelCode = p_Arg2 ORDER BY RowID LIMIT 1;
 	ELSEIF p_Action IN ('ONE2', 'ALL') THEN
@@ -467,7 +478,7 @@ BEGIN
 			ORDER BY RowID;
 	ELSEIF p_Action = 'DELETE' THEN
 		DELETE FROM BSpecialManagement WHERE DeptCode = p_Arg1 AND LevelCode = p_Arg2; SELECT ROW_COUNT() > 0;
-	ELSEIF p_Action = 'DELETE2' THEN DELETE FROM BSpecialManagement WHERE RowID = p_Arg1; SELECT ROW_COUNT() > 0;
+	ELSEIF p_Action = 'DELETE2' THEN DELETE FROM BSpecialManagement WHERE RowID = v_N1; SELECT ROW_COUNT() > 0;
 	ELSE SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = 'usp_BSpecialManagementSelDel: unknown action';
 	END IF;
 END //
@@ -490,15 +501,16 @@ END //
 
 CREATE OR REPLACE PROCEDURE SMSControlListSelDel_sp(p_Lang VARCHAR(10), p_Action VARCHAR(30), p_Arg1 VARCHAR(4000), p_Arg2 VARCHAR(4000))
 BEGIN
-	DECLARE v_Size INT DEFAULT CAST(p_Arg2 AS INT);
-	DECLARE v_Off INT DEFAULT (GREATEST(CAST(p_Arg1 AS INT), 1) - 1) * v_Size;
+	DECLARE v_N1 INT DEFAULT IF(p_Arg1 REGEXP '^-?[0-9]+$', p_Arg1, NULL);
+	DECLARE v_N2 INT DEFAULT IF(p_Arg2 REGEXP '^-?[0-9]+$', p_Arg2, NULL);
+	DECLARE v_Off INT DEFAULT (GREATEST(COALESCE(v_N1, 1), 1) - 1) * v_N2;
 	IF p_Action = 'COUNT' THEN SELECT COUNT(*) FROM SMSControlList;
-	ELSEIF p_Action = 'EXISTS' THEN SELECT EXISTS(SELECT 1 FROM SMSControlList WHERE SeqNO = p_Arg1);
-	ELSEIF p_Action = 'PAGE' THEN SELECT * FROM SMSControlList ORDER BY SeqNO LIMIT v_Off, v_Size;
+	ELSEIF p_Action = 'EXISTS' THEN SELECT EXISTS(SELECT 1 FROM SMSControlList WHERE SeqNO = v_N1);
+	ELSEIF p_Action = 'PAGE' THEN SELECT * FROM SMSControlList ORDER BY SeqNO LIMIT v_Off, v_N2;
 	ELSEIF p_Action IN ('ONE', 'ONE2', 'ALL') THEN
-		SELECT * FROM SMSControlList WHERE p_Action = 'ALL' OR (p_Action = 'ONE' AND SeqNO = p_Arg1)
+		SELECT * FROM SMSControlList WHERE p_Action = 'ALL' OR (p_Action = 'ONE' AND SeqNO = v_N1)
 			OR (p_Action = 'ONE2' AND ValidCode = p_Arg1) ORDER BY SeqNO;
-	ELSEIF p_Action = 'DELETE' THEN DELETE FROM SMSControlList WHERE SeqNO = p_Arg1; SELECT ROW_COUNT() > 0;
+	ELSEIF p_Action = 'DELETE' THEN DELETE FROM SMSControlList WHERE SeqNO = v_N1; SELECT ROW_COUNT() > 0;
 	ELSE SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = 'SMSControlListSelDel_sp: unknown action';
 	END IF;
 END //
