@@ -56,6 +56,8 @@ namespace SqlServerStub
 		/// </summary>
 		public void Flush(bool pbEnd, byte pnType = 0x04)
 		{
+			if (!pbEnd && m_Buf.Length <= PacketSize - 8)
+				return;
 			byte[] laBuf = m_Buf.GetBuffer();
 			int lnLen = (int)m_Buf.Length, lnPos = 0, lnRoom = PacketSize - 8;
 			while (pbEnd || lnLen - lnPos > lnRoom)

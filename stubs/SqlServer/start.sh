@@ -20,12 +20,15 @@ reload=0
 
 alive() { [ -f "$1" ] && kill -0 "$(cat "$1")" 2>/dev/null; }
 sql() { mariadb --no-defaults --socket="$sock" --user=root --default-character-set=utf8mb4 "$@"; }
+fail() { echo "start.sh: $*" >&2; exit 1; }
 wait_for() {	# wait_for <what> <command...>: up to 60 s
 	local what=$1; shift
-	for _ in $(seq 1 120); do "$@" >/dev/null 2>&1 && return 0; sleep 0.5; done
-	echo "start.sh: $what did not come up; see $run/*.log" >&2; exit 1
+	for _ in $(seq 1 120); do "$@" && return 0; sleep 0.5; done
+	fail "$what did not come up; see the logs in $run"
 }
+db_up() { sql -e "select 1" >/dev/null 2>&1; }
 port_open() { (exec 3<>"/dev/tcp/127.0.0.1/$port") 2>/dev/null; }
+listener_up() { alive "$run/listener.pid" || fail "the listener exited; see $run/listener.log"; port_open; }
 
 if ! alive "$run/mysqld.pid"; then
 	if [ ! -d "$run/data/mysql" ]; then
@@ -36,7 +39,7 @@ if ! alive "$run/mysqld.pid"; then
 		--pid-file="$run/mysqld.pid" --skip-networking --lower_case_table_names=1 \
 		--character-set-server=utf8mb4 --collation-server=utf8mb4_general_ci \
 		--log-error="$run/mysqld.log" </dev/null >/dev/null 2>&1 &
-	wait_for MariaDB sql -e "select 1"
+	wait_for MariaDB db_up
 	reload=1
 fi
 
@@ -44,7 +47,7 @@ if [ "$reload" = 1 ]; then
 	sql -e "DROP DATABASE IF EXISTS SystemBase; CREATE DATABASE SystemBase CHARACTER SET utf8mb4 COLLATE utf8mb4_general_ci"
 	for f in "$repo"/db/*.sql; do
 		[ -e "$f" ] || continue
-		sql SystemBase <"$f" || { echo "start.sh: loading $f failed" >&2; exit 1; }
+		sql SystemBase <"$f" || fail "loading $f failed"
 	done
 	# The listener caches procedure signatures per connection: restart it on a new schema.
 	if alive "$run/listener.pid"; then
@@ -54,12 +57,13 @@ if [ "$reload" = 1 ]; then
 fi
 
 if ! alive "$run/listener.pid"; then
+	port_open && fail "port $port is taken by another program"
 	if [ ! -f "$dll" ] || [ -n "$(find "$here" -maxdepth 1 \( -name '*.cs' -o -name '*.csproj' \) -newer "$dll")" ]; then
 		dotnet build "$here/SqlServerStub.csproj" -c Release --artifacts-path "$run/build" >"$run/build.log" 2>&1 \
-			|| { echo "start.sh: building the listener failed; see $run/build.log" >&2; exit 1; }
+			|| fail "building the listener failed; see $run/build.log"
 	fi
 	SQLSERVER_STUB_RUN=$run SQLSERVER_STUB_PORT=$port setsid dotnet "$dll" </dev/null >>"$run/listener.log" 2>&1 &
 	echo $! >"$run/listener.pid"
-	wait_for "the TDS listener on port $port" port_open
+	wait_for "the TDS listener on port $port" listener_up
 fi
 echo "SQL Server stand-in up on 127.0.0.1:$port (run folder $run)"
