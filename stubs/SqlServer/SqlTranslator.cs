@@ -15,7 +15,7 @@ namespace SqlServerStub
 			RegexOptions.IgnoreCase | RegexOptions.Singleline);
 		static readonly Regex s_SelectFrom = new Regex(@"^\s*select\s.*?\sfrom\s+(?<name>[\w.\[\]]+)\s*\((?<args>.*)\)[\s;]*$",
 			RegexOptions.IgnoreCase | RegexOptions.Singleline);
-		static readonly Regex s_BareWord = new Regex(@"^[A-Za-z_][\w]*$");
+		static readonly Regex s_BareWord = new Regex(@"^[^\W\d]\w*$");
 
 		/// <summary>
 		/// MariaDB's text for psSql. pfParamCount gives a procedure's parameter count, or -1 when

@@ -76,7 +76,7 @@ namespace SqlServerStub
 			}
 			catch (Exception err)
 			{
-				if (!(err is IOException || err is SocketException || err is ObjectDisposedException))
+				if (!IsNetwork(err))
 					Console.WriteLine("[" + m_Id + "] " + ClassName + ".Run:" + err);
 			}
 			finally
@@ -85,6 +85,12 @@ namespace SqlServerStub
 					m_Db.Dispose();
 				m_Client.Close();
 			}
+		}
+
+		/// <summary>The client went away: the session ends without an answer.</summary>
+		private static bool IsNetwork(Exception poErr)
+		{
+			return poErr is IOException || poErr is SocketException || poErr is ObjectDisposedException;
 		}
 
 		/// <summary>The payload of the next message (its packets joined); null when the client left.</summary>
@@ -237,7 +243,7 @@ namespace SqlServerStub
 				List<string> laNames = laParams.ConvertAll(p => p.ParameterName);
 				Execute(SqlTranslator.Call(SqlTranslator.ProcName(lsProc), laNames, ParamCount), laParams, true);
 			}
-			catch (NotSupportedException err)
+			catch (Exception err) when (!IsNetwork(err))
 			{
 				Fail(err, TdsWriter.DONEPROC);
 			}
@@ -267,11 +273,15 @@ namespace SqlServerStub
 							Column[] laCols = Describe(loReader);
 							m_Out.ColMetadata(laCols);
 							long lnRows = 0;
+							object[] laRow = new object[laCols.Length];
 							while (loReader.Read())
 							{
+								// the whole row is read first, so a failing value leaves no half row behind
+								for (int i = 0; i < laCols.Length; i++)
+									laRow[i] = loReader.IsDBNull(i) ? null : ReadValue(loReader, i, laCols[i].Kind);
 								m_Out.Byte(0xD1);
 								for (int i = 0; i < laCols.Length; i++)
-									m_Out.Value(laCols[i], loReader.IsDBNull(i) ? null : ReadValue(loReader, i, laCols[i].Kind));
+									m_Out.Value(laCols[i], laRow[i]);
 								lnRows++;
 								m_Out.Flush(false);
 							}
@@ -289,7 +299,7 @@ namespace SqlServerStub
 				m_Out.Done(lnLast, lnAffected >= 0 ? TdsWriter.DoneCount : TdsWriter.DoneFinal, TdsWriter.CmdDml, Math.Max(lnAffected, 0));
 				m_Out.Flush(true);
 			}
-			catch (Exception err) when (err is MySqlException || err is NotSupportedException || err is InvalidCastException || err is OverflowException || err is FormatException)
+			catch (Exception err) when (!IsNetwork(err))
 			{
 				Fail(err, lnLast);
 			}
@@ -349,7 +359,7 @@ namespace SqlServerStub
 				m_Out.Done(TdsWriter.DONE, TdsWriter.DoneFinal, 0, 0);
 				m_Out.Flush(true);
 			}
-			catch (Exception err) when (err is MySqlException || err is NotSupportedException)
+			catch (Exception err) when (!IsNetwork(err))
 			{
 				Fail(err, TdsWriter.DONE);
 			}
@@ -422,15 +432,21 @@ namespace SqlServerStub
 			return laCols;
 		}
 
+		/// <summary>A value in the .NET type TdsWriter.Value writes for the column kind.</summary>
 		private static object ReadValue(MySqlDataReader poReader, int pnIndex, ColKind pnKind)
 		{
 			switch (pnKind)
 			{
+				case ColKind.Int1: case ColKind.Int2: case ColKind.Int4: case ColKind.Int8:
+					return Convert.ToInt64(poReader.GetValue(pnIndex));
+				case ColKind.Bit: return Convert.ToBoolean(poReader.GetValue(pnIndex));
+				case ColKind.Flt4: return poReader.GetFloat(pnIndex);
+				case ColKind.Flt8: return poReader.GetDouble(pnIndex);
 				case ColKind.Decimal: return poReader.GetDecimal(pnIndex);
 				case ColKind.DateTime: return poReader.GetDateTime(pnIndex);
 				case ColKind.Time: return poReader.GetTimeSpan(pnIndex);
-				case ColKind.NVarChar: return Convert.ToString(poReader.GetValue(pnIndex), CultureInfo.InvariantCulture);
-				default: return poReader.GetValue(pnIndex);
+				case ColKind.VarBinary: return (byte[])poReader.GetValue(pnIndex);
+				default: return Convert.ToString(poReader.GetValue(pnIndex), CultureInfo.InvariantCulture);
 			}
 		}
 		#endregion

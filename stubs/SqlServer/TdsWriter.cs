@@ -142,7 +142,10 @@ namespace SqlServerStub
 			}
 		}
 
-		/// <summary>One value of a ROW token; null writes the type's NULL.</summary>
+		/// <summary>
+		/// One value of a ROW token, as long, bool, float, double, decimal, DateTime, TimeSpan,
+		/// string or byte[] after the column kind; null writes the type's NULL.
+		/// </summary>
 		public void Value(Column poCol, object poValue)
 		{
 			switch (poCol.Kind)
@@ -150,21 +153,21 @@ namespace SqlServerStub
 				case ColKind.Int1: case ColKind.Int2: case ColKind.Int4: case ColKind.Int8:
 					int lnLen = poCol.Kind == ColKind.Int1 ? 1 : poCol.Kind == ColKind.Int2 ? 2 : poCol.Kind == ColKind.Int4 ? 4 : 8;
 					if (poValue == null) { Byte(0); break; }
-					long lnValue = Convert.ToInt64(poValue);
+					long lnValue = (long)poValue;
 					Byte(lnLen);
 					for (int i = 0; i < lnLen; i++) Byte((int)(lnValue >> (8 * i)));
 					break;
 				case ColKind.Bit:
 					if (poValue == null) { Byte(0); break; }
-					Byte(1); Byte(Convert.ToBoolean(poValue) ? 1 : 0);
+					Byte(1); Byte((bool)poValue ? 1 : 0);
 					break;
 				case ColKind.Flt4:
 					if (poValue == null) { Byte(0); break; }
-					Byte(4); Bytes(BitConverter.GetBytes(Convert.ToSingle(poValue)));
+					Byte(4); Bytes(BitConverter.GetBytes((float)poValue));
 					break;
 				case ColKind.Flt8:
 					if (poValue == null) { Byte(0); break; }
-					Byte(8); Bytes(BitConverter.GetBytes(Convert.ToDouble(poValue)));
+					Byte(8); Bytes(BitConverter.GetBytes((double)poValue));
 					break;
 				case ColKind.DateTime:
 					// datetime holds 1753-01-01 on; MariaDB's zero date and earlier dates read as NULL.
