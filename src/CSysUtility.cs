@@ -468,9 +468,6 @@ namespace SystemBase
 				obj.CmdType = CmdType.Sql;
 				string strSQL;
 
-				// The select list names ItemCode and ItemCDesc, but the loop below reads the
-				// OptionDesc and OptionCode columns. Rows are returned only if the view supplies
-				// those names.
 				strSQL = "select ItemCode,ItemCDesc from BReqOption2_vw where TypeCode=" + CUtility.Quote(psTypeCode) + " and parentcode=" + CUtility.Quote(psParentOptionCode) + " and ItemCode=" + CUtility.Quote(psOptionCode);
 								
 				DataSet ds = obj.GetDataSet(strSQL);
@@ -479,8 +476,8 @@ namespace SystemBase
 				for(int i = 0;i < nLen;i++)
 				{
 					ListItem it = new ListItem();
-					it.Text = ds.Tables[0].Rows[i]["OptionDesc"].ToString();
-					it.Value = ds.Tables[0].Rows[i]["OptionCode"].ToString();
+					it.Text = ds.Tables[0].Rows[i]["ItemCDesc"].ToString();
+					it.Value = ds.Tables[0].Rows[i]["ItemCode"].ToString();
 					objTemp[i] = it;
 				}
 			}
@@ -881,13 +878,14 @@ namespace SystemBase
 			return strReturn;	
 		}
 		/// <summary>
-		/// Loads the config row by code, replaces its value and saves it back.
+		/// Loads the config row by code, replaces its value and saves it back; a code with no row
+		/// is added as a new row.
 		/// </summary>
 		public static void SetSingleConfigValue(string psConfigCode,string strValue)
 		{
 			CPubConfigValue obj = new CPubConfigValue();
 
-			obj.LoadbyCode(psConfigCode);
+			if(!obj.LoadbyCode(psConfigCode)) obj.ConfigCode = psConfigCode;
 			obj.ConfigValue =  strValue;
 			obj.Save(null);
 		}
@@ -951,8 +949,8 @@ namespace SystemBase
 						drpList.SelectedIndex = i; 
 				}
 			}
-			// After this loop, only an item whose value is exactly "BIZC-005" stays marked
-			// Selected. Every other item is cleared, including any chosen from psSelectedCode.
+			// With no code given, only an item whose value is exactly "BIZC-005" is marked Selected.
+			else
 			for(int i=0;i<drpList.Items.Count;i++)
 			{
 				if(drpList.Items[i].Value == "BIZC-005")
@@ -995,8 +993,8 @@ namespace SystemBase
 						drpList.SelectedIndex = i; 
 				}
 			}
-			// After this loop, only an item whose value is exactly "INDIA" stays marked Selected.
-			// Every other item is cleared.
+			// With no code given, only an item whose value is exactly "INDIA" is marked Selected.
+			else
 			for(int i=0;i<drpList.Items.Count;i++)
 			{
 				if(drpList.Items[i].Value == "INDIA")
@@ -1721,9 +1719,9 @@ namespace SystemBase
 				obj.CmdType = CmdType.Sql;
 				string strSQL;
 				if (((System.Web.HttpContext.Current.Session["LANGUAGE"]!=null) && (System.Web.HttpContext.Current.Session["LANGUAGE"].ToString()=="zh-tw")))
-					strSQL = "select FactoryCName as AreaName from BArea(nolock) where AreaCode=" + CUtility.Quote(psAreaCode) + "  and FactoryCode=" + CUtility.Quote(psFactoryCode);
+					strSQL = "select FactoryCName as AreaName from BFactory(nolock) where AreaCode=" + CUtility.Quote(psAreaCode) + "  and FactoryCode=" + CUtility.Quote(psFactoryCode);
 				else
-					strSQL = "select FactoryEName as AreaName from BArea(nolock) where AreaCode=" + CUtility.Quote(psAreaCode) + "  and FactoryCode=" + CUtility.Quote(psFactoryCode);
+					strSQL = "select FactoryEName as AreaName from BFactory(nolock) where AreaCode=" + CUtility.Quote(psAreaCode) + "  and FactoryCode=" + CUtility.Quote(psFactoryCode);
 				strReturn = obj.ExecString(strSQL);
 			}
 			catch(Exception e)
