@@ -64,8 +64,10 @@ CREATE TABLE DeviceType (
 	DeviceTypeID INT NOT NULL PRIMARY KEY,
 	DeviceTypeCName VARCHAR(100), DeviceTypeEName VARCHAR(100), DeviceCode VARCHAR(20),
 	CreateUser VARCHAR(50), CreateDate DATETIME,
-	Enabled TINYINT(1) NOT NULL DEFAULT 0, IsGaugeM TINYINT(1) NOT NULL DEFAULT 0,
-	IsListM TINYINT(1) NOT NULL DEFAULT 0, IsControlM TINYINT(1) NOT NULL DEFAULT 0);
+	Enabled TINYINT(1) NOT NULL DEFAULT 0,
+	-- 'true'/'false': CSysUtility filters on IsGaugeM='true' as SQL Server's bit allows.
+	IsGaugeM VARCHAR(5) NOT NULL DEFAULT 'false', IsListM VARCHAR(5) NOT NULL DEFAULT 'false',
+	IsControlM VARCHAR(5) NOT NULL DEFAULT 'false');
 
 CREATE TABLE Notice (
 	RowGuid VARCHAR(50) NOT NULL PRIMARY KEY,
@@ -387,12 +389,14 @@ BEGIN
 		INSERT INTO DeviceType (DeviceTypeID, DeviceTypeCName, DeviceTypeEName, DeviceCode, CreateUser, CreateDate,
 			Enabled, IsGaugeM, IsListM, IsControlM)
 		VALUES (p_DeviceTypeID, p_DeviceTypeCName, p_DeviceTypeEName, p_DeviceCode, p_CreateUser, COALESCE(p_CreateDate, NOW()),
-			COALESCE(p_Enabled, 0), COALESCE(p_IsGaugeM, 0), COALESCE(p_IsListM, 0), COALESCE(p_IsControlM, 0));
+			COALESCE(p_Enabled, 0), IF(p_IsGaugeM = 1, 'true', 'false'), IF(p_IsListM = 1, 'true', 'false'),
+			IF(p_IsControlM = 1, 'true', 'false'));
 	ELSE
 		UPDATE DeviceType SET DeviceTypeID = COALESCE(NULLIF(p_NewCode, 0), p_DeviceTypeID),
 			DeviceTypeCName = p_DeviceTypeCName, DeviceTypeEName = p_DeviceTypeEName, DeviceCode = p_DeviceCode,
 			CreateUser = p_CreateUser, CreateDate = COALESCE(p_CreateDate, CreateDate), Enabled = COALESCE(p_Enabled, 0),
-			IsGaugeM = COALESCE(p_IsGaugeM, 0), IsListM = COALESCE(p_IsListM, 0), IsControlM = COALESCE(p_IsControlM, 0)
+			IsGaugeM = IF(p_IsGaugeM = 1, 'true', 'false'), IsListM = IF(p_IsListM = 1, 'true', 'false'),
+			IsControlM = IF(p_IsControlM = 1, 'true', 'false')
 		WHERE DeviceTypeID = p_DeviceTypeID;
 	END IF;
 END //
