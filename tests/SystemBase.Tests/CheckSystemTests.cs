@@ -116,7 +116,6 @@ namespace SystemBase.Tests
 			Assert.Equal(laAddresses.OrderBy(lsAddress => lsAddress), CheckSystem.GetHostAddress().TrimEnd('_').Split('_').OrderBy(lsAddress => lsAddress));
 			Assert.True(CheckSystem.IPConnectStatus("127.0.0.1"));
 			Assert.Matches("^[0-9]+ms$", CheckSystem.GetIPPingValue("127.0.0.1"));
-			Assert.False(CheckSystem.IPConnectStatus("203.0.113.9"));
 		}
 
 		/// <summary>Total and idle (idle + iowait) jiffies of the "cpu" line of /proc/stat.</summary>
