@@ -1,5 +1,6 @@
 using System;
 using Xunit;
+using static SystemBase.Tests.OrgData;
 
 namespace SystemBase.Tests
 {
@@ -8,11 +9,6 @@ namespace SystemBase.Tests
 	/// </summary>
 	public class AreaFactoryTests
 	{
-		private static string NewKey(string psPrefix)
-		{
-			return psPrefix + Guid.NewGuid().ToString("N").Substring(0, 8);
-		}
-
 		private static CBFactory NewFactory(string psAreaCode, string psFactoryCode)
 		{
 			CBFactory loFactory = new CBFactory();

@@ -1,5 +1,6 @@
 using System;
 using Xunit;
+using static SystemBase.Tests.OrgData;
 
 namespace SystemBase.Tests
 {
@@ -8,11 +9,6 @@ namespace SystemBase.Tests
 	/// </summary>
 	public class ProjectNameTests
 	{
-		private static string NewKey(string psPrefix)
-		{
-			return psPrefix + Guid.NewGuid().ToString("N").Substring(0, 8);
-		}
-
 		private static CBProjectName SaveProject(string psSysType, string psCode, string psCName)
 		{
 			CBProjectName loProject = new CBProjectName();

@@ -1,6 +1,7 @@
 using System;
 using WebBLL;
 using Xunit;
+using static SystemBase.Tests.OrgData;
 
 namespace SystemBase.Tests
 {
@@ -9,11 +10,6 @@ namespace SystemBase.Tests
 	/// </summary>
 	public class SpecialManagementSmsTests
 	{
-		private static string NewKey(string psPrefix)
-		{
-			return psPrefix + Guid.NewGuid().ToString("N").Substring(0, 8);
-		}
-
 		private static void SaveSpecial(string psDeptCode, string psLevelCode, string psEmpNO)
 		{
 			BSpecialManagement loNew = new BSpecialManagement();
