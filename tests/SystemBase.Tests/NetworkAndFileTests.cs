@@ -20,7 +20,7 @@ namespace SystemBase.Tests
 		}
 
 		[Fact]
-		public void PtzFrameReachesTcpListenerAndBadHexIsRefused()
+		public async Task PtzFrameReachesTcpListenerAndBadHexIsRefused()
 		{
 			string lsFrame = new SocketMessage().GetPTZCtl16Str("200", "02", 5, "00");
 			Assert.Equal("57 54 4F 45 f6 02 80 48 05 00 4f", lsFrame);
@@ -32,7 +32,7 @@ namespace SystemBase.Tests
 				string lsPort = ((IPEndPoint)loListener.LocalEndpoint).Port.ToString();
 				Task<byte[]> loReceived = Task.Run(() => ReadAll(loListener.AcceptTcpClient()));
 				new SocketManager().SendMSG("127.0.0.1", lsPort, lsFrame);
-				Assert.Equal(new byte[] { 0x57, 0x54, 0x4F, 0x45, 0xF6, 0x02, 0x80, 0x48, 0x05, 0x00, 0x4F }, loReceived.Result);
+				Assert.Equal(new byte[] { 0x57, 0x54, 0x4F, 0x45, 0xF6, 0x02, 0x80, 0x48, 0x05, 0x00, 0x4F }, await loReceived);
 
 				Task<byte[]> loRefused = Task.Run(() => ReadAll(loListener.AcceptTcpClient()));
 				Exception loError = Assert.Throws<Exception>(() => new SocketManager().SendMSG("127.0.0.1", lsPort, "57 5G"));
