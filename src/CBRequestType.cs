@@ -441,8 +441,8 @@ namespace SystemBase
         /// <param name="psReqCode">參數類別</param>
         public static bool Delete(CDAL poDAL, string psReqCode)
         {
-            // Result is what the stored procedure returns for 'DELETE'. Option rows are not
-            // removed here; call DeleteDetail for them.
+            // Result is what the stored procedure returns for 'DELETE'; the procedure removes the
+            // type's option rows and their items with it.
             bool lbReturn = true;
             CDAL loDAL;
 
