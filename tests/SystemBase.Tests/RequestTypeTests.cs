@@ -11,7 +11,7 @@ namespace SystemBase.Tests
 	/// </summary>
 	public class RequestTypeTests
 	{
-		private static CBReqOptionItem NewItem(string psItemCode, string psCDesc, string psOrderBy)
+		internal static CBReqOptionItem NewItem(string psItemCode, string psCDesc, string psOrderBy)
 		{
 			CBReqOptionItem loItem = new CBReqOptionItem();
 			loItem.ItemCode = psItemCode;
@@ -26,7 +26,7 @@ namespace SystemBase.Tests
 		/// </summary>
 		private static string SaveRequestType()
 		{
-			string lsCode = "T" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			string lsCode = OrgData.NewKey("T");
 			CBReqOption loOption = new CBReqOption();
 			loOption.TypeCode = lsCode;
 			loOption.OptionCode = "COLOR";

@@ -43,16 +43,6 @@ namespace SystemBase.Tests
 			}
 		}
 
-		private static CBReqOptionItem NewItem(string psCode, string psCDesc, string psOrderBy)
-		{
-			CBReqOptionItem loItem = new CBReqOptionItem();
-			loItem.ItemCode = psCode;
-			loItem.ItemCDesc = psCDesc;
-			loItem.ItemEDesc = "Item " + psCode;
-			loItem.OrderBy = psOrderBy;
-			return loItem;
-		}
-
 		/// <summary>
 		/// A new option with items B "乙" (OrderBy 1) and A "甲" (OrderBy 2), saved in one go.
 		/// </summary>
@@ -64,8 +54,8 @@ namespace SystemBase.Tests
 			loOption.OptionCDesc = "顏色";
 			loOption.OptionEDesc = "Colour";
 			loOption.BReqOptionItems = new CBReqOptionItems();
-			loOption.BReqOptionItems.Add(NewItem("B", "乙", "1"));
-			loOption.BReqOptionItems.Add(NewItem("A", "甲", "2"));
+			loOption.BReqOptionItems.Add(RequestTypeTests.NewItem("B", "乙", "1"));
+			loOption.BReqOptionItems.Add(RequestTypeTests.NewItem("A", "甲", "2"));
 			Assert.True(loOption.Save(null));
 		}
 
@@ -407,7 +397,7 @@ namespace SystemBase.Tests
 			loOption.TypeCode = lsType;
 			loOption.OptionCode = "PASSWORD";
 			loOption.BReqOptionItems = new CBReqOptionItems();
-			loOption.BReqOptionItems.Add(NewItem(lsBU, "Init#123", "1"));
+			loOption.BReqOptionItems.Add(RequestTypeTests.NewItem(lsBU, "Init#123", "1"));
 			Assert.True(loOption.Save(null));
 
 			Assert.Equal("Init#123", CSysUtility.GetInitalPassword(lsEmp, lsType, "PASSWORD"));
