@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Data.SqlClient;
 using PelbeRiaDal;
 using System.Collections.Generic;
 
@@ -49,9 +50,45 @@ namespace SystemBase
 
             return lbol;
         }
+        /// <summary>
+        ///		根據員工代號 (UserID) 取得 UserType 資料。
+        /// </summary>
+        /// <param name="empNo">員工代號</param>
+        /// <returns></returns>
         public bool Load(string empNo)
         {
-            return true;
+            IDataReader loidr = null;
+            CDAL loDAL = null;
+            bool lbol = false;
+
+            try
+            {
+                loDAL = new CDAL();
+                SqlCommand loCmd = new SqlCommand("select * from PubUserType where UserID=@UserID", loDAL.Connection);
+                loCmd.Parameters.Add("@UserID", SqlDbType.VarChar, 50).Value = empNo == null ? "" : empNo;
+                loidr = loCmd.ExecuteReader();
+
+                if (loidr.Read())
+                {
+                    this.DataFromSource(loidr);
+                    lbol = true;
+                }
+            }
+            catch (Exception e)
+            {
+                throw new Exception(ClassName + ".Load:Error occurred.-->" + e.Message);
+            }
+            finally
+            {
+                if (loidr != null)
+                {
+                    if (!loidr.IsClosed) loidr.Close();
+                    loidr.Dispose();
+                }
+                loDAL.CloseConn();
+            }
+
+            return lbol;
         }
         /// <summary>
         ///		根據 RowID 取得 UserType 資料。

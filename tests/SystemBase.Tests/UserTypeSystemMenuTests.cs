@@ -42,6 +42,18 @@ namespace SystemBase.Tests
 			Assert.False(CPubUserType.Exists(loGroup.RowID));
 		}
 
+		[Fact]
+		public void UserTypeIsLoadedByEmployee()
+		{
+			string lsEmpNo = OrgData.NewKey("U");
+			SaveUserType(lsEmpNo, "2");
+			CPubUserType loLoaded = new CPubUserType(lsEmpNo);
+			Assert.Equal(lsEmpNo, loLoaded.UserID);
+			Assert.Equal("2", loLoaded.UserType);
+			Assert.Equal("SYS", loLoaded.SysID);
+			Assert.False(new CPubUserType().Load(OrgData.NewKey("U")));
+		}
+
 		private static CSystemMenu NewSystemMenu(string psCaptionCode, string psFather, int pnLevel, int pnOrderNo)
 		{
 			CSystemMenu loMenu = new CSystemMenu();
