@@ -24,25 +24,27 @@ namespace SystemBase
 		}	
 
         /// <summary>
-        /// Sequential layout matches the field order GlobalMemoryStatus writes; reordering or
-        /// resizing these fields corrupts every value read back.
+        /// Sequential layout matches the field order GlobalMemoryStatusEx writes (MEMORYSTATUSEX);
+        /// reordering or resizing these fields corrupts every value read back.
         /// </summary>
         [StructLayout(LayoutKind.Sequential)]
         public struct MEMORY_INFO
         {
             /// <summary>
-            /// Each field is a 32-bit uint, so sizes at or above 4 GB cannot be held in it.
+            /// The sizes are 64-bit, so sizes of 4 GB and more are held whole. dwLength must be set
+            /// to the struct's size before the call.
             /// </summary>
             public uint dwLength;
             public uint dwMemoryLoad;
-            public uint dwTotalPhys;
-            public uint dwAvailPhys;
-            public uint dwTotalPageFile;
-            public uint dwAvailPageFile;
-            public uint dwTotalVirtual;
-            public uint dwAvailVirtual;
+            public ulong dwTotalPhys;
+            public ulong dwAvailPhys;
+            public ulong dwTotalPageFile;
+            public ulong dwAvailPageFile;
+            public ulong dwTotalVirtual;
+            public ulong dwAvailVirtual;
+            public ulong ullAvailExtendedVirtual;
         };
-        [DllImport("kernel32", EntryPoint = "GlobalMemoryStatus")]
+        [DllImport("kernel32", EntryPoint = "GlobalMemoryStatusEx")]
         public static extern void GlobalMemoryStatus(ref MEMORY_INFO meminfo);
 
         /// <summary>
@@ -115,7 +117,7 @@ namespace SystemBase
         public static string IISStatus(string IP)
         {
 
-            if (IP == GetHostAddress())
+            if (IP == GetHostAddress() || (!string.IsNullOrEmpty(IP) && Array.IndexOf(GetHostAddress().Split('_'), IP) >= 0))
             {
                 try
                 {
@@ -311,8 +313,9 @@ namespace SystemBase
         {
             try
             {
+                MemInfo.dwLength = (uint)Marshal.SizeOf(typeof(MEMORY_INFO));
                 GlobalMemoryStatus(ref  MemInfo);
-                // Integer arithmetic on uint: the difference is truncated to whole MB before the
+                // Integer arithmetic on ulong: the difference is truncated to whole MB before the
                 // float conversion, e.g. 3221225472 - 1073741824 bytes gives 2048.
                 float result = (MemInfo.dwTotalPageFile - MemInfo.dwAvailPageFile) / 1024 / 1024 ;
                 return result;

@@ -1,40 +1,45 @@
-/* Stand-in for Windows' kernel32 GlobalMemoryStatus, the one kernel32 entry SystemBase calls (CheckSystem),
- * mapped for SystemBase.dll by SystemBase.dll.config. Fills the 32-bit MEMORYSTATUS layout CheckSystem
- * declares (MEMORY_INFO) from /proc/meminfo: physical = MemTotal/MemAvailable; page file = the commit
- * limit as on Windows, RAM plus swap (MemTotal+SwapTotal, MemAvailable+SwapFree). A size of 4 GB or more
- * reads 0xFFFFFFFF, the overflow value GlobalMemoryStatus gives; a 64-bit address space always does. */
+/* Stand-in for Windows' kernel32 GlobalMemoryStatusEx, the one kernel32 entry SystemBase calls (CheckSystem),
+ * mapped for SystemBase.dll by SystemBase.dll.config. Fills the MEMORYSTATUSEX layout CheckSystem declares
+ * (MEMORY_INFO, 64-bit sizes) from /proc/meminfo: physical = MemTotal/MemAvailable; page file = the commit
+ * limit as on Windows, RAM plus swap (MemTotal+SwapTotal, MemAvailable+SwapFree); virtual = the 128 TB user
+ * address space of a 64-bit process, less this process's VmSize from /proc/self/status. */
 #include <stdio.h>
 #include <stdint.h>
 #include <string.h>
 
 typedef struct {
-	uint32_t dwLength, dwMemoryLoad, dwTotalPhys, dwAvailPhys, dwTotalPageFile, dwAvailPageFile, dwTotalVirtual, dwAvailVirtual;
-} MEMORYSTATUS;
+	uint32_t dwLength, dwMemoryLoad;
+	uint64_t ullTotalPhys, ullAvailPhys, ullTotalPageFile, ullAvailPageFile, ullTotalVirtual, ullAvailVirtual, ullAvailExtendedVirtual;
+} MEMORYSTATUSEX;
 
-static uint32_t bytes(unsigned long long kb)
+/* The value in kB of each named line of a /proc file. */
+static void readKB(const char *path, const char **names, unsigned long long *values, int count)
 {
-	return kb >= 0x400000ULL ? 0xFFFFFFFFu : (uint32_t)(kb * 1024);
-}
-
-void GlobalMemoryStatus(MEMORYSTATUS *m)
-{
-	unsigned long long total = 0, avail = 0, swap = 0, swapFree = 0, value;
+	unsigned long long value;
 	char line[256], key[64];
-	FILE *f = fopen("/proc/meminfo", "r");
+	FILE *f = fopen(path, "r");
 	while (f && fgets(line, sizeof line, f))
-		if (sscanf(line, "%63[^:]: %llu", key, &value) == 2) {
-			if (!strcmp(key, "MemTotal")) total = value;
-			else if (!strcmp(key, "MemAvailable")) avail = value;
-			else if (!strcmp(key, "SwapTotal")) swap = value;
-			else if (!strcmp(key, "SwapFree")) swapFree = value;
-		}
+		if (sscanf(line, "%63[^:]: %llu", key, &value) == 2)
+			for (int i = 0; i < count; i++)
+				if (!strcmp(key, names[i]))
+					values[i] = value;
 	if (f)
 		fclose(f);
-	m->dwLength = sizeof *m;
-	m->dwMemoryLoad = total ? (uint32_t)(100 * (total - avail) / total) : 0;
-	m->dwTotalPhys = bytes(total);
-	m->dwAvailPhys = bytes(avail);
-	m->dwTotalPageFile = bytes(total + swap);
-	m->dwAvailPageFile = bytes(avail + swapFree);
-	m->dwTotalVirtual = m->dwAvailVirtual = 0xFFFFFFFFu;
+}
+
+int GlobalMemoryStatusEx(MEMORYSTATUSEX *m)
+{
+	const char *memNames[] = { "MemTotal", "MemAvailable", "SwapTotal", "SwapFree" }, *vmNames[] = { "VmSize" };
+	unsigned long long mem[4] = { 0 }, vm[1] = { 0 };
+	readKB("/proc/meminfo", memNames, mem, 4);
+	readKB("/proc/self/status", vmNames, vm, 1);
+	m->dwMemoryLoad = mem[0] ? (uint32_t)(100 * (mem[0] - mem[1]) / mem[0]) : 0;
+	m->ullTotalPhys = mem[0] * 1024;
+	m->ullAvailPhys = mem[1] * 1024;
+	m->ullTotalPageFile = (mem[0] + mem[2]) * 1024;
+	m->ullAvailPageFile = (mem[1] + mem[3]) * 1024;
+	m->ullTotalVirtual = 1ULL << 47;
+	m->ullAvailVirtual = m->ullTotalVirtual - vm[0] * 1024;
+	m->ullAvailExtendedVirtual = 0;
+	return 1;
 }

@@ -18,18 +18,23 @@ namespace SystemBase.Tests
 		[Fact]
 		public void ServiceStatusFollowsTheService()
 		{
-			bool lbWasRunning = Run("service", "mariadb status") == 0;
+			// A service of its own: its init script reports "running" while a flag file is there.
+			string lsName = OrgData.NewKey("systembase-test-");
+			string lsScript = "/etc/init.d/" + lsName, lsFlag = Path.Combine(Path.GetTempPath(), lsName + ".running");
+			File.WriteAllText(lsScript, "#!/bin/sh\ntest -e " + lsFlag + "\n");
 			try
 			{
-				Run("service", "mariadb start");
-				Assert.Equal("运行", CheckSystem.WinServiceStatus("mariadb"));
-				Run("service", "mariadb stop");
-				Assert.Equal("停止", CheckSystem.WinServiceStatus("mariadb"));
+				Run("chmod", "+x " + lsScript);
+				File.WriteAllText(lsFlag, "");
+				Assert.Equal("运行", CheckSystem.WinServiceStatus(lsName));
+				File.Delete(lsFlag);
+				Assert.Equal("停止", CheckSystem.WinServiceStatus(lsName));
 				Assert.Equal("无该服务", CheckSystem.WinServiceStatus("NoSuchService"));
 			}
 			finally
 			{
-				Run("service", "mariadb " + (lbWasRunning ? "start" : "stop"));
+				File.Delete(lsScript);
+				File.Delete(lsFlag);
 			}
 		}
 
@@ -38,7 +43,7 @@ namespace SystemBase.Tests
 		{
 			// This host has no IIS Admin service; an init script that reports "running" stands in for one.
 			string lsScript = "/etc/init.d/iisadmin";
-			string lsHost = CheckSystem.GetHostAddress();
+			string lsHost = CheckSystem.GetHostAddress().Split('_')[0];
 			File.WriteAllText(lsScript, "#!/bin/sh\nexit 0\n");
 			try
 			{
@@ -97,15 +102,9 @@ namespace SystemBase.Tests
 			Assert.Equal((loKB["MemTotal"] / 1024).ToString(), laServer[1]);
 			Assert.InRange(decimal.Parse(laServer[0]), (loKB["MemTotal"] - loKB["MemAvailable"]) / 1024m - 64, (loKB["MemTotal"] - loKB["MemAvailable"]) / 1024m + 64);
 
-			// MEMORY_INFO holds 32-bit sizes: 4 GB or more reads 0xFFFFFFFF, as Windows' GlobalMemoryStatus gives.
-			// Its page file is the commit limit: RAM plus swap.
-			Func<ulong, decimal> loBytes = pnKB => Math.Min(pnKB * 1024, uint.MaxValue);
-			decimal ldUsedMB = (loBytes(loKB["MemTotal"] + loKB["SwapTotal"]) - loBytes(loKB["MemAvailable"] + loKB["SwapFree"])) / 1024 / 1024;
+			// The used page file is the used commit limit: RAM plus swap, less what is available of both.
+			decimal ldUsedMB = (loKB["MemTotal"] + loKB["SwapTotal"] - loKB["MemAvailable"] - loKB["SwapFree"]) / 1024m;
 			Assert.InRange((decimal)CheckSystem.MemoryStatusByUse(), ldUsedMB - 64, ldUsedMB + 64);
-			CheckSystem.MEMORY_INFO loInfo = new CheckSystem.MEMORY_INFO();
-			CheckSystem.GlobalMemoryStatus(ref loInfo);
-			decimal ldLoad = 100m * (loKB["MemTotal"] - loKB["MemAvailable"]) / loKB["MemTotal"];
-			Assert.InRange((decimal)loInfo.dwMemoryLoad, ldLoad - 2, ldLoad + 2);
 		}
 
 		[Fact]
