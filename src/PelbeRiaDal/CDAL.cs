@@ -18,7 +18,7 @@ namespace PelbeRiaDal
 		public const string ConnectionKey = "SystemBase";
 
 		private SqlConnection m_Connection;
-		private SqlTransaction m_Transaction;
+		private bool m_InTransaction;
 		private IDataReader m_Reader;
 		private CmdType m_CmdType = CmdType.Text;
 
@@ -41,7 +41,7 @@ namespace PelbeRiaDal
 		}
 
 		/// <summary>
-		/// The open connection; a command run on it directly takes no part in BeginTrans.
+		/// The open connection; a command run on it directly runs inside a transaction BeginTrans opened.
 		/// </summary>
 		public SqlConnection Connection
 		{
@@ -67,9 +67,7 @@ namespace PelbeRiaDal
 				else
 					lsText = "exec " + psText + " " + loArgs;
 			}
-			SqlCommand loCmd = new SqlCommand(lsText, m_Connection);
-			loCmd.Transaction = m_Transaction;
-			return loCmd;
+			return new SqlCommand(lsText, m_Connection);
 		}
 
 		private static string ToLiteral(object poArg)
@@ -151,25 +149,31 @@ namespace PelbeRiaDal
 		#endregion
 
 		#region 交易
+		/// <summary>
+		/// The transaction is opened on the session as T-SQL, so every command on the connection runs
+		/// inside it: CDAL's own and one a caller builds on Connection.
+		/// </summary>
 		public void BeginTrans()
 		{
-			m_Transaction = m_Connection.BeginTransaction();
+			CreateCommand("BEGIN TRANSACTION", null).ExecuteNonQuery();
+			m_InTransaction = true;
 		}
 
 		public void CommitTrans()
 		{
-			m_Transaction.Commit();
-			m_Transaction = null;
+			m_InTransaction = false;
+			CreateCommand("COMMIT TRANSACTION", null).ExecuteNonQuery();
 		}
 
 		/// <summary>
-		/// Does nothing when the transaction is already gone, so the caller's own error is kept.
+		/// Does nothing when no transaction is open, so the caller's own error is kept.
 		/// </summary>
 		public void RollbackTrans()
 		{
-			if (m_Transaction != null && m_Transaction.Connection != null)
-				m_Transaction.Rollback();
-			m_Transaction = null;
+			if (!m_InTransaction)
+				return;
+			m_InTransaction = false;
+			CreateCommand("ROLLBACK TRANSACTION", null).ExecuteNonQuery();
 		}
 		#endregion
 
@@ -183,9 +187,9 @@ namespace PelbeRiaDal
 			if (m_Reader != null && !m_Reader.IsClosed)
 				m_Reader.Close();
 			m_Reader = null;
-			if (m_Transaction != null && m_Transaction.Connection != null)
-				m_Transaction.Commit();
-			m_Transaction = null;
+			if (m_InTransaction && m_Connection.State == ConnectionState.Open)
+				CommitTrans();
+			m_InTransaction = false;
 			m_Connection.Close();
 		}
 		#endregion

@@ -1,6 +1,7 @@
 // Stands in for SQL Server: turns the few T-SQL forms the library sends into MariaDB's: drops
-// (nolock) hints, "exec p a1, a2" becomes CALL p(a1, a2, NULL...), and "select ... from p(args)"
-// on a procedure p becomes CALL p(args, NULL...). Everything else passes unchanged.
+// (nolock) hints, "exec p a1, a2" becomes CALL p(a1, a2, NULL...), "select ... from p(args)"
+// on a procedure p becomes CALL p(args, NULL...), and BEGIN/COMMIT/ROLLBACK TRANSACTION become
+// START TRANSACTION/COMMIT/ROLLBACK. Everything else passes unchanged.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -16,6 +17,7 @@ namespace SqlServerStub
 		static readonly Regex s_SelectFrom = new Regex(@"^\s*select\s.*?\sfrom\s+(?<name>[\w.\[\]]+)\s*\((?<args>.*)\)[\s;]*$",
 			RegexOptions.IgnoreCase | RegexOptions.Singleline);
 		static readonly Regex s_BareWord = new Regex(@"^[^\W\d]\w*$");
+		static readonly Regex s_Tran = new Regex(@"^\s*(?<verb>begin|commit|rollback)\s+tran(saction)?[\s;]*$", RegexOptions.IgnoreCase);
 
 		/// <summary>
 		/// MariaDB's text for psSql. pfParamCount gives a procedure's parameter count, or -1 when
@@ -24,7 +26,13 @@ namespace SqlServerStub
 		public static string Translate(string psSql, Func<string, int> pfParamCount)
 		{
 			string lsSql = s_NoLock.Replace(psSql, " ");
-			Match loMatch = s_Exec.Match(lsSql);
+			Match loMatch = s_Tran.Match(lsSql);
+			if (loMatch.Success)
+			{
+				string lsVerb = loMatch.Groups["verb"].Value.ToUpperInvariant();
+				return lsVerb == "BEGIN" ? "START TRANSACTION" : lsVerb;
+			}
+			loMatch = s_Exec.Match(lsSql);
 			if (loMatch.Success)
 			{
 				List<string> laArgs = SplitArgs(loMatch.Groups["args"].Value.Trim().TrimEnd(';'));

@@ -1,6 +1,6 @@
 // Stands in for SQL Server: one TDS client connection served by one MariaDB connection.
-// PRELOGIN (no TLS), LOGIN7, SQL batches, RPC (sp_executesql and procedures by name),
-// transaction-manager requests, attention and the reset-connection bit.
+// PRELOGIN (no TLS), LOGIN7, SQL batches, RPC of sp_executesql, attention and the
+// reset-connection bit. Transactions come as T-SQL text in batches (see SqlTranslator).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -29,8 +29,6 @@ namespace SqlServerStub
 		private string m_Database = "SystemBase";
 		private MySqlConnection m_Db;
 		private Dictionary<string, int> m_Procs;
-		private long m_TranId;
-		private bool m_InTran;
 
 		public TdsSession(TcpClient poClient, string psSocket)
 		{
@@ -50,7 +48,7 @@ namespace SqlServerStub
 				while ((laData = ReadMessage(out lnType, out lnStatus)) != null)
 				{
 					if ((lnStatus & 0x18) != 0 && m_Db != null)
-						Reset((lnStatus & 0x10) != 0);
+						Reset();
 					switch (lnType)
 					{
 						case 0x12: PreLogin(); break;
@@ -61,7 +59,6 @@ namespace SqlServerStub
 							Execute(Encoding.Unicode.GetString(laData, loBatch.Pos, laData.Length - loBatch.Pos), null, false);
 							break;
 						case 0x03: Rpc(laData); break;
-						case 0x0E: Transaction(laData); break;
 						case 0x06:
 							m_Out.Done(TdsWriter.DONE, TdsWriter.DoneAttn, 0, 0);
 							m_Out.Flush(true);
@@ -192,18 +189,11 @@ namespace SqlServerStub
 			Run(SessionInit);
 		}
 
-		/// <summary>
-		/// sp_reset_connection: a fresh MariaDB session (any open transaction rolls back), unless
-		/// the client asked to keep its transaction.
-		/// </summary>
-		private void Reset(bool pbKeepTran)
+		/// <summary>sp_reset_connection: a fresh MariaDB session (any open transaction rolls back).</summary>
+		private void Reset()
 		{
-			if (!(pbKeepTran && m_InTran))
-			{
-				m_Db.Dispose();
-				OpenDb();
-				m_InTran = false;
-			}
+			m_Db.Dispose();
+			OpenDb();
 			m_Out.EnvBytes(18, s_None, s_None);
 		}
 		#endregion
@@ -231,17 +221,11 @@ namespace SqlServerStub
 					object loValue = loRpc.Param();
 					laParams.Add(new MySqlParameter(lsName.Length > 0 ? lsName : "@p" + laParams.Count, loValue ?? DBNull.Value));
 				}
-				if (lnProcId == 10 || "sp_executesql".Equals(lsProc, StringComparison.OrdinalIgnoreCase))
-				{
-					string lsSql = Convert.ToString(laParams[0].Value);
-					laParams.RemoveRange(0, Math.Min(2, laParams.Count));	// the statement and its declarations
-					Execute(lsSql, laParams, true);
-					return;
-				}
-				if (lsProc == null)
-					throw new NotSupportedException("The SQL Server stand-in does not run system procedure id " + lnProcId + ".");
-				List<string> laNames = laParams.ConvertAll(p => p.ParameterName);
-				Execute(SqlTranslator.Call(SqlTranslator.ProcName(lsProc), laNames, ParamCount), laParams, true);
+				if (lnProcId != 10 && !"sp_executesql".Equals(lsProc, StringComparison.OrdinalIgnoreCase))
+					throw new NotSupportedException("The SQL Server stand-in runs only sp_executesql by RPC, not " + (lsProc ?? "procedure id " + lnProcId) + ".");
+				string lsSql = Convert.ToString(laParams[0].Value);
+				laParams.RemoveRange(0, Math.Min(2, laParams.Count));	// the statement and its declarations
+				Execute(lsSql, laParams, true);
 			}
 			catch (Exception err) when (!IsNetwork(err))
 			{
@@ -319,61 +303,7 @@ namespace SqlServerStub
 			{
 				m_Db.Dispose();
 				OpenDb();
-				m_InTran = false;
 			}
-		}
-
-		private void Transaction(byte[] paData)
-		{
-			TdsReader loTm = new TdsReader(paData);
-			try
-			{
-				loTm.SkipAllHeaders();
-				int lnRequest = loTm.UShort();
-				switch (lnRequest)
-				{
-					case 5:	// begin
-						int lnLevel = loTm.Byte();
-						loTm.BVarChar();
-						Begin(lnLevel);
-						break;
-					case 7: case 8:	// commit, rollback
-						string lsName = loTm.BVarChar();
-						if (lnRequest == 8 && lsName.Length > 0)
-						{
-							Run("ROLLBACK TO SAVEPOINT `" + lsName.Replace("`", "``") + "`");
-							break;
-						}
-						Run(lnRequest == 7 ? "COMMIT" : "ROLLBACK");
-						m_InTran = false;
-						m_Out.EnvBytes(lnRequest == 7 ? 9 : 10, s_None, BitConverter.GetBytes(m_TranId));
-						if (loTm.More && (loTm.Byte() & 0x01) != 0)
-							Begin(loTm.More ? loTm.Byte() : 0);
-						break;
-					case 9:	// save
-						Run("SAVEPOINT `" + loTm.BVarChar().Replace("`", "``") + "`");
-						break;
-					default:
-						throw new NotSupportedException("The SQL Server stand-in does not take transaction request " + lnRequest + ".");
-				}
-				m_Out.Done(TdsWriter.DONE, TdsWriter.DoneFinal, 0, 0);
-				m_Out.Flush(true);
-			}
-			catch (Exception err) when (!IsNetwork(err))
-			{
-				Fail(err, TdsWriter.DONE);
-			}
-		}
-
-		private void Begin(int pnLevel)
-		{
-			string[] laLevels = { null, "READ UNCOMMITTED", "READ COMMITTED", "REPEATABLE READ", "SERIALIZABLE", "REPEATABLE READ" };
-			if (pnLevel > 0 && pnLevel < laLevels.Length)
-				Run("SET TRANSACTION ISOLATION LEVEL " + laLevels[pnLevel]);
-			Run("START TRANSACTION");
-			m_InTran = true;
-			m_TranId++;
-			m_Out.EnvBytes(8, BitConverter.GetBytes(m_TranId), s_None);
 		}
 		#endregion
 

@@ -101,7 +101,7 @@ namespace SqlServerStub
 			BVarChar(psNew); BVarChar(psOld);
 		}
 
-		/// <summary>ENVCHANGE whose values are B_VARBYTE (collation, transactions, reset ack).</summary>
+		/// <summary>ENVCHANGE whose values are B_VARBYTE (collation, reset ack).</summary>
 		public void EnvBytes(int pnType, byte[] paNew, byte[] paOld)
 		{
 			Byte(0xE3); UShort(3 + paNew.Length + paOld.Length); Byte(pnType);

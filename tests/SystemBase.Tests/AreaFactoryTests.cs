@@ -1,4 +1,5 @@
 using System;
+using PelbeRiaDal;
 using Xunit;
 using static SystemBase.Tests.OrgData;
 
@@ -133,6 +134,26 @@ namespace SystemBase.Tests
 			Assert.True(loArea.Save(null));
 			Assert.False(CBArea.Exists(lsCode2));
 			Assert.False(CBFactory.Exists(lsCode2, "F1"));
+		}
+
+		[Fact]
+		public void DeleteOnACallersDalIsUndoneByItsRollback()
+		{
+			string lsCode = NewKey("A");
+			SaveArea(lsCode);
+			CDAL loDAL = new CDAL();
+			try
+			{
+				loDAL.BeginTrans();
+				Assert.True(CBArea.Delete(loDAL, lsCode));
+				loDAL.RollbackTrans();
+			}
+			finally
+			{
+				loDAL.CloseConn();
+			}
+			Assert.True(CBArea.Exists(lsCode));
+			Assert.True(CBFactory.Exists(lsCode, "F1"));
 		}
 
 		[Fact]

@@ -1,4 +1,5 @@
 using System;
+using PelbeRiaDal;
 using Xunit;
 
 namespace SystemBase.Tests
@@ -9,7 +10,7 @@ namespace SystemBase.Tests
 	/// </summary>
 	public class DocumentTests
 	{
-		private static CBDocument SaveDocument(string psReqNO, byte[] paContent)
+		private static CBDocument SaveDocument(string psReqNO, byte[] paContent, CDAL poDAL = null)
 		{
 			CBDocument loDoc = new CBDocument();
 			loDoc.RowID = Guid.NewGuid().ToString();
@@ -21,7 +22,7 @@ namespace SystemBase.Tests
 			loDoc.ExpandName = ".txt";
 			loDoc.CreateBy = "tester";
 			loDoc.CreateDt = new DateTime(2024, 5, 1, 10, 20, 0);
-			Assert.True(loDoc.Save(null));
+			Assert.True(loDoc.Save(poDAL));
 			return loDoc;
 		}
 
@@ -60,6 +61,27 @@ namespace SystemBase.Tests
 			Assert.True(loEdited.Save(null));
 			Assert.False(CBDocument.Exists(lsRowID));
 			Assert.False(new CBDocument().LoadWithContent(lsRowID));
+		}
+
+		[Fact]
+		public void DocumentsSavedOnACallersDalFollowItsTransaction()
+		{
+			CDAL loDAL = new CDAL();
+			try
+			{
+				loDAL.BeginTrans();
+				string lsKept = SaveDocument(NewReqNO(), new byte[] { 1 }, loDAL).RowID;
+				loDAL.CommitTrans();
+				loDAL.BeginTrans();
+				string lsUndone = SaveDocument(NewReqNO(), new byte[] { 2 }, loDAL).RowID;
+				loDAL.RollbackTrans();
+				Assert.True(CBDocument.Exists(lsKept));
+				Assert.False(CBDocument.Exists(lsUndone));
+			}
+			finally
+			{
+				loDAL.CloseConn();
+			}
 		}
 
 		[Fact]
