@@ -117,7 +117,8 @@ namespace SystemBase
         public static string IISStatus(string IP)
         {
 
-            if (IP == GetHostAddress() || (!string.IsNullOrEmpty(IP) && Array.IndexOf(GetHostAddress().Split('_'), IP) >= 0))
+            string lsHost = GetHostAddress();
+            if (IP == lsHost || (!string.IsNullOrEmpty(IP) && Array.IndexOf(lsHost.Split('_'), IP) >= 0))
             {
                 try
                 {
