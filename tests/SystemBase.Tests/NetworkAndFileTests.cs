@@ -58,12 +58,13 @@ namespace SystemBase.Tests
 		public void XmlNodesAreEditedReadAndDeleted()
 		{
 			string lsPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
-			File.WriteAllText(lsPath, "<config><server><ip>10.0.0.1</ip><port>80</port></server></config>");
+			File.WriteAllText(lsPath, "<config><server><!-- main --><ip>10.0.0.1</ip><port>80</port></server></config>");
 			try
 			{
 				XMLControl loXml = new XMLControl();
 				Assert.True(loXml.EditXML(lsPath, "/config/server/ip", "127.0.0.1"));
 				Assert.Equal("127.0.0.1", loXml.ReadXMLNoteValue(lsPath, "/config/server", "ip"));
+				Assert.Equal("", loXml.ReadXMLNoteValue(lsPath, "/config/none", "ip"));
 				Assert.False(loXml.EditXML(lsPath, "/config/none", "x"));
 				Assert.True(loXml.DelXMLNotes(lsPath, "/config/server/port"));
 				Assert.Equal("", loXml.ReadXMLNoteValue(lsPath, "/config/server", "port"));

@@ -118,10 +118,10 @@ namespace Pelberia.Ludic.SystemBase
                 {
                     foreach (XmlNode node in nl)
                     {
-                        XmlElement e = (XmlElement)node;
-                        // The last matching child wins. A non-element child or a missing path
-                        // returns the exception text instead of a value.
-                        if (e.Name == readName)
+                        XmlElement e = node as XmlElement;
+                        // The last matching element wins; text and comment children are skipped,
+                        // and a missing path returns an empty string.
+                        if (e != null && e.Name == readName)
                         {
                             strResult = e.InnerText.Trim();
                         }
@@ -129,9 +129,9 @@ namespace Pelberia.Ludic.SystemBase
                 }
                 return strResult;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                return ex.ToString();
+                return "";
             }
         }
 
@@ -157,9 +157,10 @@ namespace Pelberia.Ludic.SystemBase
                     foreach (XmlNode node in nl)
                     {
                         // For each child's text, finds the first element anywhere whose name child
-                        // matches, then follows readNameValuePath. An apostrophe in the text
-                        // breaks the query.
-                        str = str + doc.SelectSingleNode("//*[name='" + node.InnerText + "']" + readNameValuePath).InnerText + "/";
+                        // matches, then follows readNameValuePath. A text with an apostrophe is
+                        // quoted with double quotes.
+                        string quote = node.InnerText.Contains("'") ? "\"" : "'";
+                        str = str + doc.SelectSingleNode("//*[name=" + quote + node.InnerText + quote + "]" + readNameValuePath).InnerText + "/";
                     }
                     // Every value ends with '/', so two children give three entries, the last
                     // empty. Values containing '/' split further. Failures return null.
