@@ -87,6 +87,7 @@ namespace SystemBase.Tests
 			{
 				Assert.True(loReg.SetRegistData(lsPath, "Server", "127.0.0.1"));
 				Assert.Equal("127.0.0.1", loReg.GetRegistData(lsPath, "Server"));
+				Assert.Equal("", loReg.GetRegistData(lsPath, "missing"));
 				Assert.Equal("没有键值", loReg.DeleteRegist(lsPath, "missing"));
 				Assert.Equal("删除成功", loReg.DeleteRegist(lsPath, "child"));
 			}

@@ -17,6 +17,7 @@ namespace Pelberia.Ludic.SystemBase
             // regard to case. An unknown hive falls back to HKEY_CURRENT_USER and that segment is
             // dropped. At least two segments are required.
             string registData;
+            RegistryKey software = null;
             try
             {
                 String[] keys = strKeyPath.Split('/');
@@ -42,21 +43,26 @@ namespace Pelberia.Ludic.SystemBase
                         hkml = Registry.CurrentUser;
                         break;
                 }
-                // Keys are opened writable even for reading, so read-only access fails. A missing
-                // key yields null and the next call throws.
-                RegistryKey software = hkml.OpenSubKey(keys[1], true);
+                // Keys are opened read-only, and each parent key is closed once its child is open.
+                software = hkml.OpenSubKey(keys[1]);
                 for (int i = 2; i < keys.Length; i++)
                 {
-                    software = software.OpenSubKey(keys[i], true);
+                    RegistryKey parent = software;
+                    software = software.OpenSubKey(keys[i]);
+                    parent.Close();
                 }
                 registData = software.GetValue(strKeyName).ToString();
                 
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                // Any failure returns the exception text, which callers cannot tell apart from a
-                // stored value.
-                registData = e.ToString();
+                // A missing key or value, or any other failure, returns an empty string.
+                registData = "";
+            }
+            finally
+            {
+                if (software != null)
+                    software.Close();
             }
             return registData;
         }
@@ -72,6 +78,7 @@ namespace Pelberia.Ludic.SystemBase
             // Writes the value as a string. Missing keys are not created, and every failure
             // returns false.
             bool registData=true;
+            RegistryKey software = null;
             try
             {
                 String[] keys = strKeyPath.Split('/');
@@ -97,16 +104,23 @@ namespace Pelberia.Ludic.SystemBase
                         hkml = Registry.CurrentUser;
                         break;
                 }
-                RegistryKey software = hkml.OpenSubKey(keys[1], true);
+                software = hkml.OpenSubKey(keys[1], true);
                 for (int i = 2; i < keys.Length; i++)
                 {
+                    RegistryKey parent = software;
                     software = software.OpenSubKey(keys[i], true);
+                    parent.Close();
                 }
                 software.SetValue(strKeyName, strKeyData);
             }
             catch (Exception)
             {
                 registData = false;
+            }
+            finally
+            {
+                if (software != null)
+                    software.Close();
             }
             return registData;
         }
@@ -121,6 +135,7 @@ namespace Pelberia.Ludic.SystemBase
             // Removes the whole subkey tree named strKeyName, not a value. Returns a status text:
             // success, "没有键值" when nothing matched, or the failure text.
             string result = "";
+            RegistryKey software = null;
             try
             {
                 //指定注册表
@@ -147,10 +162,12 @@ namespace Pelberia.Ludic.SystemBase
                         hkml = Registry.CurrentUser;
                         break;
                 }
-                RegistryKey software = hkml.OpenSubKey(keys[1], true);
+                software = hkml.OpenSubKey(keys[1], true);
                 for (int i = 2; i < keys.Length; i++)
                 {
+                    RegistryKey parent = software;
                     software = software.OpenSubKey(keys[i], true);
+                    parent.Close();
                 }
                 //获取子键名
                 String[] subKeys = software.GetSubKeyNames();
@@ -158,9 +175,8 @@ namespace Pelberia.Ludic.SystemBase
                 foreach (string key in subKeys)
                 {                    
 
-                    // The match is exact and case-sensitive, although registry names ignore case,
-                    // so a differently cased name reports no key.
-                    if (key == strKeyName)
+                    // Registry names ignore case, and so does the match.
+                    if (String.Equals(key, strKeyName, StringComparison.OrdinalIgnoreCase))
                     {
                         //删除文件夹
                         software.DeleteSubKeyTree(strKeyName);
@@ -175,6 +191,11 @@ namespace Pelberia.Ludic.SystemBase
             catch (Exception e)
             {
                 result = "删除失败: " + e.ToString();
+            }
+            finally
+            {
+                if (software != null)
+                    software.Close();
             }
             return result;
         }
