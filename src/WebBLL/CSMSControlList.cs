@@ -347,9 +347,6 @@ namespace WebBLL
             {
                 CSMSControlList tmpObj = (CSMSControlList)objs.List[i];
 
-                tmpObj.AddedOrderNo = m_NextAddedOrderNo;
-                m_NextAddedOrderNo++;
-
                 Add(tmpObj);
             }
         }
@@ -360,9 +357,6 @@ namespace WebBLL
             for (int i = 0; i < arrObj.Length; i++)
             {
                 CSMSControlList tmpObj = arrObj[i];
-
-                tmpObj.AddedOrderNo = m_NextAddedOrderNo;
-                m_NextAddedOrderNo++;
 
                 Add(tmpObj);
             }
@@ -415,9 +409,6 @@ namespace WebBLL
             {
                 CSMSControlList tmpObj = (CSMSControlList)objs.List[i];
 
-                tmpObj.AddedOrderNo = m_NextAddedOrderNo;
-                m_NextAddedOrderNo++;
-
                 Add(tmpObj);
             }
         }
@@ -430,9 +421,6 @@ namespace WebBLL
             for (int i = 0; i < arrObj.Length; i++)
             {
                 CSMSControlList tmpObj = arrObj[i];
-
-                tmpObj.AddedOrderNo = m_NextAddedOrderNo;
-                m_NextAddedOrderNo++;
 
                 Add(tmpObj);
             }

@@ -152,6 +152,8 @@ namespace WebBLL
 
             res.AddedOrderNo = this.m_AddedOrderNo;
 
+            res.CallerLanguage = this.m_CallerLanguage;
+
             return res;
         }
 
