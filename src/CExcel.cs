@@ -62,7 +62,7 @@ namespace SystemBase
             response.ContentEncoding = encoding;
 			response.AppendHeader("Content-Disposition" , "attachment;filename=" + FileName + ".xls");  
 
-			response.Charset="UTF-8";
+			response.Charset=encoding.WebName;
 
 			String headTitle = "";
 			String bodyTitle = "";
@@ -82,9 +82,9 @@ namespace SystemBase
 				{
 					for(j = 0 ; j < dt.Columns.Count -1 ; j++ ) 
 					{
-						bodyTitle = bodyTitle + dr[j].ToString().Replace("\t" , "  ").Replace("\r\n" , "  ") + "\t";
+						bodyTitle = bodyTitle + dr[j].ToString().Replace("\t" , "  ").Replace("\r" , " ").Replace("\n" , " ") + "\t";
 					}
-					bodyTitle = bodyTitle + dr[j].ToString().Replace("\t" , "  ").Replace("\r\n" , "  ") + "\n";
+					bodyTitle = bodyTitle + dr[j].ToString().Replace("\t" , "  ").Replace("\r" , " ").Replace("\n" , " ") + "\n";
 					response.Write(bodyTitle);
 					bodyTitle = "";
 				}
@@ -115,7 +115,7 @@ namespace SystemBase
             response.ContentEncoding = encoding;
 			response.AppendHeader("Content-Disposition" , "attachment;filename=" + FileName + ".xls");  
 
-			response.Charset="UTF-8";
+			response.Charset=encoding.WebName;
 			response.ContentType = "application/ms-excel";
 			response.Write(context);
 			response.End(); 

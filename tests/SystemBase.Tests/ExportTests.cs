@@ -26,7 +26,7 @@ namespace SystemBase.Tests
 				CExcel.DataSetToExcel(NewDataSet(), "report");
 				Assert.Equal("Code\t名稱\nA1\ttab  here\nB2\tline  break\n", loHost.Output.ToString());
 				Assert.Equal("application/ms-excel", loHost.Response.ContentType);
-				Assert.Equal("UTF-8", loHost.Response.Charset);
+				Assert.Equal("gb2312", loHost.Response.Charset);
 				Assert.Equal(Encoding.GetEncoding("gb2312"), loHost.Response.ContentEncoding);
 				Assert.Equal("attachment;filename=report.xls", loHost.Response.Headers["Content-Disposition"]);
 			}
