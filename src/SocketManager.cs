@@ -17,27 +17,33 @@ namespace SystemBase
         /// <param name="str">控制信息</param>
         public void SendMSG(string strIP, string strPort, string str)
         {
-            // Each call opens a new TCP connection, writes the decoded bytes once, then closes it.
-            // Bad IP or port text throws before connecting.
+            // Each call opens a new TCP connection, writes the decoded bytes once, then closes it,
+            // also when it fails. Bad IP or port text throws before connecting.
             tcpclient = new System.Net.Sockets.TcpClient();
-            System.Net.IPEndPoint ipe = new System.Net.IPEndPoint(System.Net.IPAddress.Parse(strIP), int.Parse(strPort));
-
             try
             {
-                tcpclient.Connect(ipe);
-            }
-            catch(Exception e)
-            {
-                throw e;
-            }
+                System.Net.IPEndPoint ipe = new System.Net.IPEndPoint(System.Net.IPAddress.Parse(strIP), int.Parse(strPort));
+
+                try
+                {
+                    tcpclient.Connect(ipe);
+                }
+                catch(Exception e)
+                {
+                    throw e;
+                }
            
-            System.Net.Sockets.NetworkStream ns = tcpclient.GetStream();
-            //转为字节传送
-            byte[] stream = HexStringToByteArray(str);
-            if (stream != null) ns.Write(stream, 0, stream.Length);            
-            ns.Flush();
-            ns.Close();
-            tcpclient.Close();
+                System.Net.Sockets.NetworkStream ns = tcpclient.GetStream();
+                //转为字节传送
+                byte[] stream = HexStringToByteArray(str);
+                if (stream != null) ns.Write(stream, 0, stream.Length);            
+                ns.Flush();
+                ns.Close();
+            }
+            finally
+            {
+                tcpclient.Close();
+            }
 
         }
 
