@@ -78,10 +78,10 @@ namespace SystemBase
         //Excel 公用副檔名
         public static string Extension = ".xls";
         /// <summary>
-        /// This static field is shared by every request and thread. It stays set between exports
-        /// until someone clears it.
+        /// Side table of this instance, written above the sheets by its ExportToExcel; each
+        /// export sets it on its own instance.
         /// </summary>
-        public static DataTable AppendTable = null;
+        public DataTable AppendTable = null;
         public CFileManager()
         {
         }
@@ -89,7 +89,7 @@ namespace SystemBase
         /// <summary>
         /// 匯出excel
         /// </summary>
-        public static bool ExportToExcel(Hashtable _hashtable, WorkSheetProperty _sheetproperty)
+        public bool ExportToExcel(Hashtable _hashtable, WorkSheetProperty _sheetproperty)
         {
             try
             {
@@ -119,6 +119,10 @@ namespace SystemBase
                     int InnerRow = 1;
                     for (int ii = 0; ii < AppendTable.Rows.Count; ii++)
                     {
+                        // Each data row starts again at _STARTCOL, on its own rows, and wraps once.
+                        InnerCOL = 1;
+                        InnerRow = 1;
+                        COL = _sheetproperty._STARTCOL;
                         for (int i = 0; i < AppendTable.Columns.Count; i++)
                         {
                             // After half the columns are written, the layout wraps once to a new
@@ -140,10 +144,10 @@ namespace SystemBase
 
                             // The label and the value take two cells. COL is advanced between
                             // them, so each column moves the next pair over by two cells.
-                            ws.Cells[ROW + ii, COL + i] = AppendTable.Columns[i].Caption.ToString() + ":";
+                            ws.Cells[ROW, COL + i] = AppendTable.Columns[i].Caption.ToString() + ":";
                             COL++;
                             InnerCOL++;
-                            ws.Cells[ROW + ii, COL + i] = AppendTable.Rows[ii][i].ToString();
+                            ws.Cells[ROW, COL + i] = AppendTable.Rows[ii][i].ToString();
                         }
                         ROW += 2;
                     }
@@ -156,7 +160,7 @@ namespace SystemBase
                     int titleIndex;
                     DataTable MyDT = (DataTable)_hashtable[key];
                     //設定前幾個秀出內容的資料說明
-                    if (_sheetproperty._FILEDSECOND > 1)
+                    if (_sheetproperty._FILEDSECOND > 0)
                     {
                         foreach (DataRow dr in MyDT.Rows)
                         {
@@ -222,7 +226,7 @@ namespace SystemBase
                     _sheetproperty._ENDROW = ROW;
                 }
                 //匯出電子表格
-                ss.Export(_sheetproperty._FILENAME, SheetExportActionEnum.ssExportActionOpenInExcel, SheetExportFormat.ssExportHTML);
+                ss.Export(_sheetproperty._FILENAME, SheetExportActionEnum.ssExportActionNone, SheetExportFormat.ssExportHTML);
                 return true;
             }
             catch (System.Exception ex)
@@ -466,7 +470,7 @@ namespace SystemBase
             }// try_end
             catch  
             {
-
+                throw;
             }
         }//function_DownLoadtoClient_end
 
