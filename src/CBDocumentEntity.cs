@@ -384,7 +384,7 @@ namespace SystemBase
 					{
 						// Rows are matched by RowID alone, so RowID must be unique in BDocument
 						// for this to touch a single row.
-						lcmd.CommandText = " Update BDocument set ReqNO=@ReqNO,[FileName]=@FileName,FileLength=@FileLength,FileContent=@FileContent, " +
+						lcmd.CommandText = " Update BDocument set ReqNO=@ReqNO,[FileName]=@FileName,FileType=@FileType,FileLength=@FileLength,FileContent=@FileContent, " +
 
 							" ExpandName=@ExpandName,CreateBy=@CreateBy,CreateDt=@CreateDt " +
 

@@ -49,12 +49,14 @@ namespace SystemBase.Tests
 			Assert.Equal(".txt", loWithout.ExpandName);
 
 			loWith.FileName = "new.bin";
+			loWith.FileType = "application/bin";
 			loWith.FileContent = new byte[] { 9, 8 };
 			loWith.FileLength = 2;
 			Assert.True(loWith.Save(null));
 			CBDocument loEdited = new CBDocument();
 			Assert.True(loEdited.LoadWithContent(lsRowID));
 			Assert.Equal("new.bin", loEdited.FileName);
+			Assert.Equal("application/bin", loEdited.FileType);
 			Assert.Equal(new byte[] { 9, 8 }, loEdited.FileContent);
 
 			loEdited.IsDeleted = true;
