@@ -722,13 +722,13 @@ namespace SystemBase
 			try
 			{
 				tempDAL.CmdType = CmdType.StoreProcedure;
-				blnResult = tempDAL.ExecBoolean("BReqOptionSelDel_sp", "'" + "zh-tw" + "'","'" + "DELETE" + "'",CUtility.Quote(psTypeCode), CUtility.Quote(psOptionCode));
 				CBReqOption loEntity = new CBReqOption();
 				if (loEntity.Load(psTypeCode, psOptionCode))
 				{
 					int lnOptionID = loEntity.OptionID;
 					CBReqOptionItem.DeleteDetail(tempDAL, lnOptionID);
 				}
+				blnResult = tempDAL.ExecBoolean("BReqOptionSelDel_sp", "'" + "zh-tw" + "'","'" + "DELETE" + "'",CUtility.Quote(psTypeCode), CUtility.Quote(psOptionCode));
 				if (poDAL == null)
 				{
 					tempDAL.CommitTrans();

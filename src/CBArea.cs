@@ -318,19 +318,18 @@ namespace SystemBase
 			try
 			{
                 locDAL.CmdType = CmdType.StoredProcedure;
-				rvBool = locDAL.ExecBoolean("BAreaSelDel_sp",
-					CUtility.Quote("zh-tw"),
-				           CUtility.Quote("DELETE"),
-				           CUtility.Quote(psAreaCode));
-				// Load opens a separate CDAL, so it does not see the delete made inside this
-				// transaction. Factory rows are deleted only if that separate read still finds the
-				// area.
+				// Load opens a separate CDAL, so it reads the area before this transaction
+				// deletes it.
 				CBArea locBO = new CBArea();
 				if(locBO.Load(psAreaCode))
 				{
 					string locAreaCode = locBO.AreaCode;
 					CBFactory.DeleteDetail(locDAL,locAreaCode);
 				}
+				rvBool = locDAL.ExecBoolean("BAreaSelDel_sp",
+					CUtility.Quote("zh-tw"),
+				           CUtility.Quote("DELETE"),
+				           CUtility.Quote(psAreaCode));
 				// Commits only when this method began the transaction, so a caller's wider
 				// transaction stays open.
 				if (poDAL == null){locDAL.CommitTrans();}
