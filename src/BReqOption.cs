@@ -376,8 +376,9 @@ namespace SystemBase
 				poDAL.CmdType = CmdType.StoreProcedure;
 				nOptionID = poDAL.ExecInt("BReqOptionSelDel_sp","'zh-tw'", "'GET_ID'", CUtility.Quote(psTypeCode), CUtility.Quote(psOptionCode));
 			}
-			catch(Exception)
+			catch(Exception ex)
 			{
+				throw new Exception(ClassName + ".GetOptionID:Error occurred.-->" + ex.Message);
 			}
 			finally 
 			{
