@@ -69,6 +69,7 @@ namespace SystemBase
 			loEntity.IsNewAdded = m_IsNewAdded;
 			loEntity.IsDeleted = m_IsDeleted;
 			loEntity.AddedOrderNo = m_AddedOrderNo;
+			loEntity.CallerLanguage = m_CallerLanguage;
 			
 			return loEntity;
 		}

@@ -120,6 +120,7 @@ namespace SystemBase
             res.IsNewAdded = _isNewAdded;
             res.IsDeleted = _isDeleted;
             res.AddedOrderNo = _addedOrderNo;
+            res.CallerLanguage = _callerLanguage;
             return res;
         }
 

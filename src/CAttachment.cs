@@ -140,8 +140,6 @@ namespace SystemBase
         /// </summary>
         public CAttachmentEntity Copy()
         {
-            // CallerLanguage is not carried over, so the copy keeps whatever the constructor set
-            // for it.
             CAttachmentEntity loTemp = new CAttachmentEntity();
             loTemp.ReqNO = this.m_ReqNO;
             loTemp.OriginalFileName = this.m_OriginalFileName;
@@ -156,6 +154,7 @@ namespace SystemBase
             loTemp.IsNewAdded = this.m_IsNewAdded;
             loTemp.IsDeleted = this.m_IsDeleted;
             loTemp.AddedOrderNo = this.m_AddedOrderNo;
+            loTemp.CallerLanguage = this.m_CallerLanguage;
 
             return loTemp;
         }

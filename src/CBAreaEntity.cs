@@ -107,7 +107,7 @@ namespace SystemBase
 
         /// <summary>
         /// Shallow copy: BFactorys is the same collection instance, so changes to factories through
-        /// the copy also affect the original. CallerLanguage is not copied.
+        /// the copy also affect the original.
         /// </summary>
         public CBAreaEntity Copy()
         {
@@ -123,6 +123,7 @@ namespace SystemBase
             oCBAreaEntity.IsNewAdded = this.IsNewAdded;
             oCBAreaEntity.IsDeleted = this.IsDeleted;
             oCBAreaEntity.AddedOrderNo = this.AddedOrderNo;
+            oCBAreaEntity.CallerLanguage = this.CallerLanguage;
             return oCBAreaEntity;
         }
         

@@ -255,7 +255,7 @@ namespace SystemBase
 			lobjEntity.FileType = m_FileType;
 			lobjEntity.FileLength = m_FileLength;
 			// Only the array reference is copied, so the copy and the original share the same file
-			// bytes. CallerLanguage is not copied.
+			// bytes.
 			lobjEntity.FileContent = m_FileContent;
 			lobjEntity.ExpandName = m_ExpandName;
 			lobjEntity.CreateBy = m_CreateBy;
@@ -264,6 +264,7 @@ namespace SystemBase
 			lobjEntity.IsNewAdded = m_IsNewAdded;
 			lobjEntity.IsDeleted = m_IsDeleted;
 			lobjEntity.AddedOrderNo = m_AddedOrderNo;
+			lobjEntity.CallerLanguage = m_CallerLanguage;
 			return lobjEntity;
 		}
 

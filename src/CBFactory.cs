@@ -118,6 +118,7 @@ namespace SystemBase
 			moTmpObj.IsNewAdded=this.m_IsNewAdded;
 			moTmpObj.IsDeleted=this.m_IsDeleted;
 			moTmpObj.AddedOrderNo=this.m_AddedOrderNo;
+			moTmpObj.CallerLanguage=this.m_CallerLanguage;
 			return moTmpObj;
 		}
 

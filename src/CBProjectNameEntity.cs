@@ -151,9 +151,6 @@ namespace SystemBase
             this.SetDefaultValue();
         }
 
-        /// <summary>
-        /// CallerLanguage is not carried into the copy.
-        /// </summary>
         public CBProjectNameEntity Copy()
         {
             CBProjectNameEntity oCBProjectNameEntity = new CBProjectNameEntity();
@@ -175,6 +172,7 @@ namespace SystemBase
             oCBProjectNameEntity.IsNewAdded = this.IsNewAdded;
             oCBProjectNameEntity.IsDeleted = this.IsDeleted;
             oCBProjectNameEntity.AddedOrderNo = this.AddedOrderNo;
+            oCBProjectNameEntity.CallerLanguage = this.CallerLanguage;
             return oCBProjectNameEntity;
         }
         

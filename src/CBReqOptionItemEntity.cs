@@ -124,6 +124,7 @@ namespace SystemBase
 			pObj.IsNewAdded = m_IsNewAdded;
 			pObj.IsDeleted = m_IsDeleted;
 			pObj.AddedOrderNo = m_AddedOrderNo;
+			pObj.CallerLanguage = m_CallerLanguage;
 			return pObj;
 		}
 	

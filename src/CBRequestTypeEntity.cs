@@ -286,6 +286,7 @@ namespace SystemBase
 			lobjEntity.IsDeleted = m_IsDeleted;
 			lobjEntity.AddedOrderNo = m_AddedOrderNo;
 			lobjEntity.Enabled = m_Enabled;
+			lobjEntity.CallerLanguage = m_CallerLanguage;
 			return lobjEntity;
 		}
 

@@ -34,6 +34,7 @@ namespace SystemBase
 			oObj.IsNewAdded = m_IsNewAdded;
 			oObj.IsDeleted = m_IsDeleted;
 			oObj.AddedOrderNo = m_AddedOrderNo;
+			oObj.CallerLanguage = m_CallerLanguage;
 			return oObj;
 		}
 

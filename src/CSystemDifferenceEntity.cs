@@ -34,6 +34,7 @@ namespace SystemBase
             loNewEntity.IsNewAdded = m_IsNewAdded;
             loNewEntity.IsDeleted = m_IsDeleted;
             loNewEntity.AddedOrderNo = m_AddedOrderNo;
+            loNewEntity.CallerLanguage = m_CallerLanguage;
 	
             return loNewEntity;
         }
