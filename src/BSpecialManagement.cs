@@ -390,8 +390,6 @@ namespace SystemBase
             for (int i = 0; i < objs.Count; i++)
             {
                 BSpecialManagement mObj = (BSpecialManagement)objs.List[i];
-                mObj.AddedOrderNo = _nextAddedOrderNo;
-                _nextAddedOrderNo++;
                 this.Add(mObj);
             }
         }
@@ -400,8 +398,6 @@ namespace SystemBase
             for (int i = 0; i < arrObj.Length; i++)
             {
                 BSpecialManagement mObj = arrObj[i];
-                mObj.AddedOrderNo = _nextAddedOrderNo;
-                _nextAddedOrderNo++;
                 this.Add(mObj);
             }
         }
@@ -434,8 +430,6 @@ namespace SystemBase
             for (int i = 0; i < objs.Count; i++)
             {
                 BSpecialManagement mObj = (BSpecialManagement)objs.List[i];
-                mObj.AddedOrderNo = _nextAddedOrderNo;
-                _nextAddedOrderNo++;
                 this.Add(mObj);
             }
         }
@@ -444,8 +438,6 @@ namespace SystemBase
             for (int i = 0; i < arrObj.Length; i++)
             {
                 BSpecialManagement mObj = arrObj[i];
-                mObj.AddedOrderNo = _nextAddedOrderNo;
-                _nextAddedOrderNo++;
                 this.Add(mObj);
             }
         }

@@ -711,10 +711,6 @@ namespace SystemBase
             for (int i = 0; i < objs.Count; i++)
             {
                 CAttachment obj = (CAttachment)objs.List[i];
-                // The number set here is overwritten again by Add. With three items, the stored
-                // numbers end up as 2, 4, 6 and NextAddedOrder as 7.
-                obj.AddedOrderNo = m_NextAddedOrderNo;
-                m_NextAddedOrderNo++;
                 this.Add(obj);
             }
         }
@@ -723,8 +719,6 @@ namespace SystemBase
             for (int i = 0; i < arrObj.Length; i++)
             {
                 CAttachment obj = (CAttachment)arrObj[i];
-                obj.AddedOrderNo = m_NextAddedOrderNo;
-                m_NextAddedOrderNo++;
                 this.Add(obj);
             }
         }
@@ -757,10 +751,6 @@ namespace SystemBase
             for (int i = 0; i < objs.Count; i++)
             {
                 CAttachment obj = (CAttachment)objs.List[i];
-                // As in the copy constructor, Add assigns again, so each item uses up two order
-                // numbers.
-                obj.AddedOrderNo = m_NextAddedOrderNo;
-                m_NextAddedOrderNo++;
                 this.Add(obj);
             }
         }
@@ -769,8 +759,6 @@ namespace SystemBase
             for (int i = 0; i < arrObj.Length; i++)
             {
                 CAttachment obj = (CAttachment)arrObj[i];
-                obj.AddedOrderNo = m_NextAddedOrderNo;
-                m_NextAddedOrderNo++;
                 this.Add(obj);
             }
         }

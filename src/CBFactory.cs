@@ -651,8 +651,6 @@ namespace SystemBase
 			for(int i=0;i<objs.Count;i++)
 			{
 				CBFactory moObj=(CBFactory)objs.List[i];
-				moObj.AddedOrderNo=this.m_NextAddedOrderNo;
-				m_NextAddedOrderNo++;
 				this.Add(moObj);
 			}
 		}
@@ -662,8 +660,6 @@ namespace SystemBase
 			for(int i=0;i<arrObj.Length;i++)
 			{
 				CBFactory moObj=arrObj[i];
-				moObj.AddedOrderNo=this.m_NextAddedOrderNo;
-				m_NextAddedOrderNo++;
 				this.Add(moObj);
 			}
 		}
@@ -686,8 +682,6 @@ namespace SystemBase
 			for(int i=0;i<objs.Count;i++)
 			{
 				CBFactory moObj=(CBFactory)objs.List[i];
-				moObj.AddedOrderNo=this.m_NextAddedOrderNo;
-				m_NextAddedOrderNo++;
 				this.Add(moObj);
 			}
 		}
@@ -697,8 +691,6 @@ namespace SystemBase
 			for(int i=0;i<arrObj.Length;i++)
 			{
 				CBFactory moObj=arrObj[i];
-				moObj.AddedOrderNo=this.m_NextAddedOrderNo;
-				m_NextAddedOrderNo++;
 				this.Add(moObj);
 			}
 		}

@@ -491,8 +491,6 @@ namespace SystemBase
 			for (int i = 0; i < objs.Count; i++)
 			{
 				CBProjectName obj = (CBProjectName) objs.List[i];
-				obj.AddedOrderNo = m_NextAddedOrderNo;
-				m_NextAddedOrderNo += 1;
 				this.Add(obj);
 			}
 		}
@@ -506,8 +504,6 @@ namespace SystemBase
 			for (int i = 0; i < arrObj.Length; i++)
 			{
 				CBProjectName obj = arrObj[i];
-				obj.AddedOrderNo = m_NextAddedOrderNo;
-				m_NextAddedOrderNo += 1;
 				this.Add(obj);
 			}
 		}
@@ -560,8 +556,6 @@ namespace SystemBase
 			for (int i = 0; i < objs.Count; i++)
 			{
 				CBProjectName obj = (CBProjectName) objs.List[i];
-				obj.AddedOrderNo = m_NextAddedOrderNo;
-				m_NextAddedOrderNo += 1;
 				this.Add(obj);
 			}
 		}
@@ -575,8 +569,6 @@ namespace SystemBase
 			for (int i = 0; i < arrObj.Length; i++)
 			{
 				CBProjectName obj = arrObj[i];
-				obj.AddedOrderNo = m_NextAddedOrderNo;
-				m_NextAddedOrderNo += 1;
 				Add(obj);
 			}
 		}

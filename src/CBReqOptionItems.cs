@@ -19,8 +19,6 @@ namespace SystemBase
 		public CBReqOptionItems(CBReqOptionItems objs)
 		{	for(int i=0;i<objs.Count;i++)
 			{	CBReqOptionItem obj = (CBReqOptionItem) objs.List[i];
-				obj.AddedOrderNo = this.m_NextAddedOrderNo;
-				this.m_NextAddedOrderNo++;
 				this.Add(obj);
 			}
 		}
@@ -28,8 +26,6 @@ namespace SystemBase
 		public CBReqOptionItems(CBReqOptionItem[] arrObj)
 		{	for(int i=0;i<arrObj.Length;i++)
 			{	CBReqOptionItem obj = arrObj[i];
-				obj.AddedOrderNo = this.m_NextAddedOrderNo;
-				this.m_NextAddedOrderNo++;
 				this.Add(obj);
 			}
 		}
@@ -62,8 +58,6 @@ namespace SystemBase
 		public void AddRange(CBReqOptionItems objs)
 		{	for(int i=0;i<objs.Count;i++)
 			{	CBReqOptionItem obj = (CBReqOptionItem) objs.List[i];
-				obj.AddedOrderNo = this.m_NextAddedOrderNo;
-				this.m_NextAddedOrderNo++;
 				this.Add(obj);
 			}
 		}
@@ -71,8 +65,6 @@ namespace SystemBase
 		public void AddRange(CBReqOptionItem[] arrObj)
 		{	for(int i=0;i<arrObj.Length;i++)
 			{	CBReqOptionItem obj = arrObj[i];
-				obj.AddedOrderNo = this.m_NextAddedOrderNo;
-				this.m_NextAddedOrderNo++;
 				this.Add(obj);
 			}
 		}

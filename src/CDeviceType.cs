@@ -286,8 +286,6 @@ namespace SystemBase
             for(int i=0;i<objs.Count; i++)
             {
                 CDeviceType obj = (CDeviceType)(objs.List[i]);
-                obj.AddedOrderNo = m_NextAddedOrderNo;
-                m_NextAddedOrderNo++;
                 Add(obj);
             }
         }
@@ -297,8 +295,6 @@ namespace SystemBase
             for(int i=0;i < arrObj.Length; i++)
             {
                 CDeviceType obj = arrObj[i];
-                obj.AddedOrderNo = m_NextAddedOrderNo;
-                m_NextAddedOrderNo++;
                 Add(obj);
             }
         }
@@ -330,8 +326,6 @@ namespace SystemBase
             for(int i=0;i<objs.Count; i++)
             {
                 CDeviceType obj = (CDeviceType)(objs.List[i]);
-                obj.AddedOrderNo = m_NextAddedOrderNo;
-                m_NextAddedOrderNo++;
                 Add(obj);
             }
         }
@@ -341,8 +335,6 @@ namespace SystemBase
             for(int i=0;i < arrObj.Length; i++)
             {
                 CDeviceType obj = arrObj[i];
-                obj.AddedOrderNo = m_NextAddedOrderNo;
-                m_NextAddedOrderNo++;
                 Add(obj);
             }
         }

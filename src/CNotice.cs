@@ -268,8 +268,6 @@ namespace SystemBase
             for(int i=0;i<objs.Count; i++)
             {
                 CNotice obj = (CNotice)(objs.List[i]);
-                obj.AddedOrderNo = m_NextAddedOrderNo;
-                m_NextAddedOrderNo++;
                 Add(obj);
             }
         }
@@ -279,8 +277,6 @@ namespace SystemBase
             for(int i=0;i < arrObj.Length; i++)
             {
                 CNotice obj = arrObj[i];
-                obj.AddedOrderNo = m_NextAddedOrderNo;
-                m_NextAddedOrderNo++;
                 Add(obj);
             }
         }
@@ -312,8 +308,6 @@ namespace SystemBase
             for(int i=0;i<objs.Count; i++)
             {
                 CNotice obj = (CNotice)(objs.List[i]);
-                obj.AddedOrderNo = m_NextAddedOrderNo;
-                m_NextAddedOrderNo++;
                 Add(obj);
             }
         }
@@ -323,8 +317,6 @@ namespace SystemBase
             for(int i=0;i < arrObj.Length; i++)
             {
                 CNotice obj = arrObj[i];
-                obj.AddedOrderNo = m_NextAddedOrderNo;
-                m_NextAddedOrderNo++;
                 Add(obj);
             }
         }

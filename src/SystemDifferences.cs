@@ -26,9 +26,6 @@ namespace SystemBase
             {
 	            loUnt = (CSystemDifference) objs.List[i];
 	            
-	            loUnt.AddedOrderNo = m_NextAddedOrderNo;
-	            m_NextAddedOrderNo ++;
-
 				Add(loUnt);
             }
         }
@@ -41,9 +38,6 @@ namespace SystemBase
             {
 	            loUnt = arrObj[i];
 	            
-	            loUnt.AddedOrderNo = m_NextAddedOrderNo;
-	            m_NextAddedOrderNo ++;
-
 				Add(loUnt);
             }
         }
@@ -82,9 +76,6 @@ namespace SystemBase
             {
 	            loUnt = (CSystemDifference) objs.List[i];
 	            
-	            loUnt.AddedOrderNo = m_NextAddedOrderNo;
-	            m_NextAddedOrderNo ++;
-
 				Add(loUnt);
             }
         }
@@ -97,9 +88,6 @@ namespace SystemBase
             {
 	            loUnt = arrObj[i];
 	            
-	            loUnt.AddedOrderNo = m_NextAddedOrderNo;
-	            m_NextAddedOrderNo ++;
-
 				Add(loUnt);
             }
         }
