@@ -562,13 +562,15 @@ namespace SystemBase
 			{
 				throw new Exception(ClassName+".DeleteDetail:"+exp.Message);
 			}
-
-			#region Close Database
-			if(poDAL==null)
+			finally
 			{
-				moDAL.CloseConn();
+				#region Close Database
+				if(poDAL==null)
+				{
+					moDAL.CloseConn();
+				}
+				#endregion
 			}
-			#endregion
 
 			return blnRet;			
 		}

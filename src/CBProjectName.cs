@@ -412,9 +412,12 @@ namespace SystemBase
 			{
 				throw new Exception(ClassName + ".DeleteDetail:" + err.Message);
 			}
-			if (poDAL == null)
+			finally
 			{
-				oDal.CloseConn();
+				if (poDAL == null)
+				{
+					oDal.CloseConn();
+				}
 			}
 			return nReturn;
 		}

@@ -395,8 +395,10 @@ namespace SystemBase
 			catch(Exception ex) 
 			{	throw new Exception(ClassName + ".DeleteDetail:"+ex.Message);
 			}
-			if(poDAL==null)
-			{	oDAL.CloseConn();
+			finally
+			{	if(poDAL==null)
+				{	oDAL.CloseConn();
+				}
 			}
 			return bRtn;
 	

@@ -426,10 +426,12 @@ namespace SystemBase
                     ClassName + ".DeleteDetail:" +
                     exp.Message);
             }
-            // The close is not in a finally, so on an exception a DAL created here stays open.
-            if (poDAL == null)
+            finally
             {
-                loDAL.CloseConn();
+                if (poDAL == null)
+                {
+                    loDAL.CloseConn();
+                }
             }
             return lbReturn;
         }
