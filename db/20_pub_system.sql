@@ -254,12 +254,7 @@ BEGIN
 		DELETE FROM PubConfigValue WHERE ConfigCode = p3;
 		SELECT ROW_COUNT() > 0;
 	ELSEIF pAction = 'DELETE' THEN
-		-- CPubConfigValue.Delete passes a RowGuid, CPubConfigValue.Save a ConfigCode.
-		IF EXISTS(SELECT 1 FROM PubConfigValue WHERE RowGuid = p3) THEN
-			DELETE FROM PubConfigValue WHERE RowGuid = p3;
-		ELSE
-			DELETE FROM PubConfigValue WHERE ConfigCode = p3;
-		END IF;
+		DELETE FROM PubConfigValue WHERE RowGuid = p3;
 		SELECT ROW_COUNT() > 0;
 	END IF;
 END //

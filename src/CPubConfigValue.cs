@@ -623,7 +623,7 @@ namespace SystemBase
 					objDAL.ExecNonQuery("PubConfigValueSelDel_sp"
 						, "'zh-tw'" //PLanguage
 						, "'DELETE'" //PType
-						, CUtility.Quote(m_ConfigCode)); //PCode
+						, CUtility.Quote(m_RowGuid)); //PRowGuid
 				}
 				else
 				{

@@ -49,7 +49,7 @@ namespace SystemBase.Tests
 			Assert.True(loByCode.Save(null));
 			Assert.Equal("other:9001", CPubConfigValue.GetConfigValue(lsCode));
 
-			// Save sends DELETE with the ConfigCode.
+			// Save of a loaded row marked deleted sends DELETE with its RowGuid.
 			loByCode.IsDeleted = true;
 			Assert.True(loByCode.Save(null));
 			Assert.False(CPubConfigValue.ExistsConfig(lsCode));
@@ -77,6 +77,14 @@ namespace SystemBase.Tests
 			loValues = CPubConfigValue.LoadMultiple(lsCode);
 			Assert.Single(loValues);
 			Assert.Equal("c", loValues[0].ConfigValue);
+
+			// So does Save of a loaded row marked deleted: the code's other row stays.
+			SaveValue(lsCode, "MULTIPLE", 4, "d");
+			loValues[0].IsDeleted = true;
+			Assert.True(loValues[0].Save(null));
+			loValues = CPubConfigValue.LoadMultiple(lsCode);
+			Assert.Single(loValues);
+			Assert.Equal("d", loValues[0].ConfigValue);
 
 			Assert.True(CPubConfigValue.DeleteConfig(lsCode, null));
 			Assert.False(CPubConfigValue.ExistsConfig(lsCode));
