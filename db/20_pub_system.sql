@@ -265,8 +265,6 @@ CREATE PROCEDURE PubConfigValueNewEdt_sp(pLanguage VARCHAR(10), pAction VARCHAR(
 	pConfigText VARCHAR(1000), pConfigDesc VARCHAR(500), pRowGuid VARCHAR(36),
 	pNewConfigCode VARCHAR(50))
 BEGIN
-	-- A new CPubConfigValue's default Type is 'SINGLE' with the quotes inside the value.
-	SET pType = TRIM(BOTH '''' FROM pType);
 	IF pAction = 'NEW' THEN
 		INSERT INTO PubConfigValue (RowGuid, ConfigCode, SeqNo, Type, ConfigValue, ConfigText, ConfigDesc)
 		VALUES (IFNULL(NULLIF(pRowGuid, ''), CAST(UUID() AS CHAR)), pConfigCode, IFNULL(pSeqNo, 0), pType,

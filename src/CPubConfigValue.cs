@@ -729,7 +729,7 @@ namespace SystemBase
 			m_IsNewAdded = true;
 			m_IsDeleted = false;
 			m_ConfigCode = "";
-			m_Type = "'SINGLE'";
+			m_Type = "SINGLE";
 			m_ConfigValue = "";
 			m_ConfigValue = "";
 			m_ConfigValue = "";

@@ -25,7 +25,7 @@ namespace SystemBase.Tests
 		public void SingleValueIsSavedReadEditedAndDeletedByCode()
 		{
 			string lsCode = OrgData.NewKey("CFG");
-			// Type is left at its default, which holds 'SINGLE' with the quotes inside.
+			// Type is left at its default, SINGLE.
 			SaveValue(lsCode, null, 0, "host:9000");
 
 			Assert.Equal("host:9000", CPubConfigValue.GetConfigValue(lsCode));
