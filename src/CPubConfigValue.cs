@@ -433,12 +433,18 @@ namespace SystemBase
 		{
 			string result;
 			CDAL objDAL = new CDAL();
-			objDAL.CmdType = CmdType.Text_T;
-			result = objDAL.ExecString("pubConfigValueSelDel_sp"
-				, "'zh-tw'" //PLanguage
-				, "'GET_SINGLE_VALUE'" //PType
-				, CUtility.Quote(psConfigCode) ); //PConfigCode
-			objDAL.CloseConn();
+			try
+			{
+				objDAL.CmdType = CmdType.Text_T;
+				result = objDAL.ExecString("pubConfigValueSelDel_sp"
+					, "'zh-tw'" //PLanguage
+					, "'GET_SINGLE_VALUE'" //PType
+					, CUtility.Quote(psConfigCode) ); //PConfigCode
+			}
+			finally
+			{
+				objDAL.CloseConn();
+			}
 			return result;
 		}
 
