@@ -154,6 +154,7 @@ namespace SystemBase
 			obj.IsNewAdded = this.m_IsNewAdded;
 			obj.IsDeleted = this.m_IsDeleted;
 			obj.AddedOrderNo = this.m_AddedOrderNo;
+			obj.CallerLanguage = this.m_CallerLanguage;
 			return obj;
 		}
 		/// <summary>
