@@ -136,6 +136,7 @@ namespace SystemBase
 			loObj.IsNewAdded = m_IsNewAdded;
 			loObj.IsDeleted = m_IsDeleted;
 			loObj.AddedOrderNo = m_AddedOrderNo;
+			loObj.CallerLanguage = m_CallerLanguage;
 			return loObj;
 		}
 		
