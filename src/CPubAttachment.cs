@@ -763,10 +763,14 @@ namespace SystemBase
 					obj.Save(loDAL);
 				}
 			}
-			catch
+			catch(Exception e)
 			{
+				throw new Exception(ClassName + ".UploadFiles:" + e.Message);
 			}
-			loDAL.CloseConn();
+			finally
+			{
+				loDAL.CloseConn();
+			}
 		}
 
 		private void SetDefaultValue()
