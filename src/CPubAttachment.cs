@@ -680,7 +680,14 @@ namespace SystemBase
 					response.End();
 				}
 			}
-			catch{}
+			catch(System.Threading.ThreadAbortException)
+			{
+				//response.End() 結束請求時拋出, 不是錯誤
+			}
+			catch(Exception e)
+			{
+				throw new Exception(ClassName + ".DownloadToClient:" + e.Message);
+			}
 		}
 
 		public static void DeletePhysicalFile(string path, string uniqueFileName)
