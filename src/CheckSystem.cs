@@ -47,12 +47,6 @@ namespace SystemBase
         [DllImport("kernel32", EntryPoint = "GlobalMemoryStatusEx")]
         public static extern void GlobalMemoryStatus(ref MEMORY_INFO meminfo);
 
-        /// <summary>
-        /// One static buffer reused by every call, so concurrent callers overwrite each other's
-        /// readings.
-        /// </summary>
-        private static MEMORY_INFO MemInfo = new MEMORY_INFO();
-
         #region 查詢服務狀態
         /// <summary>
         ///  查詢服務狀態
@@ -314,6 +308,7 @@ namespace SystemBase
         {
             try
             {
+                MEMORY_INFO MemInfo = new MEMORY_INFO();
                 MemInfo.dwLength = (uint)Marshal.SizeOf(typeof(MEMORY_INFO));
                 GlobalMemoryStatus(ref  MemInfo);
                 // Integer arithmetic on ulong: the difference is truncated to whole MB before the
