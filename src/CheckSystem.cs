@@ -65,23 +65,21 @@ namespace SystemBase
                 int index = 0;
                 for (int i = 0; i < services.Length; i++)
                 {
-                    // A service in any state other than Stopped, Running or Paused leaves index at
-                    // 0 and reports "无该服务" even though the name matched.
+                    // A matched service in a state other than Stopped, Running or Paused, such as a
+                    // pending one, returns an empty string.
                     if (services[i].DisplayName == WinSName)
                     {
+                        index++;
                         if (winService.Status.Equals(ServiceControllerStatus.Stopped))
                         {
-                            index++;
                             strResult = "停止";
                         }
                         else if (winService.Status.Equals(ServiceControllerStatus.Running))
                         {
-                            index++;
                             strResult = "运行";
                         }
                         else if (winService.Status.Equals(ServiceControllerStatus.Paused))
                         {
-                            index++;
                             strResult = "暂停";
                         }
                     }
