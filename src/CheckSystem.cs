@@ -153,9 +153,7 @@ namespace SystemBase
         {
             try
             {
-                // Fixed room for 10 disks; an 11th one throws and the catch turns the whole result
-                // into an empty string.
-                string[] strHardDrive = new string[10];
+                System.Collections.Generic.List<string> strHardDrive = new System.Collections.Generic.List<string>();
                 int index = 0;
                 // Only disks with more than 10000 bytes free are listed, so full or empty-media
                 // drives are left out.
@@ -166,12 +164,10 @@ namespace SystemBase
                     // Bytes to GB, rounded to 2 places: 53687091200 bytes / 1024^3 = 50.00.
                     decimal freeSpace = decimal.Round(decimal.Parse(disk["FreeSpace"].ToString())/1024/1024/1024,2);
                     decimal totalSize = decimal.Round(decimal.Parse(disk["Size"].ToString())/1024/1024/1024,2);
-                    strHardDrive[index] ="磁盘名称："+ disk["Name"] + "  可用空间： " + freeSpace.ToString() + "G;<br> ";
+                    strHardDrive.Add("磁盘名称："+ disk["Name"] + "  可用空间： " + freeSpace.ToString() + "G;<br> ");
                     index++;
                 }
                 string result = string.Empty;
-                // Unused slots are null, and concatenating null adds nothing, so only the filled
-                // entries appear.
                 foreach (string str in strHardDrive)
                 {
                     result += str;
