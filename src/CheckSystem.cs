@@ -273,14 +273,16 @@ namespace SystemBase
                 ManagementPath loPath = new ManagementPath(strPath + ":Win32_Processor");
                 ManagementClass loClass = new ManagementClass(loScope, loPath, null);
                 ManagementObjectCollection loColl = loClass.GetInstances();
+                int lnLoad = 0, lnCount = 0;
                 foreach (ManagementObject loObj in loColl)
                 {
-                    // Each processor overwrites the value, so on a multi-socket host only the last
-                    // processor's LoadPercentage is returned. A null value throws and gives an
-                    // empty string.
-                    strReturn = loObj.Properties["LoadPercentage"].Value.ToString();
+                    // Every processor's LoadPercentage counts: the host's load is their average,
+                    // rounded to a whole percent. A null value throws and gives an empty string.
+                    lnLoad += int.Parse(loObj.Properties["LoadPercentage"].Value.ToString());
+                    lnCount++;
                 }
                 // With no processor instances the result is just "%".
+                if (lnCount > 0) strReturn = decimal.Round((decimal)lnLoad / lnCount, 0).ToString();
                 strReturn = strReturn + "%";
                 return strReturn;
             }
