@@ -206,8 +206,8 @@ BEGIN
 		SELECT EXISTS(SELECT 1 FROM PubBUDepartment WHERE BUID = p3 AND DEPTNO = p4);
 	ELSEIF pAction = 'ONE' THEN SELECT * FROM PubBUDepartment WHERE BUID = p3 AND DEPTNO = p4;
 	ELSEIF pAction = 'DELETE' THEN
-		-- Both callers delete a BU's departments; p4 is LUpBy or NULL.
-		DELETE FROM PubBUDepartment WHERE BUID = p3;
+		-- p4 is the DEPTNO of one department, or NULL for all the BU's departments.
+		DELETE FROM PubBUDepartment WHERE BUID = p3 AND (p4 IS NULL OR DEPTNO = p4);
 		SELECT ROW_COUNT() > 0;
 	END IF;
 END //

@@ -236,7 +236,7 @@ namespace SystemBase{
 			{
 				if (lsActionType == "DELETE") {
 					dal.CmdType = CmdType.StoreProcedure;
-					dal.ExecNonQuery("PubBUDepartmentSelDel_sp", "'zh-tw'", "'DELETE'", CUtility.Quote(m_BUID));
+					dal.ExecNonQuery("PubBUDepartmentSelDel_sp", "'zh-tw'", "'DELETE'", CUtility.Quote(m_BUID), CUtility.Quote(m_DEPTNO));
 				}
 				else {					            
 					dal.CmdType = CmdType.StoreProcedure;
@@ -271,7 +271,7 @@ namespace SystemBase{
 			{
 				dal = new CDAL();
 				dal.CmdType = CmdType.StoreProcedure;
-                dal.ExecNonQuery("PubBUDepartmentSelDel_sp", "'zh-tw'", "'DELETE'", CUtility.Quote(psBUID), CUtility.Quote(psLUpBy));
+                dal.ExecNonQuery("PubBUDepartmentSelDel_sp", "'zh-tw'", "'DELETE'", CUtility.Quote(psBUID));
 			}
 			catch (Exception e)
 			{				

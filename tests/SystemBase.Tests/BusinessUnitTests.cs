@@ -82,9 +82,17 @@ namespace SystemBase.Tests
 			Assert.Equal(lsBUID, loDept.PubBU.BUID);
 			Assert.Equal(2, CPubBUDepartment.LoadBySql("select * from PubBUDepartment where BUID='" + lsBUID + "'").Count);
 
+			// Saving a loaded department marked deleted deletes that department only.
+			AddDepartment(lsBUID, "DC");
+			loDept.IsDeleted = true;
+			Assert.True(loDept.Save(null));
+			Assert.False(CPubBUDepartment.Exists(lsBUID, "DB"));
+			Assert.True(CPubBUDepartment.Exists(lsBUID, "DA"));
+
+			// Delete takes the BU's remaining departments.
 			Assert.True(CPubBUDepartment.Delete("tester", lsBUID));
 			Assert.False(CPubBUDepartment.Exists(lsBUID, "DA"));
-			Assert.False(CPubBUDepartment.Exists(lsBUID, "DB"));
+			Assert.False(CPubBUDepartment.Exists(lsBUID, "DC"));
 		}
 
 		[Fact]
