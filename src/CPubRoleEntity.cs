@@ -195,12 +195,9 @@ namespace SystemBase
                 else strAction = "EDIT";
             }
             //Check emtpy value
-            if (strAction != "NEW")
+            if (m_Name.Length == 0)
             {
-                if (m_Name.Length == 0)
-                {
-                    throw new Exception(ClassName + ".Save:Name can not be empty.");
-                }
+                throw new Exception(ClassName + ".Save:Name can not be empty.");
             }
 
             if (poDAL == null)

@@ -526,7 +526,7 @@ namespace SystemBase{
 			}
 			finally
 			{
-				//Do nothing
+				if (dal != null) dal.CloseConn();
 			}
 				
 			return bDeleted;

@@ -1,5 +1,7 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
+using PelbeRiaDal;
 using Xunit;
 
 namespace SystemBase.Tests
@@ -33,6 +35,22 @@ namespace SystemBase.Tests
 			return loRole;
 		}
 
+		/// <summary>The database sessions open once the idle pooled connections are closed.</summary>
+		private static int OpenSessions()
+		{
+			SqlConnection.ClearAllPools();
+			CDAL loDAL = new CDAL();
+			try
+			{
+				loDAL.CmdType = CmdType.Sql;
+				return loDAL.ExecInt("select count(*) from information_schema.processlist");
+			}
+			finally
+			{
+				loDAL.CloseConn();
+			}
+		}
+
 		[Fact]
 		public void RoleWithUsersIsSavedAndFound()
 		{
@@ -59,6 +77,12 @@ namespace SystemBase.Tests
 			DataSet loUsers = CPubRoleUser.LoadRoleUsers(loRole.RoleID);
 			Assert.Equal(2, loUsers.Tables[0].Rows.Count);
 			Assert.Equal("員工", loUsers.Tables[0].Select("UserID='" + lsUser + "'")[0]["EmpName"]);
+
+			// A new role without a name is refused.
+			CPubRole loNameless = new CPubRole();
+			loNameless.RoleID = Guid.NewGuid().ToString();
+			Assert.Throws<Exception>(() => loNameless.Save(null));
+			Assert.False(CPubRole.Exists_Guid(loNameless.RoleID));
 		}
 
 		[Fact]
@@ -102,6 +126,13 @@ namespace SystemBase.Tests
 			Assert.True(CPubRoleUser.Exists(loKept.RowGuid));
 			Assert.True(CPubRoleUser.Delete_Guid(null, loKept.RowGuid));
 			Assert.False(CPubRoleUser.Exists(loSaved.RoleID, lsKeep));
+
+			// Delete with an SQL text closes the connection it opened.
+			Assert.True(NewRoleUser(loSaved.RoleID, lsKeep).Save(null));
+			int lnSessions = OpenSessions();
+			Assert.True(CPubRoleUser.Delete("delete from PubRoleUser where RoleID='" + loSaved.RoleID + "'"));
+			Assert.False(CPubRoleUser.Exists(loSaved.RoleID, lsKeep));
+			Assert.Equal(lnSessions, OpenSessions());
 
 			// The role's Save deletes by the role's Name, with its users.
 			string lsUser = OrgData.NewKey("U");
