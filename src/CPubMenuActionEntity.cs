@@ -592,6 +592,10 @@ namespace SystemBase
 						,CUtility.Quote(psFunctionCode)
 						,CUtility.Quote(psActionCode)
 						);
+				if(poDAL==null)
+				{
+					loDAL.CommitTrans();
+				}
 			}
 			catch(Exception e)
 			{

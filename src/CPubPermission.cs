@@ -326,6 +326,10 @@ namespace SystemBase
 										"'zh-tw'",
 										"'DELETE_BY_GUID'",
 										CUtility.Quote(psRowID));
+				if(poDAL == null)
+				{
+					oDAL.CommitTrans();
+				}
 			}
 			catch(Exception ex)
 			{
@@ -369,6 +373,10 @@ namespace SystemBase
 										    CUtility.Quote(psUserID),
 										    CUtility.Quote(psFunctionCode), 
 										    CUtility.Quote(psActionCode));
+				if(poDAL == null)
+				{
+					oDAL.CommitTrans();
+				}
 			}
 			catch(Exception ex)
 			{

@@ -131,7 +131,7 @@ namespace SystemBase.Tests
 			Assert.False(CPubMenuAction.Exists(lsCode, "A1"));
 			Assert.True(CPubMenuAction.Exists(lsCode, "A2"));
 
-			// Delete begins a transaction and never commits it: closing the connection does.
+			// Delete commits the transaction it begins.
 			Assert.True(CPubMenuAction.Delete(null, lsCode, "A2"));
 			Assert.False(CPubMenuAction.Exists(lsCode, "A2"));
 

@@ -76,8 +76,7 @@ namespace SystemBase.Tests
 			Assert.True(loLoaded.Load(loB.RowID));
 			Assert.Equal("B", loLoaded.ActionCode);
 
-			// Both Delete(CDAL, ...) overloads begin a transaction and never commit it:
-			// closing the connection does.
+			// Both Delete(CDAL, ...) overloads commit the transaction they begin.
 			Assert.True(CPubPermission.Delete(null, "USER", lsUser, lsFunc, "A"));
 			Assert.False(CPubPermission.Exists(loA.RowID));
 			Assert.True(CPubPermission.Delete(null, loB.RowID));
