@@ -929,12 +929,6 @@ namespace SystemBase
 			try
 			{
 			
-				idalCurr.CmdType = CmdType.StoreProcedure;
-				bRtn = idalCurr.ExecBoolean("PubMenuSelDel_sp"
-					, "'zh-tw'"
-					, "'DELETE'"
-					, CUtility.Quote(psFunctionCode));
-
 				CPubMenu objMenu = new CPubMenu();
 				if(objMenu.Load(psFunctionCode))
 				{
@@ -942,6 +936,12 @@ namespace SystemBase
 
 					CPubMenuAction.DeleteDetail(idalCurr,strSuperFuncCode);
 				}
+
+				idalCurr.CmdType = CmdType.StoreProcedure;
+				bRtn = idalCurr.ExecBoolean("PubMenuSelDel_sp"
+					, "'zh-tw'"
+					, "'DELETE'"
+					, CUtility.Quote(psFunctionCode));
 
 				if(poDAL == null)
 				{

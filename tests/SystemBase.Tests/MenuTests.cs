@@ -142,7 +142,7 @@ namespace SystemBase.Tests
 			Assert.True(loMenu.Save(null));
 			Assert.True(CPubMenuAction.Exists(lsCode, "A3"));
 
-			// Delete reads the menu on a second connection while its own delete is uncommitted.
+			// Delete reads the menu before it deletes the menu's actions and the menu.
 			Assert.True(CPubMenu.Delete(null, lsCode));
 			Assert.False(CPubMenu.Exists(lsCode));
 			Assert.Empty(CPubMenuAction.LoadDetail(lsCode));
