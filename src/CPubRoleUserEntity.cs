@@ -148,6 +148,7 @@ namespace SystemBase
 			objTemp.IsNewAdded = m_IsNewAdded;
 			objTemp.IsDeleted = m_IsDeleted;
 			objTemp.AddedOrderNo = m_AddedOrderNo;
+			objTemp.CallerLanguage = m_CallerLanguage;
 			return objTemp;
 		}
 		/// <summary>

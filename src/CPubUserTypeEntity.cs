@@ -145,6 +145,7 @@ namespace SystemBase
             objReturn.IsNewAdded = m_IsNewAdded;
             objReturn.IsDeleted = m_IsDeleted;
             objReturn.AddedOrderNo = m_AddedOrderNo;
+            objReturn.CallerLanguage = m_CallerLanguage;
             return objReturn;
         }
 

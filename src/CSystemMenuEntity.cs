@@ -168,6 +168,7 @@ namespace SystemBase
 			oMenu.IsNewAdded			= this.m_IsNewAdded;
 			oMenu.IsDeleted				= this.m_IsDeleted;
 			oMenu.AddedOrderNo			= this.m_AddedOrderNo;
+			oMenu.CallerLanguage		= this.m_CallerLanguage;
 
 			return oMenu;
 		}

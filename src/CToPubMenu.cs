@@ -340,6 +340,7 @@ namespace SystemBase
 			obj.IsNewAdded = m_IsNewAdded;
 			obj.IsDeleted = m_IsDeleted;
 			obj.AddedOrderNo = m_AddedOrderNo;
+			obj.CallerLanguage = m_CallerLanguage;
 
 			return obj;
 		}
