@@ -739,8 +739,6 @@ namespace SystemBase
 			for ( int i = 0 ; i < objs.Count ; i++)
 			{
 				CPubMenuActionPerm poObj = (CPubMenuActionPerm)objs.List[i];
-				poObj.AddedOrderNo = m_NextAddedOrderNo;
-				m_NextAddedOrderNo++;
 				this.Add(poObj);
 			}
 		}
@@ -753,8 +751,6 @@ namespace SystemBase
 			for ( int i = 0 ; i < arrObj.Length ; i++)
 			{
 				CPubMenuActionPerm poObj = arrObj[i];
-				poObj.AddedOrderNo = m_NextAddedOrderNo;
-				m_NextAddedOrderNo++;
 				this.Add(poObj);
 			}
 		}
@@ -793,8 +789,6 @@ namespace SystemBase
 			for ( int i = 0 ; i < objs.Count ; i++)
 			{
 				CPubMenuActionPerm poObj = (CPubMenuActionPerm)objs.List[i];
-				poObj.AddedOrderNo = m_NextAddedOrderNo;
-				m_NextAddedOrderNo++;
 				this.Add(poObj);
 			}
 		}
@@ -803,8 +797,6 @@ namespace SystemBase
 			for ( int i = 0 ; i < arrObj.Length ; i++)
 			{
 				CPubMenuActionPerm poObj = arrObj[i];
-				poObj.AddedOrderNo = m_NextAddedOrderNo;
-				m_NextAddedOrderNo++;
 				this.Add(poObj);
 			}
 		}

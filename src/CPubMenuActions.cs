@@ -24,8 +24,6 @@ namespace SystemBase
             for (int i = 0; i < objs.Count; i++)
             {
                 CPubMenuAction obj = (CPubMenuAction)objs.List[i];
-                obj.AddedOrderNo = m_NextAddedOrderNo;
-                m_NextAddedOrderNo++;
                 this.Add(obj);
             }
         }
@@ -39,8 +37,6 @@ namespace SystemBase
             for (int i = 0; i < arrObj.Length; i++)
             {
                 CPubMenuAction obj = arrObj[i];
-                obj.AddedOrderNo = m_NextAddedOrderNo;
-                m_NextAddedOrderNo++;
                 this.Add(obj);
             }
         }
@@ -76,8 +72,6 @@ namespace SystemBase
             for (int i = 0; i < objs.Count; i++)
             {
                 CPubMenuAction obj = (CPubMenuAction)objs.List[i];
-                obj.AddedOrderNo = m_NextAddedOrderNo;
-                m_NextAddedOrderNo++;
                 this.Add(obj);
             }
         }
@@ -88,8 +82,6 @@ namespace SystemBase
             for (int i = 0; i < arrObj.Length; i++)
             {
                 CPubMenuAction obj = arrObj[i];
-                obj.AddedOrderNo = m_NextAddedOrderNo;
-                m_NextAddedOrderNo++;
                 this.Add(obj);
             }
         }

@@ -614,8 +614,6 @@ namespace SystemBase{
 		{
 			for(int i=0; i<objs.Count; i++){
 				CPubRoleUser obj = (CPubRoleUser)objs.List[i];
-				obj.AddedOrderNo = m_NextAddedOrderNo;
-				m_NextAddedOrderNo ++;
 				Add(obj);
 			}
 		}
@@ -624,8 +622,6 @@ namespace SystemBase{
 		{
 			for(int i=0; i<arrObj.Length; i++){
 				CPubRoleUser obj = arrObj[i];
-				obj.AddedOrderNo = m_NextAddedOrderNo;
-				m_NextAddedOrderNo ++;
 				Add(obj);
 			}
 		}
@@ -659,8 +655,6 @@ namespace SystemBase{
 		{
 			for(int i=0; i<objs.Count; i++){
 				CPubRoleUser obj = (CPubRoleUser)objs.List[i];
-				obj.AddedOrderNo = m_NextAddedOrderNo;
-				m_NextAddedOrderNo ++;
 				Add(obj);
 			}
 		}
@@ -669,8 +663,6 @@ namespace SystemBase{
 		{
 			for(int i=0; i<arrObj.Length; i++){
 				CPubRoleUser obj = arrObj[i];
-				obj.AddedOrderNo = m_NextAddedOrderNo;
-				m_NextAddedOrderNo ++;
 				Add(obj);
 			}
 		}
