@@ -557,9 +557,12 @@ namespace SystemBase
 			{
 				throw new Exception(ClassName + ".DeleteDetail:" +  e.Message);
 			}
-			if(poDAL==null)
+			finally
 			{
-				loDAL.CloseConn();
+				if(poDAL==null)
+				{
+					loDAL.CloseConn();
+				}
 			}
 			return lbReturn;
 		}			

@@ -432,11 +432,17 @@ namespace SystemBase
 			bool bHas = false;
 			int nUserID = CEmployee.GetUserID(psUserCode);
 			CDAL oDAL = new CDAL();
-			oDAL.CmdType = CmdType.TableValuedFunction;	//tableValuedFunction
-			bHas = oDAL.ExecBoolean("GetPermAction_fn",
-				"'HAS_ALL_PERMISSION'", CUtility.Quote(nUserID.ToString()),
-				CUtility.Quote(psFunctionCode), CUtility.Quote(psActionCode));
-			oDAL.CloseConn();
+			try
+			{
+				oDAL.CmdType = CmdType.TableValuedFunction;	//tableValuedFunction
+				bHas = oDAL.ExecBoolean("GetPermAction_fn",
+					"'HAS_ALL_PERMISSION'", CUtility.Quote(nUserID.ToString()),
+					CUtility.Quote(psFunctionCode), CUtility.Quote(psActionCode));
+			}
+			finally
+			{
+				oDAL.CloseConn();
+			}
 			return bHas;
 		}
 
@@ -445,11 +451,17 @@ namespace SystemBase
 		{
 			bool bHas = false;
 			CDAL oDAL = new CDAL();
-			oDAL.CmdType = CmdType.TableValuedFunction;	//tableValuedFunction
-			bHas = oDAL.ExecBoolean("GetPermAction_fn",
-									"'HAS_ROLE_PERMISSION'", CUtility.Quote(psUserID),
-									CUtility.Quote(psFunctionCode), CUtility.Quote(psActionCode));
-			oDAL.CloseConn();
+			try
+			{
+				oDAL.CmdType = CmdType.TableValuedFunction;	//tableValuedFunction
+				bHas = oDAL.ExecBoolean("GetPermAction_fn",
+										"'HAS_ROLE_PERMISSION'", CUtility.Quote(psUserID),
+										CUtility.Quote(psFunctionCode), CUtility.Quote(psActionCode));
+			}
+			finally
+			{
+				oDAL.CloseConn();
+			}
 			return bHas;
 		}
 

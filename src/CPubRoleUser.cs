@@ -464,9 +464,12 @@ namespace SystemBase{
 			{
 				throw new Exception(ClassName + ".DeleteDetail:" + e.Message);
 			}
-			if (bIsSelfDAL)
+			finally
 			{
-				dal.CloseConn();
+				if (bIsSelfDAL)
+				{
+					dal.CloseConn();
+				}
 			}
 			return bDeleted;
 		}
