@@ -37,7 +37,7 @@ namespace SystemBase
 			}
 			finally
 			{
-				oDAL.CloseConn();
+				if (oDAL != null) oDAL.CloseConn();
 			}
 			return nCount;
 		}
