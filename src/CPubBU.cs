@@ -174,6 +174,7 @@ namespace SystemBase
 			buObj.IsNewAdded = this.m_IsNewAdded;
 			buObj.IsDeleted = this.m_IsDeleted;
 			buObj.AddedOrderNo = this.m_AddedOrderNo;
+			buObj.CallerLanguage = this.m_CallerLanguage;
 
 			return buObj;
 		}

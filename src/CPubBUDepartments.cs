@@ -33,26 +33,18 @@ namespace SystemBase
             for(int i = 0; i < objs.Count; i++)
             {
                 CPubBUDepartment oPubBUDepartment = (CPubBUDepartment)objs.List[i];
-				// This number and the increment are overwritten by Add below, so each item ends up
-				// one higher than set here and the counter advances by two per item. With two
-				// items the stored numbers are 2 and 4, and NextAddedOrder becomes 5.
-				oPubBUDepartment.AddedOrderNo = this.m_NextAddedOrderNo;
-				this.m_NextAddedOrderNo++;
 				Add(oPubBUDepartment);
             }            
         }
         
         /// <summary>
-        /// Same double stamping as the copy constructor: each array item is renumbered, and the
-        /// counter advances by two per element.
+        /// As the copy constructor: Add numbers each array item once.
         /// </summary>
         public CPubBUDepartments(CPubBUDepartment[] arrObj)
         {
             for(int i = 0; i < arrObj.Length; i++)
                 {
                     CPubBUDepartment oPubBUDepartment = arrObj[i];
-					oPubBUDepartment.AddedOrderNo = this.m_NextAddedOrderNo;
-					this.m_NextAddedOrderNo++;
 					Add(oPubBUDepartment);
                 }
         }
@@ -92,8 +84,6 @@ namespace SystemBase
             for(int i = 0; i < objs.Count; i++)
             {
                 CPubBUDepartment oPubBUDepartment = (CPubBUDepartment)objs.List[i];
-				oPubBUDepartment.AddedOrderNo = this.m_NextAddedOrderNo;
-				this.m_NextAddedOrderNo++;
 				Add(oPubBUDepartment);
             }            
         }
@@ -103,8 +93,6 @@ namespace SystemBase
             for(int i = 0; i < arrObj.Length; i++)
                 {
                     CPubBUDepartment oPubBUDepartment = arrObj[i];
-					oPubBUDepartment.AddedOrderNo = this.m_NextAddedOrderNo;
-					this.m_NextAddedOrderNo++;
 					Add(oPubBUDepartment);
                 }
         }

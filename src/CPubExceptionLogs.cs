@@ -19,8 +19,6 @@ namespace SystemBase
             for(int i=0; i < objs.Count; i++)
             {
                 CPubExceptionLog obj = (CPubExceptionLog)objs.List[i];
-                obj.AddedOrderNo = m_NextAddedOrderNo;
-                m_NextAddedOrderNo += 1;
                 Add(obj);
             }			
         }
@@ -30,8 +28,6 @@ namespace SystemBase
 			for(int i=0; i < arrObj.Length; i++)
 			{
 				CPubExceptionLog obj = arrObj[i];
-                obj.AddedOrderNo = m_NextAddedOrderNo;
-                m_NextAddedOrderNo += 1;
                 Add(obj);
 			}			
 		}
@@ -63,8 +59,6 @@ namespace SystemBase
 			for(int i=0; i < objs.Count; i++)
 			{
 				CPubExceptionLog obj = (CPubExceptionLog)objs.List[i];
-                obj.AddedOrderNo = m_NextAddedOrderNo;
-                m_NextAddedOrderNo += 1;
                 Add(obj);
 			}			
 		}
@@ -74,8 +68,6 @@ namespace SystemBase
 			for(int i=0; i < arrObj.Length; i++)
 			{
 				CPubExceptionLog obj = arrObj[i];
-                obj.AddedOrderNo = m_NextAddedOrderNo;
-                m_NextAddedOrderNo += 1;
                 Add(obj);
 			}			
 		}

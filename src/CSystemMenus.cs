@@ -22,8 +22,6 @@ namespace SystemBase
 			for(int i=0; i<objs.Count; i++)
 			{
 				CSystemMenu o = (CSystemMenu) objs.List[i];
-				o.AddedOrderNo = m_NextAddedOrderNo;
-				m_NextAddedOrderNo++;
 				Add(o);
 			}
 		}
@@ -34,8 +32,6 @@ namespace SystemBase
 			for(int i=0; i<arrObj.Length; i++)
 			{
 				CSystemMenu o = (CSystemMenu) arrObj[i];
-				o.AddedOrderNo = m_NextAddedOrderNo;
-				m_NextAddedOrderNo++;
 				Add(o);
 			}
 		}
@@ -81,8 +77,6 @@ namespace SystemBase
 			for(int i=0; i<objs.Count; i++)
 			{
 				CSystemMenu o = (CSystemMenu) objs.List[i];
-				o.AddedOrderNo = m_NextAddedOrderNo;
-				m_NextAddedOrderNo++;
 				Add(o);
 			}
 		}
@@ -93,8 +87,6 @@ namespace SystemBase
 			for(int i=0; i<arrObj.Length; i++)
 			{
 				CSystemMenu o = (CSystemMenu)arrObj[i];
-				o.AddedOrderNo = m_NextAddedOrderNo;
-				m_NextAddedOrderNo++;
 				Add(o);
 			}
 		}
