@@ -154,7 +154,6 @@ namespace SystemBase
             try
             {
                 System.Collections.Generic.List<string> strHardDrive = new System.Collections.Generic.List<string>();
-                int index = 0;
                 // Only disks with more than 10000 bytes free are listed, so full or empty-media
                 // drives are left out.
                 SelectQuery query = new SelectQuery("Select * From Win32_LogicalDisk WHERE FreeSpace > 10000");
@@ -165,7 +164,6 @@ namespace SystemBase
                     decimal freeSpace = decimal.Round(decimal.Parse(disk["FreeSpace"].ToString())/1024/1024/1024,2);
                     decimal totalSize = decimal.Round(decimal.Parse(disk["Size"].ToString())/1024/1024/1024,2);
                     strHardDrive.Add("磁盘名称："+ disk["Name"] + "  可用空间： " + freeSpace.ToString() + "G;<br> ");
-                    index++;
                 }
                 string result = string.Empty;
                 foreach (string str in strHardDrive)
