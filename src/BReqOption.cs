@@ -126,13 +126,13 @@ namespace SystemBase
 				if (loSQL == "DELETE")
 				{
 
-					tempDAL.CmdType=CmdType.StoreProcedure;
+					tempDAL.CmdType=CmdType.StoredProcedure;
 					tempDAL.ExecNonQuery("BReqOptionSelDel_sp", "'" + "zh-tw" + "'","'" + "DELETE" + "'",CUtility.Quote(m_TypeCode),CUtility.Quote(m_OptionCode));
 					tempDAL.ExecNonQuery("BReqOptionItemSelDel_sp", "'" + "zh-tw" + "'","'" + "DELETE_DETAIL" + "'",m_OptionID);
 				}
 				else
 				{
-					tempDAL.CmdType=CmdType.StoreProcedure;
+					tempDAL.CmdType=CmdType.StoredProcedure;
 					tempDAL.ExecNonQuery("BReqOptionNewEdt_sp", "'" + "zh-tw" + "'", loSQL, m_OptionID, CUtility.ToSQL(m_TypeCode,"STRING"), CUtility.ToSQL(m_OptionCode,"STRING"), "N" + CUtility.ToSQL(m_OptionCDesc,"STRING"), "N" + CUtility.ToSQL(m_OptionEDesc,"STRING"), "N" + CUtility.ToSQL(m_Note,"STRING"), CUtility.ToSQL(m_LastEditDt,"DATE"), CUtility.ToSQL(m_LastEditBy,"STRING"));
 
 				}
@@ -318,7 +318,7 @@ namespace SystemBase
 			{
 
 				tempDAL = new CDAL();
-				tempDAL.CmdType = CmdType.StoreProcedure;
+				tempDAL.CmdType = CmdType.StoredProcedure;
 				lnCount = tempDAL.ExecInt("BReqOptionSelDel_sp", "'" + "zh-tw" + "'", "'" + "COUNT" + "'");
 			}
 			catch(Exception ex)
@@ -345,7 +345,7 @@ namespace SystemBase
 			{
 
 				tempDAL = new CDAL();
-				tempDAL.CmdType = CmdType.StoreProcedure;
+				tempDAL.CmdType = CmdType.StoredProcedure;
 				loExists = tempDAL.ExecBoolean("BReqOptionSelDel_sp", "'" + "zh-tw" + "'", "'" + "EXISTS" + "'",CUtility.Quote(psTypeCode), CUtility.Quote(psOptionCode));
 			}
 			catch(Exception ex)
@@ -374,7 +374,7 @@ namespace SystemBase
 			try
 			{
 				poDAL = new CDAL();
-				poDAL.CmdType = CmdType.StoreProcedure;
+				poDAL.CmdType = CmdType.StoredProcedure;
 				nOptionID = poDAL.ExecInt("BReqOptionSelDel_sp","'zh-tw'", "'GET_ID'", CUtility.Quote(psTypeCode), CUtility.Quote(psOptionCode));
 			}
 			catch(Exception ex)
@@ -403,7 +403,7 @@ namespace SystemBase
 			try
 			{
 				tempDAL = new CDAL();
-				tempDAL.CmdType = CmdType.StoreProcedure;
+				tempDAL.CmdType = CmdType.StoredProcedure;
 				tdr = tempDAL.ExecReader("BReqOptionSelDel_sp", "'" + "zh-tw" + "'","'" + "ONE" + "'",CUtility.Quote(psTypeCode), CUtility.Quote(psOptionCode));
 
 				if (tdr.Read())
@@ -445,7 +445,7 @@ namespace SystemBase
 			try
 			{
 				tempDAL = new CDAL();
-				tempDAL.CmdType = CmdType.StoreProcedure;
+				tempDAL.CmdType = CmdType.StoredProcedure;
 				tdr = tempDAL.ExecReader("BReqOptionSelDel_sp", "'" + "zh-tw" + "'","'" + "ONE_BY_ID" + "'", pnOptionID);
 
 				if (tdr.Read())
@@ -493,7 +493,7 @@ namespace SystemBase
 			{
 				listBReqOptions = new CBReqOptions();
 				tempDAL = new CDAL();
-				tempDAL.CmdType = CmdType.StoreProcedure;
+				tempDAL.CmdType = CmdType.StoredProcedure;
 				tdr = tempDAL.ExecReader("BReqOptionSelDel_sp","'" + "zh-tw" + "'","'" + "PAGE" + "'",pnPageIndex, pnPageSize);
 				while (tdr.Read())
 				{
@@ -539,7 +539,7 @@ namespace SystemBase
 			{
 				listBReqOptions = new CBReqOptions();
 				tempDAL = new CDAL();
-				tempDAL.CmdType = CmdType.SQLStatement;
+				tempDAL.CmdType = CmdType.Text;
 				tdr = tempDAL.ExecReader(psSql);
 				while (tdr.Read())
 				{
@@ -582,7 +582,7 @@ namespace SystemBase
 			{
 				listBReqOptions = new CBReqOptions();
 				tempDAL = new CDAL();
-				tempDAL.CmdType = CmdType.StoreProcedure;
+				tempDAL.CmdType = CmdType.StoredProcedure;
 				tdr = tempDAL.ExecReader("BReqOptionSelDel_sp", "'" + "zh-tw" + "'","'" + "ALL" + "'");
 				while (tdr.Read())
 				{
@@ -621,7 +621,7 @@ namespace SystemBase
 			IDataReader tdr=null;
 			CDAL tempDAL = null;
 			tempDAL = new CDAL();
-			tempDAL.CmdType = CmdType.StoreProcedure;
+			tempDAL.CmdType = CmdType.StoredProcedure;
 			try
 			{
 				listBReqOptions = new CBReqOptions();
@@ -656,7 +656,7 @@ namespace SystemBase
 			try
 			{
 				tempDAL = new CDAL();
-				tempDAL.CmdType = CmdType.StoreProcedure;
+				tempDAL.CmdType = CmdType.StoredProcedure;
 				ldsReqOption = tempDAL.GetDataSet("BReqOptionSelDel_sp","'zh-tw'","'DETAIL'",CUtility.Quote(psTypeCode));
 			
 			}
@@ -723,7 +723,7 @@ namespace SystemBase
 			}
 			try
 			{
-				tempDAL.CmdType = CmdType.StoreProcedure;
+				tempDAL.CmdType = CmdType.StoredProcedure;
 				CBReqOption loEntity = new CBReqOption();
 				if (loEntity.Load(psTypeCode, psOptionCode))
 				{

@@ -29,7 +29,7 @@ namespace SystemBase
             try
             {
                 oDal = new CDAL();
-                oDal.CmdType = CmdType.StoreProcedure;
+                oDal.CmdType = CmdType.StoredProcedure;
                 result = oDal.ExecInt("usp_BSpecialManagementSelDel", "'zh-tw'", "'COUNT'");
             }
             catch (Exception e)
@@ -52,7 +52,7 @@ namespace SystemBase
             try
             {
                 oDal = new CDAL();
-                oDal.CmdType = CmdType.StoreProcedure;
+                oDal.CmdType = CmdType.StoredProcedure;
                 result = oDal.ExecBoolean("usp_BSpecialManagementSelDel", "'zh-tw'", "'EXISTS'", CUtility.Quote(deptCode), CUtility.Quote(levelCode));
             }
             catch (Exception e)
@@ -79,7 +79,7 @@ namespace SystemBase
             try
             {
                 oDal = new CDAL();
-                oDal.CmdType = CmdType.StoreProcedure;
+                oDal.CmdType = CmdType.StoredProcedure;
                 myReader = oDal.ExecReader("usp_BSpecialManagementSelDel", "'zh-tw'", "'ONE'", CUtility.Quote(deptCode), CUtility.Quote(levelCode));
 
                 if (myReader.Read())
@@ -123,7 +123,7 @@ namespace SystemBase
             {
                 mObjs = new BSpecialManagements();
                 oDal = new CDAL();
-                oDal.CmdType = CmdType.StoreProcedure;
+                oDal.CmdType = CmdType.StoredProcedure;
                 myReader = oDal.ExecReader("usp_BSpecialManagementSelDel", "'zh-tw'", "'PAGE'", pageIndex, pageSize);
                 while (myReader.Read())
                 {
@@ -162,7 +162,7 @@ namespace SystemBase
             {
                 mObjs = new BSpecialManagements();
                 oDal = new CDAL();
-                oDal.CmdType = CmdType.SqlString;
+                oDal.CmdType = CmdType.Text;
                 myReader = oDal.ExecReader(sqlStr);
                 while (myReader.Read())
                 {
@@ -200,7 +200,7 @@ namespace SystemBase
             try
             {
                 oDal = new CDAL();
-                oDal.CmdType = CmdType.StoreProcedure;
+                oDal.CmdType = CmdType.StoredProcedure;
                 myReader = oDal.ExecReader("usp_BSpecialManagementSelDel", "'zh-tw'", "'ONE'", nRowID);
 
                 if (myReader.Read())
@@ -240,7 +240,7 @@ namespace SystemBase
             {
                 mObjs = new BSpecialManagements();
                 oDal = new CDAL();
-                oDal.CmdType = CmdType.StoreProcedure;
+                oDal.CmdType = CmdType.StoredProcedure;
                 myReader = oDal.ExecReader("usp_BSpecialManagementSelDel", "'zh-tw'", "'ONE2'", CUtility.Quote(deptCode), CUtility.Quote(levelCode));
                 while (myReader.Read())
                 {
@@ -280,7 +280,7 @@ namespace SystemBase
             {
                 mObjs = new BSpecialManagements();
                 oDal = new CDAL();
-                oDal.CmdType = CmdType.StoreProcedure;
+                oDal.CmdType = CmdType.StoredProcedure;
                 myReader = oDal.ExecReader("usp_BSpecialManagementSelDel", "'zh-tw'", "'ALL'");
                 while (myReader.Read())
                 {
@@ -323,7 +323,7 @@ namespace SystemBase
             { oDal = paramDal; }
             try
             {
-                oDal.CmdType = CmdType.StoreProcedure;
+                oDal.CmdType = CmdType.StoredProcedure;
                 oDal.ExecNonQuery("usp_BSpecialManagementSelDel", "'zh-tw'", "'DELETE'", CUtility.Quote(deptCode), CUtility.Quote(levelCode));
             }
             catch (Exception e)
@@ -351,7 +351,7 @@ namespace SystemBase
             { oDal = paramDal; }
             try
             {
-                oDal.CmdType = CmdType.StoreProcedure;
+                oDal.CmdType = CmdType.StoredProcedure;
                 oDal.ExecNonQuery("usp_BSpecialManagementSelDel", "'zh-tw'", "'DELETE2'", nRowID);
             }
             catch (Exception e)

@@ -165,12 +165,12 @@ namespace SystemBase
             {
                 if (whichAction == "DELETE")
                 {
-                    oDal.CmdType = PelbeRiaDal.CmdType.StoreProcedure;
+                    oDal.CmdType = PelbeRiaDal.CmdType.StoredProcedure;
                     oDal.ExecNonQuery("usp_BSpecialManagementSelDel", "'zh-tw'", "'DELETE'", PelbeRiaDal.CUtility.Quote(_deptCode), PelbeRiaDal.CUtility.Quote(_levelCode));
                 }
                 else
                 {
-                    oDal.CmdType = PelbeRiaDal.CmdType.StoreProcedure;
+                    oDal.CmdType = PelbeRiaDal.CmdType.StoredProcedure;
                     oDal.ExecNonQuery("usp_BSpecialManagementNewEdt", "'zh-tw'", whichAction, _rowID, PelbeRiaDal.CUtility.ToSQL(_deptCode, "STRING"), PelbeRiaDal.CUtility.ToSQL(_specialEmpNO, "STRING"), "N" + PelbeRiaDal.CUtility.ToSQL(_specialEmpName, "STRING"), "N" + PelbeRiaDal.CUtility.ToSQL(_levelName, "STRING"), "N" + PelbeRiaDal.CUtility.ToSQL(_levelCode, "STRING"), PelbeRiaDal.CUtility.ToSQL(_createBy, "STRING"), PelbeRiaDal.CUtility.ToSQL(_createDt, "DATE"),
                         PelbeRiaDal.CUtility.ToSQL(_newCode, "STRING"));
                 }

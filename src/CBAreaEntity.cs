@@ -175,7 +175,7 @@ namespace SystemBase
                 if(lsAction == "DELETE")
                 {
                     //Delete
-                    loDAL.CmdType = PelbeRiaDal.CmdType.StoreProcedure;                
+                    loDAL.CmdType = PelbeRiaDal.CmdType.StoredProcedure;                
                 
                     //Delete BAreaEntity
                     loDAL.ExecNonQuery("BAreaSelDel_sp", new object[] {
@@ -191,7 +191,7 @@ namespace SystemBase
                 else
                 {
                     //Edit
-                    loDAL.CmdType = PelbeRiaDal.CmdType.StoreProcedure;                
+                    loDAL.CmdType = PelbeRiaDal.CmdType.StoredProcedure;                
                     
                     //Add or Edit BAreaEntity
                     loDAL.ExecNonQuery("BAreaNewEdt_sp", new object[] {

@@ -318,7 +318,7 @@ namespace SystemBase
 			{
 				if (lstrAction == "DELETE")
 				{
-					lobjDAL.CmdType = CmdType.SP;
+					lobjDAL.CmdType = CmdType.StoredProcedure;
 
 
 					lobjDAL.ExecNonQuery("BDocumentSelDel_sp",

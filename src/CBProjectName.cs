@@ -23,7 +23,7 @@ namespace SystemBase
 			try
 			{
 				oDal = new PelbeRiaDal.CDAL();
-				oDal.CmdType = PelbeRiaDal.CmdType.StoreProc;
+				oDal.CmdType = PelbeRiaDal.CmdType.StoredProcedure;
 				nReturn = oDal.ExecInt("BProjectNameSelDel_sp"
 					,"'" + "zh-tw" + "'"
 					,"'COUNT'");
@@ -51,7 +51,7 @@ namespace SystemBase
 			try
 			{
 				oDal = new PelbeRiaDal.CDAL();
-				oDal.CmdType = PelbeRiaDal.CmdType.StoreProc;
+				oDal.CmdType = PelbeRiaDal.CmdType.StoredProcedure;
 				nReturn = oDal.ExecBoolean("BProjectNameSelDel_sp"
 					,"'" + "zh-tw" + "'"
 					,"'EXISTS'"
@@ -81,7 +81,7 @@ namespace SystemBase
 			try
 			{
 				oDal = new PelbeRiaDal.CDAL();
-				oDal.CmdType = PelbeRiaDal.CmdType.StoreProc;
+				oDal.CmdType = PelbeRiaDal.CmdType.StoredProcedure;
 				oReader = oDal.ExecReader("BProjectNameSelDel_sp"
 					,"'" + "zh-tw" + "'"
 					,"'ONE'"
@@ -125,7 +125,7 @@ namespace SystemBase
 			try
 			{
 				oDal = new PelbeRiaDal.CDAL();
-				oDal.CmdType = PelbeRiaDal.CmdType.StoreProc;
+				oDal.CmdType = PelbeRiaDal.CmdType.StoredProcedure;
 				oReader = oDal.ExecReader("BProjectNameSelDel_sp"
 					,"'" + "zh-tw" + "'"
 					,"'ONE_BY_ID'"
@@ -167,7 +167,7 @@ namespace SystemBase
             try
             {
                 oDal = new PelbeRiaDal.CDAL();
-                oDal.CmdType = PelbeRiaDal.CmdType.SQL;
+                oDal.CmdType = PelbeRiaDal.CmdType.Text;
                 sReturn = oDal.ExecString("select Cname from BprojectName where code=" + PelbeRiaDal.CUtility.Quote(psProjectCode));
                 return sReturn;
             }
@@ -193,7 +193,7 @@ namespace SystemBase
             try
             {
                 oDal = new PelbeRiaDal.CDAL();
-                oDal.CmdType = PelbeRiaDal.CmdType.SQL;
+                oDal.CmdType = PelbeRiaDal.CmdType.Text;
                 sReturn = oDal.ExecString("select PM from BprojectName where code=" + PelbeRiaDal.CUtility.Quote(psProjectCode));
                 return sReturn;
             }
@@ -218,7 +218,7 @@ namespace SystemBase
 			System.Data.IDataReader oReader=null;
 			PelbeRiaDal.CDAL oDal = null;
 			oDal = new PelbeRiaDal.CDAL();
-			oDal.CmdType = PelbeRiaDal.CmdType.StoreProc;
+			oDal.CmdType = PelbeRiaDal.CmdType.StoredProcedure;
 			try
 			{
 				oCBProjectNames = new CBProjectNames();
@@ -261,7 +261,7 @@ namespace SystemBase
 			System.Data.IDataReader oReader=null;
 			PelbeRiaDal.CDAL oDal = null;
 			oDal = new PelbeRiaDal.CDAL();
-			oDal.CmdType = PelbeRiaDal.CmdType.StoreProc;
+			oDal.CmdType = PelbeRiaDal.CmdType.StoredProcedure;
 			try
 			{
 				oCBProjectNames = new CBProjectNames();
@@ -309,7 +309,7 @@ namespace SystemBase
 			{
 				oCBProjectNames = new CBProjectNames();
 				oDal = new PelbeRiaDal.CDAL();
-				oDal.CmdType = PelbeRiaDal.CmdType.SQL;
+				oDal.CmdType = PelbeRiaDal.CmdType.Text;
 				oReader = oDal.ExecReader(psSql);
 				
 				while (oReader.Read())
@@ -347,7 +347,7 @@ namespace SystemBase
 			System.Data.IDataReader oReader=null;
 			PelbeRiaDal.CDAL oDal = null;
 			oDal = new PelbeRiaDal.CDAL();
-			oDal.CmdType = PelbeRiaDal.CmdType.StoreProc;
+			oDal.CmdType = PelbeRiaDal.CmdType.StoredProcedure;
 			try
 			{
 				oCBProjectNames = new CBProjectNames();
@@ -397,7 +397,7 @@ namespace SystemBase
 			{
 				oDal = poDAL;
 			}
-			oDal.CmdType = PelbeRiaDal.CmdType.StoreProc;
+			oDal.CmdType = PelbeRiaDal.CmdType.StoredProcedure;
 			
 			try
 			{
@@ -440,7 +440,7 @@ namespace SystemBase
 			{
 				oDal = poDAL;
 			}
-			oDal.CmdType = PelbeRiaDal.CmdType.StoreProc;
+			oDal.CmdType = PelbeRiaDal.CmdType.StoredProcedure;
 			
 			try
 			{

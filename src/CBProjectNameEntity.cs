@@ -220,7 +220,7 @@ namespace SystemBase
                 if(lsAction == "DELETE")
                 {
                     //Delete
-                    loDAL.CmdType = PelbeRiaDal.CmdType.StoreProcedure;                
+                    loDAL.CmdType = PelbeRiaDal.CmdType.StoredProcedure;                
                 
                     //Delete BProjectNameEntity
                     loDAL.ExecNonQuery("BProjectNameSelDel_sp", new object[] {
@@ -231,7 +231,7 @@ namespace SystemBase
                 else
                 {
                     //Edit
-                    loDAL.CmdType = PelbeRiaDal.CmdType.StoreProcedure;                
+                    loDAL.CmdType = PelbeRiaDal.CmdType.StoredProcedure;                
                     
                     //Add or Edit BProjectNameEntity
                     loDAL.ExecNonQuery("BProjectNameNewEdt_sp", new object[] {

@@ -16,7 +16,7 @@ namespace SystemBase
 		
 			try
 			{	oDAL= new CDAL(); 
-				oDAL.CmdType = CmdType.StoreProcedure;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				pnCount= oDAL.ExecInt("BReqOptionItemSelDel_sp", 
 					"'zh-tw'",
 					"'COUNT'"
@@ -37,7 +37,7 @@ namespace SystemBase
 			CDAL oDAL = null;
 			try
 			{	oDAL = new CDAL(); 
-				oDAL.CmdType = CmdType.StoreProcedure;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				exist = oDAL.ExecBoolean("BReqOptionItemSelDel_sp", 
 					"'zh-tw'",
 					"'EXISTS'",
@@ -59,7 +59,7 @@ namespace SystemBase
 			CDAL oDAL = null;
 			try
 			{	oDAL = new CDAL(); 
-				oDAL.CmdType = CmdType.StoreProcedure;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				exist = oDAL.ExecBoolean("BReqOptionItemSelDel_sp", 
 					"'zh-tw'",
 					"'EXISTS2'",
@@ -81,7 +81,7 @@ namespace SystemBase
 			try
 			{	
 				oDAL = new CDAL(); 
-				oDAL.CmdType = CmdType.StoreProcedure;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				dr = oDAL.ExecReader("BReqOptionItemSelDel_sp", 
 				"'zh-tw'",
 				"'ONE'",
@@ -116,7 +116,7 @@ namespace SystemBase
 			try
 			{	
 				oDAL = new CDAL(); 
-				oDAL.CmdType = CmdType.StoreProcedure;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				dr = oDAL.ExecReader("BReqOptionItemSelDel_sp", 
 				"'zh-tw'",
 				"'ONE_BY_ID'",
@@ -150,7 +150,7 @@ namespace SystemBase
 			DataSet ds;
 			try
 			{	oDAL = new CDAL(); 
-				oDAL.CmdType = CmdType.SqlString;
+				oDAL.CmdType = CmdType.Text;
 				ds = oDAL.GetDataSet(sql);
 				return ds;
 			}
@@ -171,7 +171,7 @@ namespace SystemBase
 			try
 			{	topics = new CBReqOptionItems();
 				objDAL = new CDAL(); 
-				objDAL.CmdType = CmdType.SqlString;
+				objDAL.CmdType = CmdType.Text;
 				dr = objDAL.ExecReader(psSql);
 				while (dr.Read())
 				{	item = new CBReqOptionItem();
@@ -198,7 +198,7 @@ namespace SystemBase
 			DataSet ds;
 			try
 			{	oDAL = new CDAL(); 
-				oDAL.CmdType = CmdType.StoreProcedure;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				ds = oDAL.GetDataSet("BReqOptionItemSelDel_sp", 
 					"'zh-tw'",
 					"'DETAIL_BY_ID'",
@@ -221,7 +221,7 @@ namespace SystemBase
 			IDataReader dr = null;
 			CDAL objDAL=null;
 			objDAL = new CDAL(); 
-			objDAL.CmdType = CmdType.StoreProcedure;
+			objDAL.CmdType = CmdType.StoredProcedure;
 			try
 			{	topics = new CBReqOptionItems();
 				dr = objDAL.ExecReader("BReqOptionItemSelDel_sp", 
@@ -254,7 +254,7 @@ namespace SystemBase
 			IDataReader dr = null;
 			CDAL objDAL=null;
 			objDAL = new CDAL(); 
-			objDAL.CmdType = CmdType.StoreProcedure;
+			objDAL.CmdType = CmdType.StoredProcedure;
 			try
 			{	topics = new CBReqOptionItems();
 				dr = objDAL.ExecReader("BReqOptionItemSelDel_sp", 
@@ -287,7 +287,7 @@ namespace SystemBase
 			IDataReader dr = null;
 			CDAL objDAL=null;
 			objDAL = new CDAL(); 
-			objDAL.CmdType = CmdType.StoreProcedure;
+			objDAL.CmdType = CmdType.StoredProcedure;
 			try
 			{	topics = new CBReqOptionItems();
 				dr = objDAL.ExecReader("BReqOptionItemSelDel_sp", 
@@ -320,7 +320,7 @@ namespace SystemBase
 			DataSet ds;
 			try
 			{	oDAL = new CDAL(); 
-				oDAL.CmdType = CmdType.StoreProcedure;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				ds = oDAL.GetDataSet("BReqOptionItemSelDel_sp", 
 					"'zh-tw'",
 					"'DETAIL'",
@@ -340,7 +340,7 @@ namespace SystemBase
 			DataSet ds;
 			try
 			{	oDAL = new CDAL(); 
-				oDAL.CmdType = CmdType.StoreProcedure;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				ds = oDAL.GetDataSet("BReqOptionItemSelDel_sp", 
 					"'zh-tw'",
 					"'DETAIL_BY_TYPECODE'",
@@ -359,7 +359,7 @@ namespace SystemBase
 			string item="";
 			try
 			{	oDAL = new CDAL(); 
-				oDAL.CmdType = CmdType.SqlString;
+				oDAL.CmdType = CmdType.Text;
 				string sql;
 				sql="select ItemCode from BReqOptionItem_vw where TypeCode="+CUtility.Quote(TypeCode)+
 					" and OptionCode="+CUtility.Quote(OptionCode)+" and ItemCDesc="+CUtility.Quote(ItemCDesc);
@@ -384,7 +384,7 @@ namespace SystemBase
 			else
 			{	oDAL = poDAL;
 			}
-			oDAL.CmdType = CmdType.StoreProcedure;
+			oDAL.CmdType = CmdType.StoredProcedure;
 			try
 			{	oDAL.ExecNonQuery("BReqOptionItemSelDel_sp", 
 					"'zh-tw'",
@@ -416,7 +416,7 @@ namespace SystemBase
 			}
 			
 			try
-			{	oDAL.CmdType = CmdType.StoreProcedure;
+			{	oDAL.CmdType = CmdType.StoredProcedure;
 				bRtn = oDAL.ExecBoolean("BReqOptionItemSelDel_sp", 
 					"'zh-tw'",
 					"'DELETE'",

@@ -161,14 +161,14 @@ namespace SystemBase
 			
 			try
 			{	if(pSaveMode=="DELETE")
-				{	oDAL.CmdType = CmdType.StoreProcedure;
+				{	oDAL.CmdType = CmdType.StoredProcedure;
 					oDAL.ExecNonQuery("BReqOptionItemSelDel_sp","'zh-tw'", 
 					"'DELETE'",
 					m_OptionID, CUtility.Quote(m_ItemCode));
 				}
 				else
 				{
-					oDAL.CmdType = CmdType.StoreProcedure;
+					oDAL.CmdType = CmdType.StoredProcedure;
 					oDAL.ExecNonQuery("BReqOptionItemNewEdt_sp","'zh-tw'", 
 					pSaveMode,
 					m_OptionID,

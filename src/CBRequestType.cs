@@ -98,7 +98,7 @@ namespace SystemBase
             try
             {
                 loDAL = new CDAL();
-                loDAL.CmdType = CmdType.Script;
+                loDAL.CmdType = CmdType.Text;
                 // Built as a script string; the code is wrapped by CUtility.Quote before it is
                 // concatenated. No row or any error returns "" rather than throwing.
                 lsValue = loDAL.ExecString("select ReqUrl from BRequestType where ReqCode=" + CUtility.Quote(psReqType));
@@ -119,7 +119,7 @@ namespace SystemBase
             try
             {
                 loDAL = new CDAL();
-                loDAL.CmdType = CmdType.Script;
+                loDAL.CmdType = CmdType.Text;
                 DataTable ldt = loDAL.GetDataTable("select toTableName1,toTableName2 from BRequestType where ReqCode=" + CUtility.Quote(psReqType));
                 // A non-blank second table name returns two names; otherwise only the first is
                 // returned. With no matching row, Rows[0] throws and the error is rethrown with
@@ -297,7 +297,7 @@ namespace SystemBase
             {
                 lobj = new CBRequestTypes();
                 loDAL = new CDAL();
-                loDAL.CmdType = CmdType.Script;
+                loDAL.CmdType = CmdType.Text;
 
                 // psSql runs as given, so the caller owns its content; its columns must match what
                 // DataFromSource reads.

@@ -336,7 +336,7 @@ namespace SystemBase
 			{
 				if (lstrAction == "DELETE")
 				{
-					lobjDAL.CmdType = CmdType.SP;
+					lobjDAL.CmdType = CmdType.StoredProcedure;
 
 
 					lobjDAL.ExecNonQuery("BRequestTypeSelDel_sp",
@@ -345,7 +345,7 @@ namespace SystemBase
 				else
 				{
 
-					lobjDAL.CmdType = CmdType.SP;
+					lobjDAL.CmdType = CmdType.StoredProcedure;
 
 					// The "N" prefix turns the quoted value into a Unicode literal for the
 					// nvarchar columns. ReqCode and ReqUrl are sent without it.

@@ -25,7 +25,7 @@ namespace SystemBase
 			try 
 			{
                 oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProcedure;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				nCount = oDAL.ExecInt("DeviceTypeSelDel_sp", "'zh-tw'", "'COUNT'" );
 			}
 			catch(System.Exception e)
@@ -46,7 +46,7 @@ namespace SystemBase
 			try 
 			{
                 oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProcedure;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				bRet = oDAL.ExecBoolean("DeviceTypeSelDel_sp", "'zh-tw'", "'EXISTS'", pnDeviceTypeID );
 			}
 			catch(Exception ex)
@@ -68,7 +68,7 @@ namespace SystemBase
 			try 
 			{
                 oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProcedure;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				idrData = oDAL.ExecReader("DeviceTypeSelDel_sp", "'zh-tw'", "'ONE'", pnDeviceTypeID );			
 				if(idrData.Read())
 				{ 
@@ -104,7 +104,7 @@ namespace SystemBase
 			try
 			{
 				oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProcedure;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				ds = (DataSet)oDAL.GetDataSet("DeviceTypeSelDel_sp", "'zh-tw'", "'ALL2'");
 
 			}
@@ -131,7 +131,7 @@ namespace SystemBase
 			{
 				oObjs = new CDeviceTypes();
 				oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProcedure;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				idrData = oDAL.ExecReader("DeviceTypeSelDel_sp", "'zh-tw'", "'PAGE'", pnPageIndex, pnPageSize);			
 				while(idrData.Read())
 				{ 
@@ -205,7 +205,7 @@ namespace SystemBase
 			{
 				oObjs = new CDeviceTypes();
 				oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProcedure;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				idrData = oDAL.ExecReader("DeviceTypeSelDel_sp", "'zh-tw'", "'ALL'");			
 				while(idrData.Read())
 				{ 
@@ -247,7 +247,7 @@ namespace SystemBase
 			
 			try 
 			{
-				oDAL.CmdType = CmdType.StoreProcedure;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				oDAL.ExecNonQuery("DeviceTypeSelDel_sp", "'zh-tw'", "'DELETE'", pnDeviceTypeID);
 			}
 			catch (System.Exception e)

@@ -209,14 +209,14 @@ namespace SystemBase
 			{
 				if (sMode=="DELETE")
 				{
-					oDAL.CmdType = CmdType.StoreProc;
+					oDAL.CmdType = CmdType.StoredProcedure;
 
                     oDAL.ExecNonQuery("DeviceTypeSelDel_sp", new object[]{"'zh-tw'", 
                     "'DELETE'", m_DeviceTypeID});
 				}
 				else
 				{
-					oDAL.CmdType = CmdType.StoreProc;
+					oDAL.CmdType = CmdType.StoredProcedure;
 
 					oDAL.ExecNonQuery("DeviceTypeNewEdt_sp", new object[]{"'zh-tw'", 
 									sMode,

@@ -30,7 +30,7 @@ namespace SystemBase
 			try 
 			{
                 oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProcedure;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				nCount = oDAL.ExecInt("NoticeSelDel_sp", "'zh-tw'", "'COUNT'" );
 			}
 			catch(System.Exception e)
@@ -52,7 +52,7 @@ namespace SystemBase
 			try 
 			{
 				oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProcedure;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				bRet = oDAL.ExecBoolean("NoticeSelDel_sp", "'zh-tw'", "'EXISTS'", CUtility.Quote( psRowGuid) );
 			}
 			catch(Exception ex)
@@ -74,7 +74,7 @@ namespace SystemBase
 			try 
 			{
                 oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProcedure;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				idrData = oDAL.ExecReader("NoticeSelDel_sp", "'zh-tw'", "'ONE'", CUtility.Quote( psRowGuid) );			
 				if(idrData.Read())
 				{ 
@@ -113,7 +113,7 @@ namespace SystemBase
 			{
 				oObjs = new CNotices();
 				oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProcedure;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				idrData = oDAL.ExecReader("NoticeSelDel_sp", "'zh-tw'", "'PAGE'", pnPageIndex, pnPageSize);			
 				while(idrData.Read())
 				{ 
@@ -187,7 +187,7 @@ namespace SystemBase
 			{
 				oObjs = new CNotices();
 				oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProcedure;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				idrData = oDAL.ExecReader("NoticeSelDel_sp", "'zh-tw'", "'ALL'");			
 				while(idrData.Read())
 				{ 
@@ -229,7 +229,7 @@ namespace SystemBase
 			
 			try 
 			{
-				oDAL.CmdType = CmdType.StoreProcedure;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				oDAL.ExecNonQuery("NoticeSelDel_sp", "'zh-tw'", "'DELETE'", CUtility.Quote(psRowGuid));
 			}
 			catch (System.Exception e)

@@ -79,12 +79,12 @@ namespace SystemBase
 			{
 				if(sState == "DELETE")
 				{
-					oDAL.CmdType = CmdType.StoreProcedure;
+					oDAL.CmdType = CmdType.StoredProcedure;
 					oDAL.ExecNonQuery("NoticeSelDel_sp", "'zh-tw'", "'DELETE'", CUtility.Quote(m_RowGuid));
 				}
 				else 
 				{
-					oDAL.CmdType = CmdType.StoreProcedure;
+					oDAL.CmdType = CmdType.StoredProcedure;
 					oDAL.ExecNonQuery("NoticeNewEdt_sp"
 						, "'zh-tw'"
 						, sState

@@ -149,7 +149,7 @@ namespace SystemBase
 			try
 			{
 				loDAL = new CDAL();
-				loDAL.CmdType = CmdType.StoreProc;
+				loDAL.CmdType = CmdType.StoredProcedure;
 				lbRet = loDAL.ExecBoolean("PubAttachmentSelDel_sp"
 					                      ,"'zh-tw'"
 					                      ,"'EXISTS_ID'"
@@ -177,7 +177,7 @@ namespace SystemBase
 			try
 			{
 				loDAL = new CDAL();
-                loDAL.CmdType = CmdType.StoreProc;
+                loDAL.CmdType = CmdType.StoredProcedure;
 				lbRet = loDAL.ExecBoolean("PubAttachmentSelDel_sp"
 					,"'zh-tw'"
 					,"'EXISTS'"
@@ -204,7 +204,7 @@ namespace SystemBase
 			try
 			{
 				loDAL = new CDAL();
-                loDAL.CmdType = CmdType.StoreProc;
+                loDAL.CmdType = CmdType.StoredProcedure;
 				lbRet = loDAL.ExecBoolean("pubAttachmentSelDel_sp"
 					,"'zh-tw'"
 					,"'EXISTS_REFNO'"
@@ -233,7 +233,7 @@ namespace SystemBase
 			try
 			{
                 loDAL = new CDAL();
-                loDAL.CmdType = CmdType.StoreProc;
+                loDAL.CmdType = CmdType.StoredProcedure;
 				dr = loDAL.ExecReader("PubAttachmentSelDel_sp"
 					                  ,"'zh-tw'"
 					                  ,"'ONE_ID'"
@@ -279,7 +279,7 @@ namespace SystemBase
 			try
 			{
                 loDAL = new CDAL();
-                loDAL.CmdType = CmdType.StoreProc;
+                loDAL.CmdType = CmdType.StoredProcedure;
 				dr = loDAL.ExecReader("PubAttachmentSelDel_sp"
 					                  ,"'zh-tw'"
 					                  ,"'ONE'"
@@ -326,7 +326,7 @@ namespace SystemBase
 			{
 				loObjs = new CPubAttachments();
                 loDAL = new CDAL();
-                loDAL.CmdType = CmdType.StoreProc;
+                loDAL.CmdType = CmdType.StoredProcedure;
 				dr = loDAL.ExecReader("PubAttachmentSelDel_sp"
 					                  ,"'zh-tw'"
 					                  ,"'PAGE'"
@@ -372,7 +372,7 @@ namespace SystemBase
 			{
 				loObjs = new CPubAttachments();
                 loDAL = new CDAL();
-                loDAL.CmdType = CmdType.SQLText;
+                loDAL.CmdType = CmdType.Text;
 				dr = loDAL.ExecReader(psSql);
 
 				while (dr.Read())
@@ -415,7 +415,7 @@ namespace SystemBase
 			{
 				loObjs = new CPubAttachments();
                 loDAL = new CDAL();
-                loDAL.CmdType = CmdType.StoreProc;
+                loDAL.CmdType = CmdType.StoredProcedure;
 				dr = loDAL.ExecReader("PubAttachmentSelDel_sp"
 					                  ,"'zh-tw'"
 					                  ,"'ALL'");
@@ -488,7 +488,7 @@ namespace SystemBase
 			{
 				if (lsAction != "DELETE")
 				{
-					loDAL.CmdType = CmdType.StoreProc;
+					loDAL.CmdType = CmdType.StoredProcedure;
 					loDAL.ExecNonQuery("PubAttachmentNewEdt_sp"
 								,"'zh-tw'"
 								,lsAction
@@ -504,7 +504,7 @@ namespace SystemBase
 				}
 				else
 				{
-					loDAL.CmdType = CmdType.StoreProc;
+					loDAL.CmdType = CmdType.StoredProcedure;
 					loDAL.ExecNonQuery("PubAttachmentSelDel_sp"
 						,"'zh-tw'"
 						,"'DELETE'"
@@ -599,7 +599,7 @@ namespace SystemBase
 			{
 				loObjs = new CPubAttachments();
                 loDAL = new CDAL();
-                loDAL.CmdType = CmdType.StoreProc;
+                loDAL.CmdType = CmdType.StoredProcedure;
 				dr = loDAL.ExecReader("pubAttachmentSelDel_sp"
 					,"'zh-tw'"
 					,"'LOAD_BY_REFNO'"

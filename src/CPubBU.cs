@@ -188,7 +188,7 @@ namespace SystemBase
 			try
 			{
 				poDAL = new CDAL();
-				poDAL.CmdType = CmdType.SqlQuery;
+				poDAL.CmdType = CmdType.Text;
 				dr = poDAL.ExecReader("select * from GetEmployeeBU('" + (LoginUser ?? "").Replace("'", "''") + "')");
 				
 				while (dr.Read())
@@ -221,7 +221,7 @@ namespace SystemBase
 			try
 			{
 				poDAL = new CDAL();
-				poDAL.CmdType = CmdType.SqlQuery;
+				poDAL.CmdType = CmdType.Text;
 				dr = poDAL.ExecReader("select BUName from pubBU where BUID='" + (strBUID ?? "").Replace("'", "''") + "'");
 				
 				while (dr.Read())
@@ -303,7 +303,7 @@ namespace SystemBase
 			{
 				aBUs = new CPubBUs();
 				poDAL = new CDAL();
-				poDAL.CmdType = CmdType.StoreProcedure;
+				poDAL.CmdType = CmdType.StoredProcedure;
 				dbReader = poDAL.ExecReader("GetUserPrivBU_sp", new object[] {  CUtility.ToSQL(LoginUser, "STRING") }); 
 
 				while (dbReader.Read())
@@ -339,7 +339,7 @@ namespace SystemBase
 			try
 			{
 				poDAL = new CDAL();
-				poDAL.CmdType = CmdType.StoreProcedure;
+				poDAL.CmdType = CmdType.StoredProcedure;
 				Result = poDAL.ExecBoolean("PubBUSelDel_sp", new object[] { 
 				                           "'zh-tw'", "'EXISTS_1'",
 										   CUtility.Quote(psBUID) });
@@ -362,7 +362,7 @@ namespace SystemBase
 			try
 			{				
 				poDAL = new CDAL();
-				poDAL.CmdType = CmdType.StoreProcedure;
+				poDAL.CmdType = CmdType.StoredProcedure;
 				dbReader = poDAL.ExecReader("PubBUSelDel_sp", new object[] { 
 				                            "'zh-tw'", "'ONE_1'", 
 											CUtility.Quote(psBUID) });
@@ -404,7 +404,7 @@ namespace SystemBase
 				aBUs = new CPubBUs();
 
 				poDAL = new CDAL();
-				poDAL.CmdType = CmdType.StoreProcedure;
+				poDAL.CmdType = CmdType.StoredProcedure;
 				dbReader = poDAL.ExecReader("PubBUSelDel_sp", new object[] {
 				                            "'zh-tw'", "'PAGE'", pnPageIndex, pnPageSize}); 
 				while (dbReader.Read())
@@ -441,7 +441,7 @@ namespace SystemBase
 				aBUs = new CPubBUs();
 
 				poDAL = new CDAL();
-				poDAL.CmdType = CmdType.SqlQuery;
+				poDAL.CmdType = CmdType.Text;
 				dbReader = poDAL.ExecReader(psSql);
 				while (dbReader.Read())
 				{
@@ -478,7 +478,7 @@ namespace SystemBase
 				aBUs = new CPubBUs();
 
 				poDAL = new CDAL();
-				poDAL.CmdType = CmdType.StoreProcedure;
+				poDAL.CmdType = CmdType.StoredProcedure;
 				dbReader = poDAL.ExecReader("PubBUSelDel_sp", new object[] { 
 				                            "'zh-tw'", "'ALL'" }); 
 				while (dbReader.Read())
@@ -544,14 +544,14 @@ namespace SystemBase
 			{
 				if(Action=="DELETE")
 				{
-					cDAL.CmdType = CmdType.StoreProcedure;
+					cDAL.CmdType = CmdType.StoredProcedure;
 					cDAL.ExecNonQuery("PubBUSelDel_sp", new object[] { 
 									  "'zh-tw'", "'DELETE'",
 									  m_BUID});
 				}
 				else
 				{
-					cDAL.CmdType = CmdType.StoreProcedure;
+					cDAL.CmdType = CmdType.StoredProcedure;
 					cDAL.ExecNonQuery("PubBUNewEdt_sp", new object[] { 
 									  "'zh-tw'",
 					                  Action, CUtility.ToSQL(m_BUID, "STRING"), 
@@ -591,7 +591,7 @@ namespace SystemBase
 			try
 			{
 				poDAL = new CDAL();
-				poDAL.CmdType = CmdType.StoreProcedure;
+				poDAL.CmdType = CmdType.StoredProcedure;
 				poDAL.ExecNonQuery("PubBUSelDel_sp", new object[] { 
 				                    "'zh-tw'", "'DELETE'", 
 									CUtility.Quote(psBUID), psLUpBy });
@@ -612,7 +612,7 @@ namespace SystemBase
 			CDAL cdal = new CDAL();
 			try
 			{
-				cdal.CmdType = CmdType.SqlQuery;
+				cdal.CmdType = CmdType.Text;
 				IDataReader dr = cdal.ExecReader(sql);
 				string str="";
 				if(dr.Read()) str = dr["BUID"].ToString();
@@ -637,7 +637,7 @@ namespace SystemBase
 			CDAL cdal = new CDAL();
 			try{
 				bool ok = false;
-				cdal.CmdType = CmdType.SqlQuery;
+				cdal.CmdType = CmdType.Text;
 				IDataReader dr = cdal.ExecReader(sql);
 				ok = dr.Read();			
 				return ok;

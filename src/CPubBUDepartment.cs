@@ -111,7 +111,7 @@ namespace SystemBase{
 			{
 				
 				dal = new CDAL();				
-                dal.CmdType = CmdType.StoreProcedure;
+                dal.CmdType = CmdType.StoredProcedure;
                 bExists = dal.ExecBoolean("PubBUDepartmentSelDel_sp", "'zh-tw'", "'EXISTS'", CUtility.Quote(psBUID), CUtility.Quote(psDEPTNO));
 			}
 			catch (Exception e)
@@ -135,7 +135,7 @@ namespace SystemBase{
 			{
 				dal = new CDAL();				
 			
-				dal.CmdType = CmdType.StoreProcedure;
+				dal.CmdType = CmdType.StoredProcedure;
 			    dr = dal.ExecReader("PubBUDepartmentSelDel_sp", "'zh-tw'", "'ONE'", CUtility.Quote(psBUID), CUtility.Quote(psDEPTNO));
              
 				if (dr.Read()) {
@@ -175,7 +175,7 @@ namespace SystemBase{
 				objs = new CPubBUDepartments();
 				dal = new CDAL();				
 
-				dal.CmdType = CmdType.SqlString;
+				dal.CmdType = CmdType.Text;
 				dr = dal.ExecReader(psSql);
 
 				while (dr.Read()) {
@@ -236,11 +236,11 @@ namespace SystemBase{
 			try
 			{
 				if (lsActionType == "DELETE") {
-					dal.CmdType = CmdType.StoreProcedure;
+					dal.CmdType = CmdType.StoredProcedure;
 					dal.ExecNonQuery("PubBUDepartmentSelDel_sp", "'zh-tw'", "'DELETE'", CUtility.Quote(m_BUID), CUtility.Quote(m_DEPTNO));
 				}
 				else {					            
-					dal.CmdType = CmdType.StoreProcedure;
+					dal.CmdType = CmdType.StoredProcedure;
 				    dal.ExecNonQuery("PubBUDepartmentNewEdt_sp", "'zh-tw'", lsActionType, CUtility.ToSQL(m_BUID,"STRING"), CUtility.ToSQL(m_DEPTNO,"STRING"), CUtility.ToSQL(m_CreaDate,"DATE"), CUtility.ToSQL(m_CreaEmp   ,"STRING"));
                     
 				}
@@ -271,7 +271,7 @@ namespace SystemBase{
 			try
 			{
 				dal = new CDAL();
-				dal.CmdType = CmdType.StoreProcedure;
+				dal.CmdType = CmdType.StoredProcedure;
                 dal.ExecNonQuery("PubBUDepartmentSelDel_sp", "'zh-tw'", "'DELETE'", CUtility.Quote(psBUID));
 			}
 			catch (Exception e)

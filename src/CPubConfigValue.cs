@@ -169,7 +169,7 @@ namespace SystemBase
 			try
 			{
 				objDAL = new CDAL();
-				objDAL.CmdType = CmdType.Text_T;
+				objDAL.CmdType = CmdType.Text;
 				result = objDAL.ExecBoolean("PubConfigValueSelDel_sp", 
 					"'zh-tw'"  //PLanguage
 					, "'EXISTS_CONFIG'" //PType
@@ -199,7 +199,7 @@ namespace SystemBase
 			try
 			{
 				objDAL = new CDAL();
-				objDAL.CmdType = CmdType.Text_T;
+				objDAL.CmdType = CmdType.Text;
 				result = objDAL.ExecBoolean("PubConfigValueSelDel_sp", 
 					"'zh-tw'"
 					,"'EXISTS_SINGLE'"
@@ -228,7 +228,7 @@ namespace SystemBase
 			try
 			{
 				objDAL = new CDAL();
-				objDAL.CmdType = CmdType.Text_T;
+				objDAL.CmdType = CmdType.Text;
 				result = objDAL.ExecBoolean("PubConfigValueSelDel_sp", 
 					"'zh-tw'"
 					,"'EXISTS_MULTIPLE'"
@@ -259,7 +259,7 @@ namespace SystemBase
 			try
 			{
                 objDAL = new CDAL();
-                objDAL.CmdType = CmdType.Text_T;
+                objDAL.CmdType = CmdType.Text;
 				reader = objDAL.ExecReader("PubConfigValueSelDel_sp"
 					, "'zh-tw'" //PLanguage
 					, "'ONE'" //PType
@@ -300,7 +300,7 @@ namespace SystemBase
 			try
 			{
                 objDAL = new CDAL();
-                objDAL.CmdType = CmdType.Text_T;
+                objDAL.CmdType = CmdType.Text;
                 reader = objDAL.ExecReader("PubConfigValueSelDel_sp"
                     , "'zh-tw'" //PLanguage
                     , "'LOADBYCODE'" //PType
@@ -346,7 +346,7 @@ namespace SystemBase
 			try
 			{
 				objDAL = new CDAL();
-				objDAL.CmdType = CmdType.Text_T;
+				objDAL.CmdType = CmdType.Text;
 				reader = objDAL.ExecReader("PubConfigValueSelDel_sp"
 					, "'zh-tw'" //PLanguage
 					, "'GET_SINGLE'" //PType
@@ -394,7 +394,7 @@ namespace SystemBase
 			{
 				objs = new CPubConfigValues();
 				objDAL = new CDAL();
-				objDAL.CmdType = CmdType.Text_T;
+				objDAL.CmdType = CmdType.Text;
 				reader = objDAL.ExecReader("PubConfigValueSelDel_sp",
 					"'zh-tw'" //PLanguage
 					, "'GET_MULTIPLE'" //PType
@@ -436,7 +436,7 @@ namespace SystemBase
 			CDAL objDAL = new CDAL();
 			try
 			{
-				objDAL.CmdType = CmdType.Text_T;
+				objDAL.CmdType = CmdType.Text;
 				result = objDAL.ExecString("pubConfigValueSelDel_sp"
 					, "'zh-tw'" //PLanguage
 					, "'GET_SINGLE_VALUE'" //PType
@@ -465,7 +465,7 @@ namespace SystemBase
 			{
 				objs = new CPubConfigValues();
 				objDAL = new CDAL();
-				objDAL.CmdType = CmdType.Text_T;
+				objDAL.CmdType = CmdType.Text;
 				reader = objDAL.ExecReader("PubConfigValueSelDel_sp",
 					"'zh-tw'" //PLanguage
 					, "'PAGE'" //PType
@@ -512,7 +512,7 @@ namespace SystemBase
 			{
 				objs = new CPubConfigValues();
 				objDAL = new CDAL();
-				objDAL.CmdType = CmdType.StoreProcedure_SP;
+				objDAL.CmdType = CmdType.StoredProcedure;
 				reader = objDAL.ExecReader(psSql);
 				while( reader.Read() )
 				{
@@ -553,7 +553,7 @@ namespace SystemBase
 			{
 				objs = new CPubConfigValues();
 				objDAL = new CDAL();
-				objDAL.CmdType = CmdType.Text_T;
+				objDAL.CmdType = CmdType.Text;
 				reader = objDAL.ExecReader("PubConfigValueSelDel_sp",
 					"'zh-tw'" //PLanguage
 					, "'ALL'" //PType
@@ -626,7 +626,7 @@ namespace SystemBase
 			{
 				if(sType == "DELETE")
 				{
-					objDAL.CmdType = CmdType.Text_T;
+					objDAL.CmdType = CmdType.Text;
 					objDAL.ExecNonQuery("PubConfigValueSelDel_sp"
 						, "'zh-tw'" //PLanguage
 						, "'DELETE'" //PType
@@ -634,7 +634,7 @@ namespace SystemBase
 				}
 				else
 				{
-					objDAL.CmdType = CmdType.Text_T;
+					objDAL.CmdType = CmdType.Text;
 					objDAL.ExecNonQuery("PubConfigValueNewEdt_sp", 
 						"'zh-tw'" //PLanguage
 						, sType //PType
@@ -678,7 +678,7 @@ namespace SystemBase
 			try
 			{
                 objDAL = new CDAL();
-                objDAL.CmdType = CmdType.Text_T;
+                objDAL.CmdType = CmdType.Text;
                 objDAL.ExecNonQuery("PubConfigValueSelDel_sp", 
                     "'zh-tw'" //PLanguage
                     , "'DELETE_CONFIG'" //PType
@@ -708,7 +708,7 @@ namespace SystemBase
 			try
 			{
                 objDAL = new CDAL();
-                objDAL.CmdType = CmdType.Text_T;
+                objDAL.CmdType = CmdType.Text;
                 objDAL.ExecNonQuery("PubConfigValueSelDel_sp", 
                     "'zh-tw'" //PLanguage
                     , "'DELETE'" //PType

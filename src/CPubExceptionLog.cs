@@ -26,7 +26,7 @@ namespace SystemBase
 			try
 			{
 				oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProc;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				nCount = oDAL.ExecInt("PubExceptionLogSelDel_sp", 
 									"'zh-tw'", 
 									"'COUNT'");
@@ -50,7 +50,7 @@ namespace SystemBase
 			try
 			{
 				oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProc;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				bExists = oDAL.ExecBoolean("PubExceptionLogSelDel_sp",
 											"'zh-tw'",
 											"'EXISTS'",
@@ -76,7 +76,7 @@ namespace SystemBase
 			try
 			{
 				oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProc;				
+				oDAL.CmdType = CmdType.StoredProcedure;				
                 readerData = oDAL.ExecReader("PubExceptionLogSelDel_sp",
 					"'zh-tw'",
 					"'ONE'",
@@ -120,7 +120,7 @@ namespace SystemBase
 			{
 				oObjs = new CPubExceptionLogs();
 				oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProc;				
+				oDAL.CmdType = CmdType.StoredProcedure;				
 				readerData = oDAL.ExecReader("PubExceptionLogSelDel_sp",
 					"'zh-tw'", 
 					"'PAGE'", 
@@ -220,7 +220,7 @@ namespace SystemBase
 			{
 				oObjs = new CPubExceptionLogs();
 				oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProc;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				readerData = oDAL.ExecReader("PubExceptionLogSelDel_sp",
 											"'zh-tw'",
 											"'ALL'");									
@@ -264,7 +264,7 @@ namespace SystemBase
 			}
 			try
 			{
-				oDAL.CmdType = CmdType.StoreProc;	
+				oDAL.CmdType = CmdType.StoredProcedure;	
 				oDAL.ExecNonQuery("PubExceptionLogSelDel_sp",
 									"'zh-tw'",
 									"'DELETE'",

@@ -156,12 +156,12 @@ namespace SystemBase
             {
                 if (lsMode == "DELETE")
                 {
-                    oDAL.CmdType = CmdType.StoreProcedure;
+                    oDAL.CmdType = CmdType.StoredProcedure;
                     oDAL.ExecNonQuery("PubExceptionLogSelDel_sp", "'zh-tw'", "'DELETE'", SeqNO);
                 }
                 else
                 {
-                    oDAL.CmdType = CmdType.StoreProcedure;
+                    oDAL.CmdType = CmdType.StoredProcedure;
                     oDAL.ExecNonQuery("PubExceptionLogNewEdt_sp", "'zh-tw'", lsMode,
                                       SeqNO,
                                       CUtility.ToSQL(m_Class, "STRING"),

@@ -28,7 +28,7 @@ namespace SystemBase
 			try
 			{
 				oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProc;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				nCount = oDAL.ExecInt("PubPermissionSelDel_sp",
 									"'zh-tw'",
 									"'COUNT'");
@@ -52,7 +52,7 @@ namespace SystemBase
 			try
 			{
 				oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProc;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				bExists = oDAL.ExecBoolean("PubPermissionSelDel_sp",
 											"'zh-tw'",
 											"'EXISTS_BY_GUID'",
@@ -77,7 +77,7 @@ namespace SystemBase
 			try
 			{
 				oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProc;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				bExists = oDAL.ExecBoolean("PubPermissionSelDel_sp",
 											"'zh-tw'",
 											"'EXISTS'",
@@ -106,7 +106,7 @@ namespace SystemBase
 			try
 			{
 				oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProc;				
+				oDAL.CmdType = CmdType.StoredProcedure;				
                 readerData = oDAL.ExecReader("PubPermissionSelDel_sp",
 					"'zh-tw'",
 					"'ONE_BY_GUID'",
@@ -148,7 +148,7 @@ namespace SystemBase
 			try
 			{
 				oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProc;				
+				oDAL.CmdType = CmdType.StoredProcedure;				
 				readerData = oDAL.ExecReader("PubPermissionSelDel_sp",
 					"'zh-tw'",
 					"'ONE'",
@@ -196,7 +196,7 @@ namespace SystemBase
 			{
 				oObjs = new CPubPermissions();
 				oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProc;				
+				oDAL.CmdType = CmdType.StoredProcedure;				
 				readerData = oDAL.ExecReader("PubPermissionSelDel_sp",
 					"'zh-tw'", 
 					"'PAGE'", 
@@ -276,7 +276,7 @@ namespace SystemBase
             {
                 oObjs = new CPubPermissions();
                 oDAL = new CDAL();
-                oDAL.CmdType = CmdType.StoreProc;
+                oDAL.CmdType = CmdType.StoredProcedure;
                 readerData = oDAL.ExecReader("PubPermissionSelDel_sp",
                                             "'zh-tw'",
                                             "'ALL'");		
@@ -321,7 +321,7 @@ namespace SystemBase
 			}
 			try
 			{
-				oDAL.CmdType = CmdType.StoreProc;	
+				oDAL.CmdType = CmdType.StoredProcedure;	
 				bSuccess = oDAL.ExecBoolean("PubPermissionSelDel_sp",
 										"'zh-tw'",
 										"'DELETE_BY_GUID'",
@@ -365,7 +365,7 @@ namespace SystemBase
 			}
 			try
 			{
-				oDAL.CmdType = CmdType.StoreProc;	
+				oDAL.CmdType = CmdType.StoredProcedure;	
 				bSuccess =  oDAL.ExecBoolean("PubPermissionSelDel_sp",
 											"'zh-tw'",
 										    "'DELETE'",
@@ -405,7 +405,7 @@ namespace SystemBase
 			try
 			{
 				oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProc;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				oDAL.ExecNonQuery("pubPermissionSelDel_sp",
 								"'zh-tw'",
 							    "'DELETE'",
@@ -476,7 +476,7 @@ namespace SystemBase
 			{
 				oObjs = new CPubPermissions();
 				oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProc;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				readerData = oDAL.ExecReader("PubPermissionSelDel_sp", 
 					"'zh-tw'", 
 					"'GET_PERMISSION'", 
@@ -519,7 +519,7 @@ namespace SystemBase
 			{
 				oObjs = new CPubPermissions();
 				oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProc;
+				oDAL.CmdType = CmdType.StoredProcedure;
 				readerData = oDAL.ExecReader("PubPermissionSelDel_sp",
 					"'zh-tw'", 
 					"'GET_PERMISSION'", 

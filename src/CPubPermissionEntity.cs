@@ -162,12 +162,12 @@ namespace SystemBase
             {
                 if (lsMode == "DELETE")
                 {
-                    oDAL.CmdType = CmdType.StoreProcedure;
+                    oDAL.CmdType = CmdType.StoredProcedure;
                     oDAL.ExecNonQuery("PubPermissionSelDel_sp", "'zh-tw'", "'DELETE'", CUtility.Quote(m_RowID));
                 }
                 else
                 {
-                    oDAL.CmdType = CmdType.StoreProcedure;
+                    oDAL.CmdType = CmdType.StoredProcedure;
                     oDAL.ExecNonQuery("PubPermissionNewEdt_sp", "'zh-tw'", lsMode,
                                       CUtility.ToSQL(m_PermissionType, "STRING"),
                                       CUtility.ToSQL(m_UserID, "STRING"),

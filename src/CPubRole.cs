@@ -26,7 +26,7 @@ namespace SystemBase
 			try
 			{
 				oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProc;
+				oDAL.CmdType = CmdType.StoredProcedure;
 
 				nCount = oDAL.ExecInt("PubRoleSelDel_sp",new object[] {"'zh-tw'", "'COUNT'"} );
 
@@ -52,7 +52,7 @@ namespace SystemBase
 			{
 				oDAL = new CDAL();
 
-				oDAL.CmdType = CmdType.StoreProc;
+				oDAL.CmdType = CmdType.StoredProcedure;
 
 				bExist = oDAL.ExecBoolean("PubRoleSelDel_sp",new object[] {"'zh-tw'", "'EXISTS_NAME'"
                                , CUtility.Quote(psName) });
@@ -81,7 +81,7 @@ namespace SystemBase
 			{
 				oDAL = new CDAL();
 
-				oDAL.CmdType = CmdType.StoreProc;
+				oDAL.CmdType = CmdType.StoredProcedure;
 
 				bExist = oDAL.ExecBoolean("PubRoleSelDel_sp",new object[] {"'zh-tw'", "'EXISTS_ROLEID'"
                                , CUtility.Quote(psRoleID) });
@@ -107,7 +107,7 @@ namespace SystemBase
 			{
 				oDAL = new CDAL();
 
-				oDAL.CmdType = CmdType.StoreProc;
+				oDAL.CmdType = CmdType.StoredProcedure;
 
 				pdr = oDAL.ExecReader("PubRoleSelDel_sp",new object[] {"'zh-tw'", "'ONE_NAME'"
                                , CUtility.Quote(psName) });
@@ -147,7 +147,7 @@ namespace SystemBase
 			{
 				oDAL = new CDAL();
 
-				oDAL.CmdType = CmdType.StoreProc;
+				oDAL.CmdType = CmdType.StoredProcedure;
 
 				pdr = oDAL.ExecReader("PubRoleSelDel_sp",new object[] {"'zh-tw'", "'ONE_ROLEID'"
                                , CUtility.Quote(psRoleID) });
@@ -189,7 +189,7 @@ namespace SystemBase
 			{
 				objs = new CPubRoles();
 				oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProc;
+				oDAL.CmdType = CmdType.StoredProcedure;
 
 				pdr = oDAL.ExecReader("PubRoleSelDel_sp",new object[] {"'zh-tw'", "'PAGE'"
                                , pnPageIndex, pnPageSize });
@@ -230,7 +230,7 @@ namespace SystemBase
 				objs = new CPubRoles();
 				oDAL = new CDAL();
 
-				oDAL.CmdType = CmdType.Sql;
+				oDAL.CmdType = CmdType.Text;
 				pdr = oDAL.ExecReader(psSql);
 
 				while(pdr.Read())
@@ -267,7 +267,7 @@ namespace SystemBase
             {
                 oDAL = new CDAL();
 
-                oDAL.CmdType = CmdType.Sql;
+                oDAL.CmdType = CmdType.Text;
                 return oDAL.GetDataSet(strSQL, null);
             }
             catch (Exception e)
@@ -291,7 +291,7 @@ namespace SystemBase
 			{
 				objs = new CPubRoles();
 				oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProc;
+				oDAL.CmdType = CmdType.StoredProcedure;
 
 				pdr = oDAL.ExecReader("PubRoleSelDel_sp",new object[] {"'zh-tw'", "'ALL'"});
 
@@ -330,7 +330,7 @@ namespace SystemBase
 			{
 				objs = new CPubRoles();
 				oDAL = new CDAL();
-				oDAL.CmdType = CmdType.StoreProc;
+				oDAL.CmdType = CmdType.StoredProcedure;
 
 				pdr = oDAL.ExecReader("PubRoleSelDel_sp",new object[] {"'zh-tw'", "'LIKE'"
                                     , CUtility.Quote(sName) });
@@ -396,7 +396,7 @@ namespace SystemBase
 
 			try
 			{
-				oDAL.CmdType = CmdType.StoreProc;
+				oDAL.CmdType = CmdType.StoredProcedure;
 
 				bResult = oDAL.ExecBoolean("PubRoleSelDel_sp", new object[] {"'zh-tw'", 
                                              "'DELETE'", CUtility.Quote(psRoleID) });

@@ -17,7 +17,7 @@ namespace SystemBase{
 			try
 			{
 				dal = new CDAL();				
-				dal.CmdType = CmdType.StoreProcedure;
+				dal.CmdType = CmdType.StoredProcedure;
 				iCount = dal.ExecInt("PubRoleUserSelDel_sp", "'zh-tw'","'COUNT'");             	
 			}
 			catch (Exception e)
@@ -215,7 +215,7 @@ namespace SystemBase{
 			try
 			{
 				dal = new CDAL();				
-                dal.CmdType = CmdType.StoreProcedure;
+                dal.CmdType = CmdType.StoredProcedure;
                 bExists = dal.ExecBoolean("PubRoleUserSelDel_sp", "'zh-tw'", "'EXISTS_ROLEUSER'", CUtility.Quote(psRoleID), CUtility.Quote(psUserID));
 			}
 			catch (Exception e)
@@ -237,7 +237,7 @@ namespace SystemBase{
 			try
 			{
 				dal = new CDAL();				
-				dal.CmdType = CmdType.StoreProcedure;
+				dal.CmdType = CmdType.StoredProcedure;
                 bExists = dal.ExecBoolean("PubRoleUserSelDel_sp", "'zh-tw'", "'EXISTS_GUID'", CUtility.Quote(psRowGuid));
              
 			}
@@ -263,7 +263,7 @@ namespace SystemBase{
 			{
 				dal = new CDAL();				
 			
-				dal.CmdType = CmdType.StoreProcedure;
+				dal.CmdType = CmdType.StoredProcedure;
                 dr = dal.ExecReader("PubRoleUserSelDel_sp", "'zh-tw'", "'ONE_ROLEUSER'", CUtility.Quote(psRoleID), CUtility.Quote(psUserID));
               
 				if (dr.Read()) {
@@ -301,7 +301,7 @@ namespace SystemBase{
 			{
 				dal = new CDAL();				
 			
-				dal.CmdType = CmdType.StoreProcedure;
+				dal.CmdType = CmdType.StoredProcedure;
                 dr = dal.ExecReader("PubRoleUserSelDel_sp", "'zh-tw'", "'ONE_GUID'", CUtility.Quote(psRowGuid));
              
 				if (dr.Read()) {
@@ -338,7 +338,7 @@ namespace SystemBase{
 							
 				dal = new CDAL();				
 			
-				dal.CmdType = CmdType.SqlString;
+				dal.CmdType = CmdType.Text;
 				dts = dal.GetDataSet(psSql, null);
 
 			}
@@ -367,7 +367,7 @@ namespace SystemBase{
 				objs = new CPubRoleUsers();	       
 				dal = new CDAL();				
 			
-				dal.CmdType = CmdType.SqlString;
+				dal.CmdType = CmdType.Text;
 				dr = dal.ExecReader(psSql );
 
 				while (dr.Read()) {
@@ -405,7 +405,7 @@ namespace SystemBase{
             
             
 			dal = new CDAL();
-			dal.CmdType = CmdType.StoreProcedure;
+			dal.CmdType = CmdType.StoredProcedure;
             
 			try
 			{
@@ -453,7 +453,7 @@ namespace SystemBase{
 			else {
 				dal = poDAL;	//use given dal
 			}
-			dal.CmdType = CmdType.StoreProcedure;
+			dal.CmdType = CmdType.StoredProcedure;
 			
 			try
 			{
@@ -489,7 +489,7 @@ namespace SystemBase{
 			
 			try
 			{				
-				dal.CmdType = CmdType.StoreProcedure;
+				dal.CmdType = CmdType.StoredProcedure;
 				
                 bDeleted = dal.ExecBoolean("PubRoleUserSelDel_sp", "'zh-tw'", "'DELETE_ROLEUSER'", CUtility.Quote(psRoleID), CUtility.Quote(psUserID));             
 			}
@@ -518,7 +518,7 @@ namespace SystemBase{
 			try
 			{				
 				dal = new CDAL();				
-				dal.CmdType = CmdType.SqlString;
+				dal.CmdType = CmdType.Text;
                 
 				bDeleted = dal.ExecBoolean(sql, null);
                
@@ -551,7 +551,7 @@ namespace SystemBase{
 			
 			try
 			{				
-				dal.CmdType = CmdType.StoreProcedure;
+				dal.CmdType = CmdType.StoredProcedure;
 				
                 bDeleted = dal.ExecBoolean("PubRoleUserSelDel_sp", "'zh-tw'", "'DELETE_GUID'", CUtility.Quote(psRowID));
                
@@ -580,7 +580,7 @@ namespace SystemBase{
 			try
 			{
 				dal = new CDAL();				
-                dal.CmdType = CmdType.StoreProcedure;
+                dal.CmdType = CmdType.StoredProcedure;
 				dts = dal.GetDataSet("PubRoleUserSelDel_sp" ,"'zh-tw'","'ROLE_USERS'", CUtility.Quote(psRoleID));
 			               
 			}

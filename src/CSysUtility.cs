@@ -26,7 +26,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				string strSQL="select count(1) from BReqOptionItem_vw(nolock) where TypeCode=" + CUtility.Quote(psTypeCode) + "  and OptionCode=" + CUtility.Quote(psOptionCode);
 				nCount = (int)obj.ExecInt(strSQL);
 			}
@@ -52,7 +52,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				ds =  obj.GetDataSet(strSql);
 			}
 			catch(Exception e)
@@ -217,7 +217,7 @@ namespace SystemBase
 
 					obj = new CDAL();
 
-					obj.CmdType = CmdType.Sql;
+					obj.CmdType = CmdType.Text;
 
 					// Both values pass through SqlEscape, so any single quote in them is doubled
 					// before it is put inside the quoted literal.
@@ -247,7 +247,7 @@ namespace SystemBase
 				try
 				{
 					obj = new CDAL();
-					obj.CmdType = CmdType.Sql;
+					obj.CmdType = CmdType.Text;
 					string strSQL;
 
 					if (((System.Web.HttpContext.Current.Session["LANGUAGE"]!=null) && (System.Web.HttpContext.Current.Session["LANGUAGE"].ToString()=="zh-tw")))
@@ -286,7 +286,7 @@ namespace SystemBase
 				try
 				{
 					obj = new CDAL();
-					obj.CmdType = CmdType.Sql;
+					obj.CmdType = CmdType.Text;
 
 
 					string strSQL;
@@ -337,7 +337,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				string strSQL;
 				strSQL = "select ItemCode,ItemCDesc as ItemDesc from BReqOptionItem_vw(nolock) where TypeCode=" + CUtility.Quote(psTypeCode) + "  and OptionCode=" + CUtility.Quote(psOptionCode) + " order by OrderBy";
 				DataSet ds = obj.GetDataSet(strSQL);
@@ -368,7 +368,7 @@ namespace SystemBase
 				try
 				{
 					obj = new CDAL();
-					obj.CmdType = CmdType.Sql;
+					obj.CmdType = CmdType.Text;
 					
 					string strSQL;
 					
@@ -465,7 +465,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				string strSQL;
 
 				strSQL = "select ItemCode,ItemCDesc from BReqOption2_vw where TypeCode=" + CUtility.Quote(psTypeCode) + " and parentcode=" + CUtility.Quote(psParentOptionCode) + " and ItemCode=" + CUtility.Quote(psOptionCode);
@@ -501,7 +501,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				string strSQL;
 
 				strSQL = "select ItemCode from BReqOptionItem_vw(nolock) where TypeCode=" + CUtility.Quote(psTypeCode) + "  and OptionCode=" + CUtility.Quote(psOptionCode) + " order by OrderBy";
@@ -540,7 +540,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				string strSQL;
 
 				strSQL = "select ItemCDesc from BReqOptionItem where OptionID=" + lnOptionID +" and ItemCode='" + SqlEscape(BuCode) + "'";
@@ -568,7 +568,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				string strSQL;
 
 				strSQL = "select ItemCode from BReqOptionItem where OptionID='135' and ItemCDesc='"+SqlEscape(strKeyID)+"'";
@@ -594,7 +594,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				string strSQL;
 
 				strSQL = "select ItemCode from BReqOptionItem where OptionID='136' and ItemCDesc='"+SqlEscape(strKeyID)+"'";
@@ -620,7 +620,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				string strSQL;
 
 				// Matches the department code against ItemEDesc and returns ItemCode.
@@ -652,7 +652,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				string strSQL;
 				strSQL = "select ItemCode,ItemCDesc,Unit,Reqcategory,ItemCDesc,ItemEDesc,RowID" +
 					" from BReqOptionItem where ItemCode = '"+SqlEscape(strItemCode)+"'"+
@@ -681,7 +681,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				string strSQL;
 				// If the subquery matches more than one BReqOption row, the "=" comparison makes
 				// the query fail.
@@ -709,7 +709,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 
 
 				string strSQL;
@@ -741,7 +741,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				string strSQL;
 				// Joins on ItemEDesc holding an AssertId. Only psItemCode filters the rows; the
 				// type and option codes are not used in the query.
@@ -767,7 +767,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 
 
 				string strSQL;
@@ -797,7 +797,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 
 				string strSQL;
 				strSQL = "select "+
@@ -832,7 +832,7 @@ namespace SystemBase
 			{
 				dsRtnData = new DataSet();
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 
 				string strSQL;
 				strSQL = "select "+
@@ -859,7 +859,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 
 				string strSQL;
 				strSQL = "select "+
@@ -899,7 +899,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 
 				string strSQL;
 				strSQL = "select "+
@@ -1018,7 +1018,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				string strSQL;
 
                 strSQL = "select "+
@@ -1058,7 +1058,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				string strSQL;
 				strSQL = "select Code,CName from BProjectName order by SysType";
 				DataSet ds = obj.GetDataSet(strSQL);
@@ -1092,7 +1092,7 @@ namespace SystemBase
 
 			//获取ds
 			CDAL objDAL = new CDAL();
-			objDAL.CmdType = CmdType.Sql;
+			objDAL.CmdType = CmdType.Text;
 
 			dr = objDAL.ExecReader(psSQL);
     
@@ -1138,7 +1138,7 @@ namespace SystemBase
     
 			//获取ds
 			CDAL objDAL = new CDAL();
-			objDAL.CmdType = CmdType.Sql;
+			objDAL.CmdType = CmdType.Text;
 
 			dr = objDAL.ExecReader(psSQL);
     
@@ -1172,7 +1172,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				string strSQL;
 				strSQL = "select count(1) from BProjectName where SysType="+CUtility.Quote(psSysType)+" and Code="+CUtility.Quote(psProjectCode);
 				
@@ -1205,7 +1205,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				string strSQL;
 			
 				strSQL ="select count(1) from pubRoleUser inner join pubRole on pubRoleUser.RoleID=pubRole.RoleID";
@@ -1262,7 +1262,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				string strSQL;
 			
 				strSQL = "SELECT CreaDate FROM  ReqNotesDetail WHERE (EmpNo = '" + SqlEscape(sEmpCode) +"') AND (DoType = 'ADD') AND (STATUSID=1)";
@@ -1294,7 +1294,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				
 				if (((System.Web.HttpContext.Current.Session["LANGUAGE"]!=null) && (System.Web.HttpContext.Current.Session["LANGUAGE"].ToString()=="zh-tw")))
 				{
@@ -1342,7 +1342,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				
 				string strSQL;
 				if (((System.Web.HttpContext.Current.Session["LANGUAGE"]!=null) && (System.Web.HttpContext.Current.Session["LANGUAGE"].ToString()=="zh-tw")))
@@ -1381,7 +1381,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				
 				string strSQL;
 				strSQL = "select Code,Name from BReqOptionType(nolock)";
@@ -1415,7 +1415,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				
 				string strSQL;
 				if (((System.Web.HttpContext.Current.Session["LANGUAGE"]!=null) && (System.Web.HttpContext.Current.Session["LANGUAGE"].ToString()=="zh-tw")))
@@ -1454,7 +1454,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				
 				string strSQL;
 				if (((System.Web.HttpContext.Current.Session["LANGUAGE"]!=null) && (System.Web.HttpContext.Current.Session["LANGUAGE"].ToString()=="zh-tw")))
@@ -1489,7 +1489,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				
 				string strSQL;
 				if (((System.Web.HttpContext.Current.Session["LANGUAGE"]!=null) && (System.Web.HttpContext.Current.Session["LANGUAGE"].ToString()=="zh-tw")))
@@ -1524,7 +1524,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				
 				string strSQL;				
 				strSQL = "select DeviceTypeID,DeviceCode,DeviceTypeCName,DeviceTypeEName from DeviceType(nolock)";				
@@ -1550,7 +1550,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				
 				string strSQL;
 				if (((System.Web.HttpContext.Current.Session["LANGUAGE"]!=null) && (System.Web.HttpContext.Current.Session["LANGUAGE"].ToString()=="zh-tw")))
@@ -1612,7 +1612,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				
 				string strSQL;
 				if (((System.Web.HttpContext.Current.Session["LANGUAGE"]!=null) && (System.Web.HttpContext.Current.Session["LANGUAGE"].ToString()=="zh-tw")))
@@ -1651,7 +1651,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				string strSQL;
 				if (((System.Web.HttpContext.Current.Session["LANGUAGE"]!=null) && (System.Web.HttpContext.Current.Session["LANGUAGE"].ToString()=="zh-tw")))
 					strSQL = "select AreaCName as AreaName from BArea(nolock) where AreaCode=" + CUtility.Quote(psAreaCode);
@@ -1679,7 +1679,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				string strSQL;
 				// Always uses the English factory name, whatever the session language.
 				strSQL = "select FactoryCode,FactoryEName as FactoryName from BFactory(nolock) where AreaCode=" + CUtility.Quote(psAreaCode);
@@ -1716,7 +1716,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				string strSQL;
 				if (((System.Web.HttpContext.Current.Session["LANGUAGE"]!=null) && (System.Web.HttpContext.Current.Session["LANGUAGE"].ToString()=="zh-tw")))
 					strSQL = "select FactoryCName as AreaName from BFactory(nolock) where AreaCode=" + CUtility.Quote(psAreaCode) + "  and FactoryCode=" + CUtility.Quote(psFactoryCode);
@@ -1744,7 +1744,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
 				string strSQL;
 				if (((System.Web.HttpContext.Current.Session["LANGUAGE"]!=null) && (System.Web.HttpContext.Current.Session["LANGUAGE"].ToString()=="zh-tw")))
 					strSQL = "select ReqCode,ReqCDesc as ReqDesc from BRequestType(nolock) where Enabled =1 ";
@@ -1782,7 +1782,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
           
 				string strSQL;
 
@@ -1823,7 +1823,7 @@ namespace SystemBase
 			try
 			{
 				obj = new CDAL();
-				obj.CmdType = CmdType.Sql;
+				obj.CmdType = CmdType.Text;
           
 				string strSQL;
 				if (((System.Web.HttpContext.Current.Session["LANGUAGE"]!=null) && (System.Web.HttpContext.Current.Session["LANGUAGE"].ToString()=="zh-tw")))

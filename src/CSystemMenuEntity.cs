@@ -219,7 +219,7 @@ namespace SystemBase
             {
                 if (cmdType == "DELETE")
                 {
-                    oDal.CmdType = PelbeRiaDal.CmdType.StoreProc;
+                    oDal.CmdType = PelbeRiaDal.CmdType.StoredProcedure;
                     oDal.ExecNonQuery("SystemMenuSelDel_sp",
 						"'" + "zh-tw" + "'",
 						"'DELETE'",
@@ -230,7 +230,7 @@ namespace SystemBase
                 {
                     
                                     
-                    oDal.CmdType = PelbeRiaDal.CmdType.StoreProc;
+                    oDal.CmdType = PelbeRiaDal.CmdType.StoredProcedure;
                     oDal.ExecNonQuery("SystemMenuNewEdt_sp",
 						"'" + "zh-tw" + "'",
 						cmdType,

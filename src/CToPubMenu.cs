@@ -391,7 +391,7 @@ namespace SystemBase
 				if (strSaveType == "DELETE")
 				{
 					//delete form the table
-					idalCurr.CmdType = CmdType.StoreProcedure;
+					idalCurr.CmdType = CmdType.StoredProcedure;
 					idalCurr.ExecNonQuery("PubMenuSelDel_sp"
 						, "'zh-tw'"
 						, "'DELETE'"
@@ -404,7 +404,7 @@ namespace SystemBase
 				}
 				else
 				{
-					idalCurr.CmdType = CmdType.StoreProcedure;
+					idalCurr.CmdType = CmdType.StoredProcedure;
 					idalCurr.ExecNonQuery("PubMenuNewEdt_sp"
 						, "'zh-tw'"
 						, strSaveType
@@ -538,7 +538,7 @@ namespace SystemBase
 			try
 			{
 				idalCurr = new CDAL();
-				idalCurr.CmdType = CmdType.StoreProcedure;
+				idalCurr.CmdType = CmdType.StoredProcedure;
 				nCount = idalCurr.ExecInt("PubMenuSelDel_sp"
 					, "'zh-tw'"
 					, "'COUNT'");
@@ -566,7 +566,7 @@ namespace SystemBase
 			try
 			{
 				idalCurr = new CDAL();
-				idalCurr.CmdType = CmdType.StoreProcedure;
+				idalCurr.CmdType = CmdType.StoredProcedure;
 				bRtn = idalCurr.ExecBoolean("PubMenuSelDel_sp"
 					, "'zh-tw'"
 					, "'EXISTS'"
@@ -595,7 +595,7 @@ namespace SystemBase
 			try
 			{
 				idalCurr = new CDAL();
-				idalCurr.CmdType = CmdType.StoreProcedure;
+				idalCurr.CmdType = CmdType.StoredProcedure;
 				idrCurr = idalCurr.ExecReader("PubMenuSelDel_sp"
 						, "'zh-tw'"
 						, "'ONE'"
@@ -641,7 +641,7 @@ namespace SystemBase
 			{
 				objs = new CPubMenus();
 				idalCurr = new CDAL();
-				idalCurr.CmdType = CmdType.StoreProcedure;
+				idalCurr.CmdType = CmdType.StoredProcedure;
 				idrCurr = idalCurr.ExecReader("PubMenuSelDel_sp"
 						, "'zh-tw'"
 						, "'PAGE'"
@@ -684,7 +684,7 @@ namespace SystemBase
 			{
 				objs = new CPubMenus();
 				idalCurr = new CDAL();
-				idalCurr.CmdType = CmdType.Sql;
+				idalCurr.CmdType = CmdType.Text;
 				idrCurr = idalCurr.ExecReader(psSql);
 
 				while (idrCurr.Read())
@@ -723,7 +723,7 @@ namespace SystemBase
 			{
 				objs = new CPubMenus();
 				idalCurr = new CDAL();
-				idalCurr.CmdType = CmdType.StoreProcedure;
+				idalCurr.CmdType = CmdType.StoredProcedure;
 				idrCurr = idalCurr.ExecReader("PubMenuSelDel_sp"
 						, "'zh-tw'"
 						, "'ALL'");
@@ -764,7 +764,7 @@ namespace SystemBase
 			{
 				objs = new CPubMenus();
 				idalCurr = new CDAL();
-				idalCurr.CmdType = CmdType.StoreProcedure;
+				idalCurr.CmdType = CmdType.StoredProcedure;
 				idrCurr = idalCurr.ExecReader("PubMenuSelDel_sp"
 						, "'zh-tw'"
 						, "'ALL_ENABLE'");
@@ -805,7 +805,7 @@ namespace SystemBase
 			{
 				objs = new CPubMenus();
 				idalCurr = new CDAL();
-				idalCurr.CmdType = CmdType.StoreProcedure;
+				idalCurr.CmdType = CmdType.StoredProcedure;
 				idrCurr = idalCurr.ExecReader("PubMenuSelDel_sp"
 						, "'zh-tw'"
 						, "'ALL_HAS_PERM'"
@@ -878,7 +878,7 @@ namespace SystemBase
 			{
 				objs = new CPubMenus();
 				idalCurr = new CDAL();
-				idalCurr.CmdType = CmdType.StoreProcedure;
+				idalCurr.CmdType = CmdType.StoredProcedure;
 				idrCurr = idalCurr.ExecReader("PubMenuSelDel_sp"
 					, "'zh-tw'"
 					, "'WHERE'"
@@ -938,7 +938,7 @@ namespace SystemBase
 					CPubMenuAction.DeleteDetail(idalCurr,strSuperFuncCode);
 				}
 
-				idalCurr.CmdType = CmdType.StoreProcedure;
+				idalCurr.CmdType = CmdType.StoredProcedure;
 				bRtn = idalCurr.ExecBoolean("PubMenuSelDel_sp"
 					, "'zh-tw'"
 					, "'DELETE'"

@@ -36,7 +36,7 @@ namespace SystemBase
             try
             {
                 loDAL = new CDAL();
-                loDAL.CmdType = CmdType.StoreProcedure;
+                loDAL.CmdType = CmdType.StoredProcedure;
                 lbol = loDAL.ExecBoolean("PubUserTypeSelDel_sp", "'zh-tw'", "'EXISTS'", pdRowID);
             }
             catch (Exception e)
@@ -104,7 +104,7 @@ namespace SystemBase
             try
             {
                 loDAL = new CDAL();
-                loDAL.CmdType = CmdType.StoreProcedure;
+                loDAL.CmdType = CmdType.StoredProcedure;
                 loidr = loDAL.ExecReader("PubUserTypeSelDel_sp", "'zh-tw'", "'ONE'", pdRowID);
 
                 if (loidr.Read())
@@ -145,7 +145,7 @@ namespace SystemBase
             {
                 loos = new CPubUserTypes();
                 loDAL = new CDAL();
-                loDAL.CmdType = CmdType.StoreProcedure;
+                loDAL.CmdType = CmdType.StoredProcedure;
                 loidr = loDAL.ExecReader("PubUserTypeSelDel_sp", "'zh-tw'", "'PAGE'", pnPageIndex, pnPageSize);
                 while (loidr.Read())
                 {
@@ -221,7 +221,7 @@ namespace SystemBase
             {
                 loos = new CPubUserTypes();
                 loDAL = new CDAL();
-                loDAL.CmdType = CmdType.StoreProcedure;
+                loDAL.CmdType = CmdType.StoredProcedure;
                 loidr = loDAL.ExecReader("PubUserTypeSelDel_sp", "'zh-tw'", "'ALL'");
                 while (loidr.Read())
                 {
@@ -260,7 +260,7 @@ namespace SystemBase
             try
             {
                 loDAL = new CDAL();
-                loDAL.CmdType = CmdType.StoreProcedure;
+                loDAL.CmdType = CmdType.StoredProcedure;
                 loDAL.ExecNonQuery("PubUserTypeSelDel_sp", "'zh-tw'", "'DELETE'", pdRowID, psLUpBy);
             }
             catch (Exception e)

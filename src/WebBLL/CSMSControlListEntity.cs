@@ -205,7 +205,7 @@ namespace WebBLL
                 if (whichAction == "DELETE")
                 {
 
-                    oDal.CmdType = PelbeRiaDal.CmdType.StoreProcedure;
+                    oDal.CmdType = PelbeRiaDal.CmdType.StoredProcedure;
 
                     oDal.ExecNonQuery("SMSControlListSelDel_sp", "'zh-tw'", "'DELETE'", this.m_SeqNO
                      );
@@ -213,7 +213,7 @@ namespace WebBLL
                 else
                 {
 
-                    oDal.CmdType = PelbeRiaDal.CmdType.StoreProcedure;
+                    oDal.CmdType = PelbeRiaDal.CmdType.StoredProcedure;
 
                     oDal.ExecNonQuery("SMSControlListNewEdt_sp", "'zh-tw'", whichAction,
 

@@ -28,7 +28,7 @@ namespace SystemBase.Tests
 			CDAL loDAL = new CDAL();
 			try
 			{
-				loDAL.CmdType = CmdType.Sql;
+				loDAL.CmdType = CmdType.Text;
 				loDAL.ExecNonQuery(psSql);
 			}
 			finally

@@ -42,7 +42,7 @@ namespace SystemBase.Tests
 			CDAL loDAL = new CDAL();
 			try
 			{
-				loDAL.CmdType = CmdType.Sql;
+				loDAL.CmdType = CmdType.Text;
 				return loDAL.ExecInt("select count(*) from information_schema.processlist");
 			}
 			finally
