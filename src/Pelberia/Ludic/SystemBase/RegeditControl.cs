@@ -17,41 +17,41 @@ namespace Pelberia.Ludic.SystemBase
             // regard to case. An unknown hive falls back to HKEY_CURRENT_USER and that segment is
             // dropped. At least two segments are required.
             string registData;
-            RegistryKey software = null;
+            RegistryKey key = null;
             try
             {
                 String[] keys = strKeyPath.Split('/');
-                RegistryKey hkml;
+                RegistryKey hive;
                 switch (keys[0].ToUpper())
                 {
                     case "HKEY_CLASSES_ROOT":
-                        hkml = Registry.ClassesRoot;
+                        hive = Registry.ClassesRoot;
                         break;
                     case "HKEY_CURRENT_USER":
-                        hkml = Registry.CurrentUser;
+                        hive = Registry.CurrentUser;
                         break;
                     case "HKEY_LOCAL_MACHINE":
-                        hkml = Registry.LocalMachine;
+                        hive = Registry.LocalMachine;
                         break;
                     case "HKEY_USERS":
-                        hkml = Registry.Users;
+                        hive = Registry.Users;
                         break;
                     case "HKEY_CURRENT_CONFIG":
-                        hkml = Registry.CurrentConfig;
+                        hive = Registry.CurrentConfig;
                         break;
                     default:
-                        hkml = Registry.CurrentUser;
+                        hive = Registry.CurrentUser;
                         break;
                 }
                 // Keys are opened read-only, and each parent key is closed once its child is open.
-                software = hkml.OpenSubKey(keys[1]);
+                key = hive.OpenSubKey(keys[1]);
                 for (int i = 2; i < keys.Length; i++)
                 {
-                    RegistryKey parent = software;
-                    software = software.OpenSubKey(keys[i]);
+                    RegistryKey parent = key;
+                    key = key.OpenSubKey(keys[i]);
                     parent.Close();
                 }
-                registData = software.GetValue(strKeyName).ToString();
+                registData = key.GetValue(strKeyName).ToString();
                 
             }
             catch (Exception)
@@ -61,8 +61,8 @@ namespace Pelberia.Ludic.SystemBase
             }
             finally
             {
-                if (software != null)
-                    software.Close();
+                if (key != null)
+                    key.Close();
             }
             return registData;
         }
@@ -77,52 +77,52 @@ namespace Pelberia.Ludic.SystemBase
         {
             // Writes the value as a string. Missing keys are not created, and every failure
             // returns false.
-            bool registData=true;
-            RegistryKey software = null;
+            bool success=true;
+            RegistryKey key = null;
             try
             {
                 String[] keys = strKeyPath.Split('/');
-                RegistryKey hkml;
+                RegistryKey hive;
                 switch (keys[0].ToUpper())
                 {
                     case "HKEY_CLASSES_ROOT":
-                        hkml = Registry.ClassesRoot;
+                        hive = Registry.ClassesRoot;
                         break;
                     case "HKEY_CURRENT_USER":
-                        hkml = Registry.CurrentUser;
+                        hive = Registry.CurrentUser;
                         break;
                     case "HKEY_LOCAL_MACHINE":
-                        hkml = Registry.LocalMachine;
+                        hive = Registry.LocalMachine;
                         break;
                     case "HKEY_USERS":
-                        hkml = Registry.Users;
+                        hive = Registry.Users;
                         break;
                     case "HKEY_CURRENT_CONFIG":
-                        hkml = Registry.CurrentConfig;
+                        hive = Registry.CurrentConfig;
                         break;
                     default:
-                        hkml = Registry.CurrentUser;
+                        hive = Registry.CurrentUser;
                         break;
                 }
-                software = hkml.OpenSubKey(keys[1], true);
+                key = hive.OpenSubKey(keys[1], true);
                 for (int i = 2; i < keys.Length; i++)
                 {
-                    RegistryKey parent = software;
-                    software = software.OpenSubKey(keys[i], true);
+                    RegistryKey parent = key;
+                    key = key.OpenSubKey(keys[i], true);
                     parent.Close();
                 }
-                software.SetValue(strKeyName, strKeyData);
+                key.SetValue(strKeyName, strKeyData);
             }
             catch (Exception)
             {
-                registData = false;
+                success = false;
             }
             finally
             {
-                if (software != null)
-                    software.Close();
+                if (key != null)
+                    key.Close();
             }
-            return registData;
+            return success;
         }
         /// <summary>
         /// 去除指定注册表键名项
@@ -135,51 +135,51 @@ namespace Pelberia.Ludic.SystemBase
             // Removes the whole subkey tree named strKeyName, not a value. Returns a status text:
             // success, "没有键值" when nothing matched, or the failure text.
             string result = "";
-            RegistryKey software = null;
+            RegistryKey key = null;
             try
             {
                 //指定注册表
                 String[] keys = strKeyPath.Split('/');
-                RegistryKey hkml;
+                RegistryKey hive;
                 switch (keys[0].ToUpper())
                 {
                     case "HKEY_CLASSES_ROOT":
-                        hkml = Registry.ClassesRoot;
+                        hive = Registry.ClassesRoot;
                         break;
                     case "HKEY_CURRENT_USER":
-                        hkml = Registry.CurrentUser;
+                        hive = Registry.CurrentUser;
                         break;
                     case "HKEY_LOCAL_MACHINE":
-                        hkml = Registry.LocalMachine;
+                        hive = Registry.LocalMachine;
                         break;
                     case "HKEY_USERS":
-                        hkml = Registry.Users;
+                        hive = Registry.Users;
                         break;
                     case "HKEY_CURRENT_CONFIG":
-                        hkml = Registry.CurrentConfig;
+                        hive = Registry.CurrentConfig;
                         break;
                     default:
-                        hkml = Registry.CurrentUser;
+                        hive = Registry.CurrentUser;
                         break;
                 }
-                software = hkml.OpenSubKey(keys[1], true);
+                key = hive.OpenSubKey(keys[1], true);
                 for (int i = 2; i < keys.Length; i++)
                 {
-                    RegistryKey parent = software;
-                    software = software.OpenSubKey(keys[i], true);
+                    RegistryKey parent = key;
+                    key = key.OpenSubKey(keys[i], true);
                     parent.Close();
                 }
                 //获取子键名
-                String[] subKeys = software.GetSubKeyNames();
+                String[] subKeys = key.GetSubKeyNames();
                //删除指定键
-                foreach (string key in subKeys)
+                foreach (string subKeyName in subKeys)
                 {                    
 
                     // Registry names ignore case, and so does the match.
-                    if (String.Equals(key, strKeyName, StringComparison.OrdinalIgnoreCase))
+                    if (String.Equals(subKeyName, strKeyName, StringComparison.OrdinalIgnoreCase))
                     {
                         //删除文件夹
-                        software.DeleteSubKeyTree(strKeyName);
+                        key.DeleteSubKeyTree(strKeyName);
                         result = "删除成功";
                     }
                 }
@@ -194,8 +194,8 @@ namespace Pelberia.Ludic.SystemBase
             }
             finally
             {
-                if (software != null)
-                    software.Close();
+                if (key != null)
+                    key.Close();
             }
             return result;
         }
@@ -203,9 +203,9 @@ namespace Pelberia.Ludic.SystemBase
         /// <summary>
         /// 增加注册表键名项
         /// </summary>
-        /// <param name="strKeyPath"></param>指定注册表路径
-        /// <param name="strNewKeyName"></param>指定新注册表键名
-        /// <param name="stNewKeyValue"></param>指定新注册表键值
+        /// <param name="strKeyPath">指定注册表路径</param>
+        /// <param name="strNewKeyName">指定新注册表键名</param>
+        /// <param name="strNewKeyValue">指定新注册表键值</param>
         private void NewRegedit(string strKeyPath, string strNewKeyName, string strNewKeyValue)
         {
             
