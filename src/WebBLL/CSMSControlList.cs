@@ -17,7 +17,7 @@ namespace WebBLL
         public static int GetCount()
         {
             //Sql資料庫
-            var intCount = 0;
+            int intCount = 0;
             PelbeRiaDal.CDAL oDALHelper = null;
 
             try

@@ -303,7 +303,9 @@ namespace WebBLL
 
             this.m_PhoneNum = (pdr["PhoneNum"] == System.DBNull.Value) ? string.Empty : pdr["PhoneNum"].ToString().Trim();
 
-            this.m_CreateDate = Convert.ToDateTime((pdr["CreateDate"] == System.DBNull.Value) ? null : pdr["CreateDate"]); this.m_NewCode = this.m_SeqNO;
+            this.m_CreateDate = Convert.ToDateTime((pdr["CreateDate"] == System.DBNull.Value) ? null : pdr["CreateDate"]);
+
+            this.m_NewCode = this.m_SeqNO;
 
 
 
