@@ -28,7 +28,7 @@ namespace SystemBase
 				obj = new CDAL();
 				obj.CmdType = CmdType.Text;
 				string strSQL="select count(1) from BReqOptionItem_vw(nolock) where TypeCode=" + CUtility.Quote(psTypeCode) + "  and OptionCode=" + CUtility.Quote(psOptionCode);
-				nCount = (int)obj.ExecInt(strSQL);
+				nCount = obj.ExecInt(strSQL);
 			}
 			catch(Exception e)
 			{
