@@ -85,25 +85,25 @@ namespace SystemBase
 		public void UDPSendMsg()
 		{
      
-			SocketMessage SM1 = new SocketMessage();
+			SocketMessage objSender = new SocketMessage();
 	      
 			// The value is a list of host:port pairs separated by ";". For example,
 			// "hostA:9000;hostB:9001" gives two sends, to hostA on port 9000 and to hostB on port
 			// 9001.
-			string takeip=CSysUtility.GetSingleConfigValue("AlarmTakeIP");
+			string strTargetList=CSysUtility.GetSingleConfigValue("AlarmTakeIP");
 
 			// RemoveEmptyEntries drops empty pieces, so a trailing ";" adds no target. An empty
 			// config value sends nothing.
-			string[] ss1=takeip.Split(new string[] {";"},StringSplitOptions.RemoveEmptyEntries);
+			string[] aTargets=strTargetList.Split(new string[] {";"},StringSplitOptions.RemoveEmptyEntries);
             
-			for(int m=0;m<ss1.Length;m++)
+			for(int m=0;m<aTargets.Length;m++)
 			{
-                    // An entry with no ":" part leaves ss2 with one element, so ss2[1] throws. A
+                    // An entry with no ":" part leaves aHostPort with one element, so aHostPort[1] throws. A
                     // port that is not numeric makes Convert.ToInt32 throw. In either case the
                     // targets after it in the list are not sent.
-                    string[] ss2=ss1[m].Split(new string[] {":"},StringSplitOptions.RemoveEmptyEntries);
+                    string[] aHostPort=aTargets[m].Split(new string[] {":"},StringSplitOptions.RemoveEmptyEntries);
 
-					SM1.UDPSendMSG("0",ss2[0],Convert.ToInt32(ss2[1]));
+					objSender.UDPSendMSG("0",aHostPort[0],Convert.ToInt32(aHostPort[1]));
 			    
 			}
 		}
@@ -114,17 +114,17 @@ namespace SystemBase
 		public void UDPSendServer(string msg)
 		{
      
-			SocketMessage SM1 = new SocketMessage();
+			SocketMessage objSender = new SocketMessage();
 	      
-			string takeip=CSysUtility.GetSingleConfigValue("ServerIP");
+			string strTargetList=CSysUtility.GetSingleConfigValue("ServerIP");
 
-			string[] ss1=takeip.Split(new string[] {";"},StringSplitOptions.RemoveEmptyEntries);
+			string[] aTargets=strTargetList.Split(new string[] {";"},StringSplitOptions.RemoveEmptyEntries);
             
-			for(int m=0;m<ss1.Length;m++)
+			for(int m=0;m<aTargets.Length;m++)
 			{
-                    string[] ss2=ss1[m].Split(new string[] {":"},StringSplitOptions.RemoveEmptyEntries);
+                    string[] aHostPort=aTargets[m].Split(new string[] {":"},StringSplitOptions.RemoveEmptyEntries);
 
-					SM1.UDPSendMSG(msg,ss2[0],Convert.ToInt32(ss2[1]));
+					objSender.UDPSendMSG(msg,aHostPort[0],Convert.ToInt32(aHostPort[1]));
 			    
 			}
 		}
@@ -135,17 +135,17 @@ namespace SystemBase
 		public void UDPSendToCenter()
 		{
      
-			SocketMessage SM1 = new SocketMessage();
+			SocketMessage objSender = new SocketMessage();
 	      
-			string takeip=CSysUtility.GetSingleConfigValue("CenterTakeIP");
+			string strTargetList=CSysUtility.GetSingleConfigValue("CenterTakeIP");
 
-			string[] ss1=takeip.Split(new string[] {";"},StringSplitOptions.RemoveEmptyEntries);
+			string[] aTargets=strTargetList.Split(new string[] {";"},StringSplitOptions.RemoveEmptyEntries);
             
-			for(int m=0;m<ss1.Length;m++)
+			for(int m=0;m<aTargets.Length;m++)
 			{
-                    string[] ss2=ss1[m].Split(new string[] {":"},StringSplitOptions.RemoveEmptyEntries);
+                    string[] aHostPort=aTargets[m].Split(new string[] {":"},StringSplitOptions.RemoveEmptyEntries);
 					
-					SM1.UDPSendMSG("0",ss2[0],Convert.ToInt32(ss2[1]));
+					objSender.UDPSendMSG("0",aHostPort[0],Convert.ToInt32(aHostPort[1]));
 			}
 		}
 
@@ -155,17 +155,17 @@ namespace SystemBase
 		public void UDPSendToCenter(string Mark)
 		{
      
-			SocketMessage SM1 = new SocketMessage();
+			SocketMessage objSender = new SocketMessage();
 	      
-			string takeip=CSysUtility.GetSingleConfigValue("CenterTakeIP");
+			string strTargetList=CSysUtility.GetSingleConfigValue("CenterTakeIP");
 
-			string[] ss1=takeip.Split(new string[] {";"},StringSplitOptions.RemoveEmptyEntries);
+			string[] aTargets=strTargetList.Split(new string[] {";"},StringSplitOptions.RemoveEmptyEntries);
             
-			for(int m=0;m<ss1.Length;m++)
+			for(int m=0;m<aTargets.Length;m++)
 			{
-                    string[] ss2=ss1[m].Split(new string[] {":"},StringSplitOptions.RemoveEmptyEntries);
+                    string[] aHostPort=aTargets[m].Split(new string[] {":"},StringSplitOptions.RemoveEmptyEntries);
  
-					SM1.UDPSendMSG(Mark,ss2[0],Convert.ToInt32(ss2[1]));
+					objSender.UDPSendMSG(Mark,aHostPort[0],Convert.ToInt32(aHostPort[1]));
 			}
 		}
 
@@ -175,17 +175,17 @@ namespace SystemBase
 		public void UDPSendMsg(string Mark)
 		{
      
-			SocketMessage SM1 = new SocketMessage();
+			SocketMessage objSender = new SocketMessage();
 	      
-			string takeip=CSysUtility.GetSingleConfigValue("AlarmTakeIP");
+			string strTargetList=CSysUtility.GetSingleConfigValue("AlarmTakeIP");
 
-			string[] ss1=takeip.Split(new string[] {";"},StringSplitOptions.RemoveEmptyEntries);
+			string[] aTargets=strTargetList.Split(new string[] {";"},StringSplitOptions.RemoveEmptyEntries);
             
-			for(int m=0;m<ss1.Length;m++)
+			for(int m=0;m<aTargets.Length;m++)
 			{
-                    string[] ss2=ss1[m].Split(new string[] {":"},StringSplitOptions.RemoveEmptyEntries);
+                    string[] aHostPort=aTargets[m].Split(new string[] {":"},StringSplitOptions.RemoveEmptyEntries);
 
-					SM1.UDPSendMSG(Mark,ss2[0],Convert.ToInt32(ss2[1]));
+					objSender.UDPSendMSG(Mark,aHostPort[0],Convert.ToInt32(aHostPort[1]));
 			}
 		}
 
