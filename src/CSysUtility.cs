@@ -318,13 +318,13 @@ namespace SystemBase
 			public static ListItem[] AddNullItems()
 			{
 				ListItem[] objTemp = new ListItem[1];
-				ListItem objnull = new ListItem();
+				ListItem objBlankItem = new ListItem();
 				if (((System.Web.HttpContext.Current.Session["LANGUAGE"]!=null) && (System.Web.HttpContext.Current.Session["LANGUAGE"].ToString()=="zh-tw")))
-					objnull.Text = "--请选择--";
+					objBlankItem.Text = "--请选择--";
 				else
-					objnull.Text = "--Select--";
-				objnull.Value = "NULL";
-				objTemp[0] = objnull;
+					objBlankItem.Text = "--Select--";
+				objBlankItem.Value = "NULL";
+				objTemp[0] = objBlankItem;
 				return objTemp;
 			}
 			/// <summary>
@@ -930,13 +930,13 @@ namespace SystemBase
 			drpList.Items.Clear();
 			if(hasNull)
 			{
-				ListItem objnull = new ListItem();
+				ListItem objBlankItem = new ListItem();
 				if (((System.Web.HttpContext.Current.Session["LANGUAGE"]!=null) && (System.Web.HttpContext.Current.Session["LANGUAGE"].ToString()=="zh-tw")))
-					objnull.Text = "--请选择--";
+					objBlankItem.Text = "--请选择--";
 				else
-					objnull.Text = "--Select--";
-				objnull.Value = "NULL";
-				drpList.Items.Add(objnull);
+					objBlankItem.Text = "--Select--";
+				objBlankItem.Value = "NULL";
+				drpList.Items.Add(objBlankItem);
 			}
 			drpList.Items.AddRange(CSysUtility.GetAreaList());
 			// The match ignores case and surrounding spaces. When several items match, the last
@@ -975,13 +975,13 @@ namespace SystemBase
 			drpList.Items.Clear();
 			if(hasNull)
 			{
-				ListItem objnull = new ListItem();
+				ListItem objBlankItem = new ListItem();
 				if (((System.Web.HttpContext.Current.Session["LANGUAGE"]!=null) && (System.Web.HttpContext.Current.Session["LANGUAGE"].ToString()=="zh-tw")))
-					objnull.Text = "--请选择--";
+					objBlankItem.Text = "--请选择--";
 				else
-					objnull.Text = "--Select--";
-				objnull.Value = "NULL";
-				drpList.Items.Add(objnull);
+					objBlankItem.Text = "--Select--";
+				objBlankItem.Value = "NULL";
+				drpList.Items.Add(objBlankItem);
 			}
 			drpList.Items.AddRange(CSysUtility.GetFactoryList(psAreaCode));
 			// As in BindAreaList, the match ignores case and surrounding spaces.
@@ -1100,13 +1100,13 @@ namespace SystemBase
 			pddl.Items.Clear();
 			if (pbWithBlank)
 			{
-				ListItem objnull = new ListItem();
+				ListItem objBlankItem = new ListItem();
 				if (((System.Web.HttpContext.Current.Session["LANGUAGE"]!=null) && (System.Web.HttpContext.Current.Session["LANGUAGE"].ToString()=="zh-tw")))
-					objnull.Text = "--请选择--";
+					objBlankItem.Text = "--请选择--";
 				else
-					objnull.Text = "--Select--";
-				objnull.Value = "NULL";
-				pddl.Items.Add(objnull);
+					objBlankItem.Text = "--Select--";
+				objBlankItem.Value = "NULL";
+				pddl.Items.Add(objBlankItem);
 			}
         
 			while(dr.Read())
