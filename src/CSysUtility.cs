@@ -195,15 +195,15 @@ namespace SystemBase
 		/// </summary>
 		public static void  ExceptionLogWriteDB(string strClass,string strType,string strException,string strCreateUser)
 		{
-			CPubExceptionLog PloginLog=new CPubExceptionLog(); 
+			CPubExceptionLog objExceptionLog=new CPubExceptionLog(); 
 
-			PloginLog.Class=strClass;
-			PloginLog.Type=strType;
-			PloginLog.Exception=strException;
-			PloginLog.CreateUser=strCreateUser;
-			PloginLog.CreateTime=System.DateTime.Now;
+			objExceptionLog.Class=strClass;
+			objExceptionLog.Type=strType;
+			objExceptionLog.Exception=strException;
+			objExceptionLog.CreateUser=strCreateUser;
+			objExceptionLog.CreateTime=System.DateTime.Now;
 
-			PloginLog.Save(null);
+			objExceptionLog.Save(null);
 		}
 
 			public static DataSet GetSpecialManagementItem(string DeptLevelName,string DeptCode)
