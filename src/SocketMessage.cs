@@ -17,12 +17,12 @@ namespace SystemBase
             string MSG16 = "57 54 4F 45 f6 ";
 
             string a = GetCamHigDown(CamID);
-            string[] baid1 = a.Split(' ');
+            string[] CamIDBytes = a.Split(' ');
             string PtzSpeed16 = Convert.ToString(PtzSpeed, 16);
             // Pads to two hex digits, e.g. 5 -> "05"; speeds above 255 no longer fit in one byte.
             PtzSpeed16 = PtzSpeed16.Length == 1 ? "0" + PtzSpeed16 : PtzSpeed16;
-            string CRC8 = GetJiaoYanByCamHD(pType + " " + baid1[0].ToString() + " " + baid1[1].ToString() + " " + PtzSpeed16.ToString() + " " + PtzBack);
-            MSG16 = MSG16 + pType.Trim() + " " + a.Trim() + " " + PtzSpeed16.ToString().Trim() + " 00 " + CRC8;
+            string CRC8 = GetJiaoYanByCamHD(pType + " " + CamIDBytes[0] + " " + CamIDBytes[1] + " " + PtzSpeed16 + " " + PtzBack);
+            MSG16 = MSG16 + pType.Trim() + " " + a.Trim() + " " + PtzSpeed16.Trim() + " 00 " + CRC8;
             
             return MSG16;
         }
@@ -34,35 +34,34 @@ namespace SystemBase
         private string GetJiaoYanByCamHD(string strNum)
         {                        
             string strReturnNumber = "00";
-            string a121 = "";
-            for (int i121 = 0; i121 < strNum.Length; i121++)
+            string strCollapsed = "";
+            for (int i = 0; i < strNum.Length; i++)
             {
-                if (strNum.Substring(i121, 1) == " ")
+                if (strNum.Substring(i, 1) == " ")
                 {
-                    a121 = a121 + strNum.Substring(i121, 1);
-                    if (strNum.Substring(i121 - 1, 1) == " ")
+                    strCollapsed = strCollapsed + strNum.Substring(i, 1);
+                    if (strNum.Substring(i - 1, 1) == " ")
                     {
-                        a121 = a121.Remove(a121.Length - 1, 1);
+                        strCollapsed = strCollapsed.Remove(strCollapsed.Length - 1, 1);
                     }
                 }
                 else
                 {
-                    a121 = a121 + strNum.Substring(i121, 1);
+                    strCollapsed = strCollapsed + strNum.Substring(i, 1);
                 }
             }
-            int iAdd = (a121.Length + 1) / 3;
-            string[] strA1 = new string[49600];
-            char[] strAdd = "".ToCharArray();
-            int intBScotv = 0, intAdd = 0, intR = 0;
+            int iAdd = (strCollapsed.Length + 1) / 3;
+            string[] strBytes;
+            char[] splitSymbol = "".ToCharArray();
+            int intSum = 0, intAdd = 0, intR = 0;
             intAdd = 0;
-            strA1 = a121.Split(strAdd, iAdd);
+            strBytes = strCollapsed.Split(splitSymbol, iAdd);
             for (int i = 0; i < iAdd; i++)
             {
-                string strss = strA1[i];
-                intAdd = Convert.ToInt32(strss, 16);
-                intBScotv = intBScotv + intAdd;
+                intAdd = Convert.ToInt32(strBytes[i], 16);
+                intSum = intSum + intAdd;
             }
-            intR = intBScotv % 256;
+            intR = intSum % 256;
             strReturnNumber = Convert.ToString(intR, 16);            
             int intR16 = int.Parse(strReturnNumber, System.Globalization.NumberStyles.AllowHexSpecifier);
             intR16 = intR16 >= 128 ? intR16 - 128 : intR16;
@@ -82,8 +81,8 @@ namespace SystemBase
             if (iCamID < 128)
             {
                 string Y16 = Convert.ToString(iCamID, 16);
-                string tsd = Y16.Length == 1 ? "0" + Y16 : Y16;
-                c = "00 " + tsd;
+                string Pad16 = Y16.Length == 1 ? "0" + Y16 : Y16;
+                c = "00 " + Pad16;
             }
             else
             {
