@@ -206,11 +206,11 @@ namespace SystemBase
                 string strReturn = string.Empty;
                 foreach (ManagementObject loObject in loCollection)
                 {
-                    decimal d1 = decimal.Round(decimal.Parse(loObject["Size"].ToString()) / 1024 / 1024 / 1024, 2);
-                    decimal d2 = decimal.Round(decimal.Parse(loObject["FreeSpace"].ToString()) / 1024 / 1024 / 1024, 2);
+                    decimal totalSize = decimal.Round(decimal.Parse(loObject["Size"].ToString()) / 1024 / 1024 / 1024, 2);
+                    decimal freeSpace = decimal.Round(decimal.Parse(loObject["FreeSpace"].ToString()) / 1024 / 1024 / 1024, 2);
                     // Used space is computed but is not part of the output.
-                    decimal d3 = d1 - d2;
-                    strReturn = strReturn + "磁盘名称：" + loObject["Name"].ToString() + "  可用空间：" + d2 + "G;<br>";
+                    decimal usedSpace = totalSize - freeSpace;
+                    strReturn = strReturn + "磁盘名称：" + loObject["Name"].ToString() + "  可用空间：" + freeSpace + "G;<br>";
                 }
 
                 return strReturn;
@@ -234,8 +234,7 @@ namespace SystemBase
             {
                 // Rounded to a whole percent. Because the counter is static, the first call in a
                 // process returns 0, and later calls return the average since the previous call.
-                decimal strResult = decimal.Round(decimal.Parse(_oPerformanceCounter.NextValue().ToString()), 0);
-                return strResult;
+                return decimal.Round(decimal.Parse(_oPerformanceCounter.NextValue().ToString()), 0);
             }
             catch
             {
@@ -361,18 +360,18 @@ namespace SystemBase
                 //Select查詢語句
                 ObjectQuery loQuery = new ObjectQuery("Select * from CIM_OperatingSystem");
                 ManagementObjectSearcher loSearch = new ManagementObjectSearcher(loScope, loQuery);
-                ulong intmen = 0;
-                ulong intmenfree = 0;
+                ulong lnMemTotal = 0;
+                ulong lnMemFree = 0;
                 foreach (ManagementObject loMgt in loSearch.Get())
                 {
                     // Both WMI values are in KB and are unboxed as ulong, matching the uint64 CIM
                     // type; an unboxing mismatch goes to the catch.
-                    intmen = (ulong)loMgt["TotalVisibleMemorySize"];
-                    intmenfree = (ulong)loMgt["FreePhysicalMemory"];
+                    lnMemTotal = (ulong)loMgt["TotalVisibleMemorySize"];
+                    lnMemFree = (ulong)loMgt["FreePhysicalMemory"];
 
                 }
                 //注意占記憶體的部分是除以記憶體的總位『1024』
-                return ((int)(System.Convert.ToDecimal(intmen - intmenfree) / 1024)).ToString() + "/" + ((int)(System.Convert.ToDecimal(intmen) / 1024)).ToString();
+                return ((int)(System.Convert.ToDecimal(lnMemTotal - lnMemFree) / 1024)).ToString() + "/" + ((int)(System.Convert.ToDecimal(lnMemTotal) / 1024)).ToString();
             }
             catch
             {
@@ -404,10 +403,10 @@ namespace SystemBase
                 //定義超時時間
                 int time = 1000;
                 System.Net.NetworkInformation.PingReply reply = ping.Send(StrIP, time, buffer, option);
-                string statue = reply.Status.ToString();
+                string status = reply.Status.ToString();
                 // Only Success counts as reachable; every other status, and any exception such as
                 // an unresolvable host, gives false.
-                switch (statue)
+                switch (status)
                 {
                     case "TimedOut":
                         return false;
