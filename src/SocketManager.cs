@@ -35,8 +35,8 @@ namespace SystemBase
            
                 System.Net.Sockets.NetworkStream ns = tcpclient.GetStream();
                 //转为字节传送
-                byte[] stream = HexStringToByteArray(str);
-                if (stream != null) ns.Write(stream, 0, stream.Length);            
+                byte[] data = HexStringToByteArray(str);
+                if (data != null) ns.Write(data, 0, data.Length);            
                 ns.Flush();
                 ns.Close();
             }
