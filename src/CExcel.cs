@@ -74,9 +74,9 @@ namespace SystemBase
 				response.ContentType = "application/ms-excel";
 				for (j=0;j<dt.Columns.Count-1;j++)
 				{
-					headTitle = headTitle + dt.Columns[j].Caption.ToString() + "\t";
+					headTitle = headTitle + dt.Columns[j].Caption + "\t";
 				}
-				headTitle = headTitle + dt.Columns[j].Caption.ToString() + "\n";
+				headTitle = headTitle + dt.Columns[j].Caption + "\n";
 				response.Write(headTitle);
 				foreach (DataRow dr in drs )
 				{
