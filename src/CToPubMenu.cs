@@ -842,11 +842,11 @@ namespace SystemBase
 		{
 			CPubMenus objs = new CPubMenus();
 
-			foreach(CPubMenu idx in poMenus)
+			foreach(CPubMenu objMenu in poMenus)
 			{
-				if(idx.Superior == psFunctionCode)
+				if(objMenu.Superior == psFunctionCode)
 				{
-					objs.Add(idx);
+					objs.Add(objMenu);
 				}
 			}
 
