@@ -144,7 +144,7 @@ namespace SystemBase
 
                             // The label and the value take two cells. COL is advanced between
                             // them, so each column moves the next pair over by two cells.
-                            ws.Cells[ROW, COL + i] = AppendTable.Columns[i].Caption.ToString() + ":";
+                            ws.Cells[ROW, COL + i] = AppendTable.Columns[i].Caption + ":";
                             COL++;
                             InnerCOL++;
                             ws.Cells[ROW, COL + i] = AppendTable.Rows[ii][i].ToString();
@@ -193,7 +193,7 @@ namespace SystemBase
                         COL = _sheetproperty._STARTCOL + titleIndex;
                         rgte = ws.get_Range(ws.Cells[ROW, COL], ws.Cells[ROW, COL]);
                         rgte.ColumnWidth = _sheetproperty._FILEDTITLE[hh].Width;
-                        rgte.RowHeight = _sheetproperty._FILEDTITLE[hh].Height; ;
+                        rgte.RowHeight = _sheetproperty._FILEDTITLE[hh].Height;
                         rgte.HorizontalAlignment = XlHAlign.xlHAlignCenter;
                         ws.Cells[ROW, COL] = _sheetproperty._FILEDTITLE[hh].TitleName;
                         hh++;
@@ -418,7 +418,7 @@ namespace SystemBase
         /// <param name="m_ojbControl">匯出範圍</param>
         public static void DownLoadtoClient(Page _page, Object m_ojbControl)
         {
-            object ojbTemp = null;
+            object objControl = null;
             try
             {
                 #region 匯出設定 Export Set
@@ -429,8 +429,8 @@ namespace SystemBase
                 _page.Response.ContentType = "application/octet-stream";
                 _page.Response.AddHeader("Content-Disposition", "attachment; filename=" + GetFileName());
                 _page.Response.AppendHeader("Content-Location", "none");
-                CultureInfo cUS = new CultureInfo("ZH-TW", true);
-                StringWriter tw = new StringWriter(cUS);
+                CultureInfo cTW = new CultureInfo("ZH-TW", true);
+                StringWriter tw = new StringWriter(cTW);
                 HtmlTextWriter hw = new HtmlTextWriter(tw);
                 #endregion
 
@@ -441,24 +441,24 @@ namespace SystemBase
                 switch (m_ojbControl.GetType().Name.ToUpper())
                 {
                     case "REPEATER":
-                        ojbTemp = (Repeater)m_ojbControl;
-                        ((Repeater)ojbTemp).EnableViewState = false;
-                        ((Repeater)ojbTemp).RenderControl(hw);
+                        objControl = (Repeater)m_ojbControl;
+                        ((Repeater)objControl).EnableViewState = false;
+                        ((Repeater)objControl).RenderControl(hw);
                         break;
                     case "TABLE":
-                        ojbTemp = (Table)m_ojbControl;
-                        ((Table)ojbTemp).EnableViewState = false;
-                        ((Table)ojbTemp).RenderControl(hw);
+                        objControl = (Table)m_ojbControl;
+                        ((Table)objControl).EnableViewState = false;
+                        ((Table)objControl).RenderControl(hw);
                         break;
                     case "DATAGRID":
-                        ojbTemp = (DataGrid)m_ojbControl;
-                        ((DataGrid)ojbTemp).EnableViewState = false;
-                        ((DataGrid)ojbTemp).RenderControl(hw);
+                        objControl = (DataGrid)m_ojbControl;
+                        ((DataGrid)objControl).EnableViewState = false;
+                        ((DataGrid)objControl).RenderControl(hw);
                         break;						
                     case "LABEL":
-                        ojbTemp = (Label)m_ojbControl;
-                        ((Label)ojbTemp).EnableViewState = false;
-                        ((Label)ojbTemp).RenderControl(hw);
+                        objControl = (Label)m_ojbControl;
+                        ((Label)objControl).EnableViewState = false;
+                        ((Label)objControl).RenderControl(hw);
                         break;
                     default:
                         break;
