@@ -155,7 +155,7 @@ namespace SystemBase
 
 		#region <Constructors>
 		public CPubBU() {
-			(this).SetDefaultValue();
+			this.SetDefaultValue();
 		}
 		 
 		public CPubBU(string pnBUID) {
@@ -310,7 +310,6 @@ namespace SystemBase
 				{
 					curBU = new CPubBU();
 					curBU.DataFromSource(dbReader); 
-					string UID = curBU.BUID;//for watch
 					aBUs.Add(curBU);
 					curBU = null;
 				}

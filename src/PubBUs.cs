@@ -18,11 +18,11 @@ namespace SystemBase
 		}
 		 
 		public CPubBUs(CPubBUs objs) {
-			(this).AddRange(objs);
+			this.AddRange(objs);
 		}
 		 
 		public CPubBUs(CPubBU[] arrObj) {
-			(this).AddRange(arrObj);
+			this.AddRange(arrObj);
 		}
 		#endregion
 
