@@ -104,7 +104,7 @@ namespace SystemBase
 		{
 			for(int i=0; i<arrObj.Length; i++)
 			{
-				CPubConfigValue obj = (CPubConfigValue)arrObj[i];
+				CPubConfigValue obj = arrObj[i];
 				Add(obj);
 			}
 		}
