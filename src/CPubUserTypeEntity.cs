@@ -246,10 +246,10 @@ namespace SystemBase
             m_IsNewAdded = false;
             m_IsDeleted = false;
 
-            m_UserID = ((IDataRecord)pdr)["UserID"] == DBNull.Value ? string.Empty : ((IDataRecord)pdr)["UserID"].ToString().Trim();
-            m_UserType = ((IDataRecord)pdr)["UserType"] == DBNull.Value ? string.Empty : ((IDataRecord)pdr)["UserType"].ToString().Trim();
-            m_SysID = ((IDataRecord)pdr)["SysID"] == DBNull.Value ? string.Empty : ((IDataRecord)pdr)["SysID"].ToString().Trim();
-            m_RowID = Convert.ToDecimal(((IDataRecord)pdr)["RowID"] == DBNull.Value ? (object)0 : ((IDataRecord)pdr)["RowID"]);
+            m_UserID = pdr["UserID"] == DBNull.Value ? string.Empty : pdr["UserID"].ToString().Trim();
+            m_UserType = pdr["UserType"] == DBNull.Value ? string.Empty : pdr["UserType"].ToString().Trim();
+            m_SysID = pdr["SysID"] == DBNull.Value ? string.Empty : pdr["SysID"].ToString().Trim();
+            m_RowID = Convert.ToDecimal(pdr["RowID"] == DBNull.Value ? (object)0 : pdr["RowID"]);
 
             m_NewCode = m_RowID;
         }
