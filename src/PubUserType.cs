@@ -30,14 +30,14 @@ namespace SystemBase
         /// </summary>		
         public static bool Exists(decimal pdRowID)
         {
-            bool lbol = false;
+            bool lbExists = false;
             CDAL loDAL = null;
 
             try
             {
                 loDAL = new CDAL();
                 loDAL.CmdType = CmdType.StoredProcedure;
-                lbol = loDAL.ExecBoolean("PubUserTypeSelDel_sp", "'zh-tw'", "'EXISTS'", pdRowID);
+                lbExists = loDAL.ExecBoolean("PubUserTypeSelDel_sp", "'zh-tw'", "'EXISTS'", pdRowID);
             }
             catch (Exception e)
             {
@@ -48,7 +48,7 @@ namespace SystemBase
                 loDAL.CloseConn();
             }
 
-            return lbol;
+            return lbExists;
         }
         /// <summary>
         ///		根據員工代號 (UserID) 取得 UserType 資料。
@@ -59,7 +59,7 @@ namespace SystemBase
         {
             IDataReader loidr = null;
             CDAL loDAL = null;
-            bool lbol = false;
+            bool lbFound = false;
 
             try
             {
@@ -71,7 +71,7 @@ namespace SystemBase
                 if (loidr.Read())
                 {
                     this.DataFromSource(loidr);
-                    lbol = true;
+                    lbFound = true;
                 }
             }
             catch (Exception e)
@@ -88,7 +88,7 @@ namespace SystemBase
                 loDAL.CloseConn();
             }
 
-            return lbol;
+            return lbFound;
         }
         /// <summary>
         ///		根據 RowID 取得 UserType 資料。
@@ -99,7 +99,7 @@ namespace SystemBase
         {
             IDataReader loidr = null;
             CDAL loDAL = null;
-            bool lbol = false;
+            bool lbFound = false;
 
             try
             {
@@ -110,11 +110,11 @@ namespace SystemBase
                 if (loidr.Read())
                 {
                     this.DataFromSource(loidr);
-                    lbol = true;
+                    lbFound = true;
                 }
                 else
                 {
-                    lbol = false;
+                    lbFound = false;
                 }
             }
 
@@ -132,7 +132,7 @@ namespace SystemBase
                 loDAL.CloseConn();
             }
 
-            return lbol;
+            return lbFound;
         }
         public static CPubUserTypes LoadPage(int pnPageIndex, int pnPageSize)
         {
@@ -280,14 +280,14 @@ namespace SystemBase
             CDAL loDAL = new CDAL();
             try
             {
-                bool isVVIP = false;
+                bool lbHasPermission = false;
                 loDAL.CmdType = CmdType.Text;
                 IDataReader loidr = loDAL.ExecReader(sql);
                 if (loidr.Read())
                 {
-                    isVVIP = true;
+                    lbHasPermission = true;
                 }
-                return isVVIP;
+                return lbHasPermission;
             }
             catch (Exception ex)
             {
