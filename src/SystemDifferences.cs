@@ -20,25 +20,25 @@ namespace SystemBase
 
         public CSystemDifferences (CSystemDifferences objs)
         {
-            CSystemDifference loUnt;
+            CSystemDifference loEnt;
             
             for (int i=0; i<objs.Count; i++)
             {
-	            loUnt = (CSystemDifference) objs.List[i];
+	            loEnt = (CSystemDifference) objs.List[i];
 	            
-				Add(loUnt);
+				Add(loEnt);
             }
         }
 
         public CSystemDifferences (CSystemDifference [] arrObj)
         {
-            CSystemDifference loUnt;
+            CSystemDifference loEnt;
             
             for (int i=0; i<arrObj.Length; i++)
             {
-	            loUnt = arrObj[i];
+	            loEnt = arrObj[i];
 	            
-				Add(loUnt);
+				Add(loEnt);
             }
         }
         
@@ -70,25 +70,25 @@ namespace SystemBase
         
         public void AddRange(CSystemDifferences objs)
         {        
-            CSystemDifference loUnt;
+            CSystemDifference loEnt;
             
             for (int i=0; i<objs.Count; i++)
             {
-	            loUnt = (CSystemDifference) objs.List[i];
+	            loEnt = (CSystemDifference) objs.List[i];
 	            
-				Add(loUnt);
+				Add(loEnt);
             }
         }
 
         public void AddRange(CSystemDifference [] arrObj)
         {
-            CSystemDifference loUnt;
+            CSystemDifference loEnt;
             
             for (int i=0; i<arrObj.Length; i++)
             {
-	            loUnt = arrObj[i];
+	            loEnt = arrObj[i];
 	            
-				Add(loUnt);
+				Add(loEnt);
             }
         }
 
@@ -112,32 +112,32 @@ namespace SystemBase
 
 		public CSystemDifference Find(int pnSeqNo)
 		{
-			CSystemDifference loUnt = null;	
+			CSystemDifference loEnt = null;	
 
             for (int i = 0 ; i<Count ; i++)
             {
 	            if (((CSystemDifference) List[i]).SeqNo == pnSeqNo)
 	            {
-					loUnt = (CSystemDifference) List[i]; 
+					loEnt = (CSystemDifference) List[i]; 
 					break;
 				}
             }			
 
-			return loUnt;
+			return loEnt;
 		}
 
         public CSystemDifference FindByOrder(int pnAddedOrderNo)
         {
-			CSystemDifference loUnt = null;	
+			CSystemDifference loEnt = null;	
             for (int i = 0 ; i<Count ; i++)
             {
 	            if (((CSystemDifference) List[i]).AddedOrderNo == pnAddedOrderNo)
 	            {
-					loUnt = (CSystemDifference) List[i]; 
+					loEnt = (CSystemDifference) List[i]; 
 					break;
 				}
             }			
-			return loUnt;			
+			return loEnt;			
         }
 
 		#region implement IEnumerable
