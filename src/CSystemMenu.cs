@@ -46,13 +46,13 @@ namespace SystemBase
 		
 		public static bool Exists(int pnSeqNO)
 		{
-			bool bExistified = false;
+			bool bExists = false;
 			CDAL oDALE = null;
 			try
 			{
 				oDALE = new CDAL();
 				oDALE.CmdType = CmdType.StoredProcedure;
-				bExistified = oDALE.ExecBoolean("SystemMenuSelDel_sp", "'zh-tw'", "'EXISTS'", pnSeqNO);
+				bExists = oDALE.ExecBoolean("SystemMenuSelDel_sp", "'zh-tw'", "'EXISTS'", pnSeqNO);
 			}
 			catch(Exception e)
 			{
@@ -62,7 +62,7 @@ namespace SystemBase
 			{
 				oDALE.CloseConn();
 			}
-			return bExistified;
+			return bExists;
 		}
 		
 		public bool Load(int pnSeqNO)
