@@ -26,12 +26,12 @@ namespace SystemBase
 		public static int GetCount()
 		{
 			int iCount = 0;
-			CDAL oDALC = null;
+			CDAL oDAL = null;
 			try
 			{
-				oDALC = new CDAL();
-				oDALC.CmdType = CmdType.StoredProcedure;
-				iCount = oDALC.ExecInt("SystemMenuSelDel_sp", "'zh-tw'", "'COUNT'");
+				oDAL = new CDAL();
+				oDAL.CmdType = CmdType.StoredProcedure;
+				iCount = oDAL.ExecInt("SystemMenuSelDel_sp", "'zh-tw'", "'COUNT'");
 			}
 			catch ( Exception e )
 			{
@@ -39,7 +39,7 @@ namespace SystemBase
 			}
 			finally
 			{
-				oDALC.CloseConn();
+				oDAL.CloseConn();
 			}
 			return iCount;
 		}
@@ -47,12 +47,12 @@ namespace SystemBase
 		public static bool Exists(int pnSeqNO)
 		{
 			bool bExists = false;
-			CDAL oDALE = null;
+			CDAL oDAL = null;
 			try
 			{
-				oDALE = new CDAL();
-				oDALE.CmdType = CmdType.StoredProcedure;
-				bExists = oDALE.ExecBoolean("SystemMenuSelDel_sp", "'zh-tw'", "'EXISTS'", pnSeqNO);
+				oDAL = new CDAL();
+				oDAL.CmdType = CmdType.StoredProcedure;
+				bExists = oDAL.ExecBoolean("SystemMenuSelDel_sp", "'zh-tw'", "'EXISTS'", pnSeqNO);
 			}
 			catch(Exception e)
 			{
@@ -60,24 +60,24 @@ namespace SystemBase
 			}
 			finally
 			{
-				oDALE.CloseConn();
+				oDAL.CloseConn();
 			}
 			return bExists;
 		}
 		
 		public bool Load(int pnSeqNO)
 		{
-			IDataReader oRdLOne = null;
-			CDAL oDALL = null;
+			IDataReader dr = null;
+			CDAL oDAL = null;
 			bool bExists = false;
 			try
 			{
-				oDALL = new CDAL();
-				oDALL.CmdType = CmdType.StoredProcedure;
-				oRdLOne = oDALL.ExecReader("SystemMenuSelDel_sp", "'zh-tw'", "'ONE'", pnSeqNO);
-				if(oRdLOne.Read())
+				oDAL = new CDAL();
+				oDAL.CmdType = CmdType.StoredProcedure;
+				dr = oDAL.ExecReader("SystemMenuSelDel_sp", "'zh-tw'", "'ONE'", pnSeqNO);
+				if(dr.Read())
 				{
-					DataFromSource(oRdLOne);
+					DataFromSource(dr);
 					bExists = true;
 				}
 				else
@@ -89,13 +89,13 @@ namespace SystemBase
 			}
 			finally
 			{
-				if(oRdLOne != null)
+				if(dr != null)
 				{
-					if(!oRdLOne.IsClosed)
-						oRdLOne.Close();
-					oRdLOne.Dispose();
+					if(!dr.IsClosed)
+						dr.Close();
+					dr.Dispose();
 				}
-				oDALL.CloseConn();
+				oDAL.CloseConn();
 			}
 			return bExists;
 		}
@@ -104,18 +104,18 @@ namespace SystemBase
 		{
 			CSystemMenu oCSystemMenu;
 			CSystemMenus oCSystemMenuColl = null;
-			IDataReader oRdLPage = null;
-			CDAL oDALLP = null;
+			IDataReader dr = null;
+			CDAL oDAL = null;
 			try
 			{
 				oCSystemMenuColl = new CSystemMenus();
-				oDALLP = new CDAL();
-				oDALLP.CmdType = CmdType.StoredProcedure;
-				oRdLPage = oDALLP.ExecReader("SystemMenuSelDel_sp", "'zh-tw'", "'PAGE'", pnPageIndex, pnPageSize);
-				while(oRdLPage.Read())
+				oDAL = new CDAL();
+				oDAL.CmdType = CmdType.StoredProcedure;
+				dr = oDAL.ExecReader("SystemMenuSelDel_sp", "'zh-tw'", "'PAGE'", pnPageIndex, pnPageSize);
+				while(dr.Read())
 				{
 					oCSystemMenu = new CSystemMenu();
-					oCSystemMenu.DataFromSource(oRdLPage);
+					oCSystemMenu.DataFromSource(dr);
 					oCSystemMenuColl.Add(oCSystemMenu);
 					oCSystemMenu = null;
 				}
@@ -126,13 +126,13 @@ namespace SystemBase
 			}
 			finally
 			{
-				if(oRdLPage != null)
+				if(dr != null)
 				{
-					if(!oRdLPage.IsClosed)
-						oRdLPage.Close();
-					oRdLPage.Dispose();
+					if(!dr.IsClosed)
+						dr.Close();
+					dr.Dispose();
 				}
-				oDALLP.CloseConn();
+				oDAL.CloseConn();
 			}
 			return oCSystemMenuColl;
 		}
@@ -145,18 +145,18 @@ namespace SystemBase
 		{
 			CSystemMenu oCSystemMenu;
 			CSystemMenus oCSystemMenuColl = null;
-			IDataReader oRdAll = null;
-			CDAL oDALAll = null;
+			IDataReader dr = null;
+			CDAL oDAL = null;
 			try
 			{
 				oCSystemMenuColl = new CSystemMenus();
-				oDALAll = new CDAL();
-				oDALAll.CmdType = CmdType.Text;
-				oRdAll = oDALAll.ExecReader(psSql);
-				while(oRdAll.Read())
+				oDAL = new CDAL();
+				oDAL.CmdType = CmdType.Text;
+				dr = oDAL.ExecReader(psSql);
+				while(dr.Read())
 				{
 					oCSystemMenu = new CSystemMenu();
-					oCSystemMenu.DataFromSource(oRdAll);
+					oCSystemMenu.DataFromSource(dr);
 					oCSystemMenuColl.Add(oCSystemMenu);
 					oCSystemMenu = null;
 				}
@@ -167,13 +167,13 @@ namespace SystemBase
 			}
 			finally
 			{
-				if(oRdAll != null)
+				if(dr != null)
 				{
-					if(!oRdAll.IsClosed)
-						oRdAll.Close();
-					oRdAll.Dispose();
+					if(!dr.IsClosed)
+						dr.Close();
+					dr.Dispose();
 				}
-				oDALAll.CloseConn();
+				oDAL.CloseConn();
 			}
 			return oCSystemMenuColl;
 		}
@@ -182,18 +182,18 @@ namespace SystemBase
 		{
 			CSystemMenu oCSystemMenu;
 			CSystemMenus oCSystemMenuColl = null;
-			IDataReader oRdAll = null;
-			CDAL oDALAll = null;
+			IDataReader dr = null;
+			CDAL oDAL = null;
 			try
 			{
 				oCSystemMenuColl = new CSystemMenus();
-				oDALAll = new CDAL();
-				oDALAll.CmdType = CmdType.StoredProcedure;
-				oRdAll = oDALAll.ExecReader("SystemMenuSelDel_sp", "'zh-tw'", "'ALL'");
-				while(oRdAll.Read())
+				oDAL = new CDAL();
+				oDAL.CmdType = CmdType.StoredProcedure;
+				dr = oDAL.ExecReader("SystemMenuSelDel_sp", "'zh-tw'", "'ALL'");
+				while(dr.Read())
 				{
 					oCSystemMenu = new CSystemMenu();
-					oCSystemMenu.DataFromSource(oRdAll);
+					oCSystemMenu.DataFromSource(dr);
 					oCSystemMenuColl.Add(oCSystemMenu);
 					oCSystemMenu = null;
 				}
@@ -204,13 +204,13 @@ namespace SystemBase
 			}
 			finally
 			{
-				if(oRdAll != null)
+				if(dr != null)
 				{
-					if(!oRdAll.IsClosed)
-						oRdAll.Close();
-					oRdAll.Dispose();
+					if(!dr.IsClosed)
+						dr.Close();
+					dr.Dispose();
 				}
-				oDALAll.CloseConn();
+				oDAL.CloseConn();
 			}
 			return oCSystemMenuColl;
 		}
@@ -224,17 +224,17 @@ namespace SystemBase
 		public static bool Delete(CDAL poDAL, int pnSeqNO)
 		{
 			bool bDeleted = true;
-			CDAL oDALD;
+			CDAL oDAL;
 			if(poDAL == null)
 			{
-				oDALD = new CDAL();
+				oDAL = new CDAL();
 			}
 			else
-				oDALD = poDAL;
+				oDAL = poDAL;
 			try
 			{
-				oDALD.CmdType = CmdType.StoredProcedure;
-				oDALD.ExecNonQuery("SystemMenuSelDel_sp", "'zh-tw'", "'DELETE'", pnSeqNO);
+				oDAL.CmdType = CmdType.StoredProcedure;
+				oDAL.ExecNonQuery("SystemMenuSelDel_sp", "'zh-tw'", "'DELETE'", pnSeqNO);
 			}
 			catch ( Exception e )
 			{
@@ -244,7 +244,7 @@ namespace SystemBase
 			{
 				if(poDAL == null)
 				{
-					oDALD.CloseConn();
+					oDAL.CloseConn();
 				}
 			}
 			return bDeleted;
