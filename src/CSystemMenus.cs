@@ -31,7 +31,7 @@ namespace SystemBase
 		{
 			for(int i=0; i<arrObj.Length; i++)
 			{
-				CSystemMenu o = (CSystemMenu) arrObj[i];
+				CSystemMenu o = arrObj[i];
 				Add(o);
 			}
 		}
@@ -86,7 +86,7 @@ namespace SystemBase
 		{
 			for(int i=0; i<arrObj.Length; i++)
 			{
-				CSystemMenu o = (CSystemMenu)arrObj[i];
+				CSystemMenu o = arrObj[i];
 				Add(o);
 			}
 		}
@@ -112,7 +112,7 @@ namespace SystemBase
 		
 		public CSystemMenu Find(int pnSeqNO)
 		{
-			CSystemMenu obj = (CSystemMenu)null;
+			CSystemMenu obj = null;
 			for(int i=0; i<Count; i++ )
 			{
 				if( ((CSystemMenu)List[i]).SeqNO == pnSeqNO)
@@ -127,7 +127,7 @@ namespace SystemBase
 		
 		public CSystemMenu FindByOrder(int pnAddedOrderNo)
 		{
-			CSystemMenu obj = (CSystemMenu)null;
+			CSystemMenu obj = null;
 			for(int i=0; i<Count; i++)
 			{
 				if( ((CSystemMenu)List[i]).AddedOrderNo == pnAddedOrderNo)
