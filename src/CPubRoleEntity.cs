@@ -290,12 +290,12 @@ namespace SystemBase
             m_IsNewAdded = false;
             m_IsDeleted = false;
 
-            m_RoleID = ((IDataRecord)pdr)["RoleID"] == DBNull.Value ? string.Empty : ((IDataRecord)pdr)["RoleID"].ToString().Trim();
-            m_Name = ((IDataRecord)pdr)["Name"] == DBNull.Value ? string.Empty : ((IDataRecord)pdr)["Name"].ToString().Trim();
-            m_Note = ((IDataRecord)pdr)["Note"] == DBNull.Value ? string.Empty : ((IDataRecord)pdr)["Note"].ToString().Trim();
-            m_AllowDelete = Convert.ToBoolean(((IDataRecord)pdr)["AllowDelete"] == DBNull.Value ? (object)0 : ((IDataRecord)pdr)["AllowDelete"]);
-            m_LUpBy = ((IDataRecord)pdr)["LUpBy"] == DBNull.Value ? string.Empty : ((IDataRecord)pdr)["LUpBy"].ToString().Trim();
-            m_LUpDt = Convert.ToDateTime(((IDataRecord)pdr)["LUpDt"] == DBNull.Value ? null : ((IDataRecord)pdr)["LUpDt"]);
+            m_RoleID = pdr["RoleID"] == DBNull.Value ? string.Empty : pdr["RoleID"].ToString().Trim();
+            m_Name = pdr["Name"] == DBNull.Value ? string.Empty : pdr["Name"].ToString().Trim();
+            m_Note = pdr["Note"] == DBNull.Value ? string.Empty : pdr["Note"].ToString().Trim();
+            m_AllowDelete = Convert.ToBoolean(pdr["AllowDelete"] == DBNull.Value ? (object)0 : pdr["AllowDelete"]);
+            m_LUpBy = pdr["LUpBy"] == DBNull.Value ? string.Empty : pdr["LUpBy"].ToString().Trim();
+            m_LUpDt = Convert.ToDateTime(pdr["LUpDt"] == DBNull.Value ? null : pdr["LUpDt"]);
         }
     }
 }
