@@ -183,7 +183,6 @@ namespace SystemBase
         {
             string strAction = "";
             PelbeRiaDal.CDAL oDALHelper;
-            CPubRoleUser objPubRoleUser;
 
             if (IsNewAdded)
             {
@@ -244,9 +243,8 @@ namespace SystemBase
 
                 if (m_PubRoleUsers != null)
                 {
-                    foreach(CPubRoleUser objPubRoleUser_loopVariable in PubRoleUsers)
+                    foreach(CPubRoleUser objPubRoleUser in PubRoleUsers)
                     {
-                        objPubRoleUser = objPubRoleUser_loopVariable;
                         objPubRoleUser.Save(oDALHelper);
                     }
                 }
