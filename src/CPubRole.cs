@@ -364,10 +364,7 @@ namespace SystemBase
 		/// </summary>
 		public bool LoadPubRoleUser( string psRoleID)
 		{
-			CPubRoleUsers objs = null;
-
-			objs = CPubRoleUser.LoadDetail(psRoleID);
-			PubRoleUsers = objs;
+			PubRoleUsers = CPubRoleUser.LoadDetail(psRoleID);
 
 			return true ;
 		}
