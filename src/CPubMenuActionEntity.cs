@@ -741,8 +741,8 @@ namespace SystemBase
 		{
 			for ( int i = 0 ; i < objs.Count ; i++)
 			{
-				CPubMenuActionPerm poObj = (CPubMenuActionPerm)objs.List[i];
-				this.Add(poObj);
+				CPubMenuActionPerm loObj = (CPubMenuActionPerm)objs.List[i];
+				this.Add(loObj);
 			}
 		}
 		/// <summary>
@@ -753,8 +753,8 @@ namespace SystemBase
 		{
 			for ( int i = 0 ; i < arrObj.Length ; i++)
 			{
-				CPubMenuActionPerm poObj = arrObj[i];
-				this.Add(poObj);
+				CPubMenuActionPerm loObj = arrObj[i];
+				this.Add(loObj);
 			}
 		}
 		
@@ -791,16 +791,16 @@ namespace SystemBase
 		{
 			for ( int i = 0 ; i < objs.Count ; i++)
 			{
-				CPubMenuActionPerm poObj = (CPubMenuActionPerm)objs.List[i];
-				this.Add(poObj);
+				CPubMenuActionPerm loObj = (CPubMenuActionPerm)objs.List[i];
+				this.Add(loObj);
 			}
 		}
 		public void AddRange(CPubMenuActionPerm[] arrObj)
 		{
 			for ( int i = 0 ; i < arrObj.Length ; i++)
 			{
-				CPubMenuActionPerm poObj = arrObj[i];
-				this.Add(poObj);
+				CPubMenuActionPerm loObj = arrObj[i];
+				this.Add(loObj);
 			}
 		}
 		public void Insert(int index, CPubMenuActionPerm obj)
