@@ -44,12 +44,12 @@ namespace SystemBase{
 		//判斷是否為政治犯
 		public static bool IsPoliticalPrison(string psUserID)
 		{
-			bool bAdmin = false;
+			bool bPoliticalPrison = false;
 			if( Exists("b5a9867e-cc7b-48e9-bfb6-1d023ca949e2",psUserID) )
 			{
-				bAdmin = true;
+				bPoliticalPrison = true;
 			}
-			return bAdmin;
+			return bPoliticalPrison;
 		}
 
 		public static bool IsAreaAdminPower(string psUserID)
