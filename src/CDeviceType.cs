@@ -105,7 +105,7 @@ namespace SystemBase
 			{
 				oDAL = new CDAL();
 				oDAL.CmdType = CmdType.StoredProcedure;
-				ds = (DataSet)oDAL.GetDataSet("DeviceTypeSelDel_sp", "'zh-tw'", "'ALL2'");
+				ds = oDAL.GetDataSet("DeviceTypeSelDel_sp", "'zh-tw'", "'ALL2'");
 
 			}
 			catch(Exception e)
