@@ -52,7 +52,7 @@ namespace SystemBase
 		{
 			obj.AddedOrderNo = this.m_NextAddedOrderNo;
 			this.m_NextAddedOrderNo++;
-			return (int) List.Add(obj);
+			return List.Add(obj);
 		}
 		
 		public void AddRange(CBReqOptionItems objs)
