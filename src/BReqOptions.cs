@@ -93,7 +93,7 @@ namespace SystemBase
 		{ 
 			for (int i=0; i<arrObj.Length; i++)
 			{
-				CBReqOption obj = (CBReqOption) arrObj[i];
+				CBReqOption obj = arrObj[i];
 				Add(obj);
 			}
 		}
