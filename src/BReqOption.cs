@@ -86,21 +86,21 @@ namespace SystemBase
 		/// <returns>true/false</returns>
 		public bool Save(CDAL poDAL)
 		{
-			string loSQL ="";
+			string lsAction ="";
 			CDAL tempDAL;
 			
 			if (IsNewAdded)
 			{
 				if (IsDeleted) return true;
-				loSQL ="NEW";
+				lsAction ="NEW";
 			}
 			else
 			{
-				if (IsDeleted) loSQL="DELETE";
-				else loSQL ="EDIT";
+				if (IsDeleted) lsAction="DELETE";
+				else lsAction ="EDIT";
 			}
         
-			if (loSQL != "NEW")
+			if (lsAction != "NEW")
 			{
 				if (this.m_TypeCode.Length == 0)
 				{
@@ -123,7 +123,7 @@ namespace SystemBase
         
 			try
 			{	
-				if (loSQL == "DELETE")
+				if (lsAction == "DELETE")
 				{
 
 					tempDAL.CmdType=CmdType.StoredProcedure;
@@ -133,7 +133,7 @@ namespace SystemBase
 				else
 				{
 					tempDAL.CmdType=CmdType.StoredProcedure;
-					tempDAL.ExecNonQuery("BReqOptionNewEdt_sp", "'" + "zh-tw" + "'", loSQL, m_OptionID, CUtility.ToSQL(m_TypeCode,"STRING"), CUtility.ToSQL(m_OptionCode,"STRING"), "N" + CUtility.ToSQL(m_OptionCDesc,"STRING"), "N" + CUtility.ToSQL(m_OptionEDesc,"STRING"), "N" + CUtility.ToSQL(m_Note,"STRING"), CUtility.ToSQL(m_LastEditDt,"DATE"), CUtility.ToSQL(m_LastEditBy,"STRING"));
+					tempDAL.ExecNonQuery("BReqOptionNewEdt_sp", "'" + "zh-tw" + "'", lsAction, m_OptionID, CUtility.ToSQL(m_TypeCode,"STRING"), CUtility.ToSQL(m_OptionCode,"STRING"), "N" + CUtility.ToSQL(m_OptionCDesc,"STRING"), "N" + CUtility.ToSQL(m_OptionEDesc,"STRING"), "N" + CUtility.ToSQL(m_Note,"STRING"), CUtility.ToSQL(m_LastEditDt,"DATE"), CUtility.ToSQL(m_LastEditBy,"STRING"));
 
 				}
 
@@ -369,13 +369,13 @@ namespace SystemBase
 		/// <returns>nOptionID</returns>
 		public static int GetOptionID(string psTypeCode, string psOptionCode)
 		{
-			CDAL poDAL =null;
+			CDAL tempDAL =null;
 			int nOptionID =0;
 			try
 			{
-				poDAL = new CDAL();
-				poDAL.CmdType = CmdType.StoredProcedure;
-				nOptionID = poDAL.ExecInt("BReqOptionSelDel_sp","'zh-tw'", "'GET_ID'", CUtility.Quote(psTypeCode), CUtility.Quote(psOptionCode));
+				tempDAL = new CDAL();
+				tempDAL.CmdType = CmdType.StoredProcedure;
+				nOptionID = tempDAL.ExecInt("BReqOptionSelDel_sp","'zh-tw'", "'GET_ID'", CUtility.Quote(psTypeCode), CUtility.Quote(psOptionCode));
 			}
 			catch(Exception ex)
 			{
@@ -383,7 +383,7 @@ namespace SystemBase
 			}
 			finally 
 			{
-				poDAL.CloseConn();
+				tempDAL.CloseConn();
 			}
 			return nOptionID;
 		}
@@ -485,7 +485,7 @@ namespace SystemBase
 		/// <returns></returns>
 		public static CBReqOptions LoadPage(int pnPageIndex, int pnPageSize)
 		{
-			CBReqOption objProject;
+			CBReqOption objOption;
 			CBReqOptions listBReqOptions=null;
 			IDataReader tdr=null;
 			CDAL tempDAL = null;
@@ -497,10 +497,10 @@ namespace SystemBase
 				tdr = tempDAL.ExecReader("BReqOptionSelDel_sp","'" + "zh-tw" + "'","'" + "PAGE" + "'",pnPageIndex, pnPageSize);
 				while (tdr.Read())
 				{
-					objProject = new CBReqOption();
-					objProject.DataFromSource(tdr);
-					listBReqOptions.Add(objProject);
-					objProject = null;
+					objOption = new CBReqOption();
+					objOption.DataFromSource(tdr);
+					listBReqOptions.Add(objOption);
+					objOption = null;
 				}
 			}
 			catch(Exception ex)
@@ -531,7 +531,7 @@ namespace SystemBase
 		/// <returns></returns>
 		public static CBReqOptions LoadBySql(string psSql)
 		{
-			CBReqOption objProject;
+			CBReqOption objOption;
 			CBReqOptions listBReqOptions=null;
 			IDataReader tdr=null;
 			CDAL tempDAL = null;
@@ -543,10 +543,10 @@ namespace SystemBase
 				tdr = tempDAL.ExecReader(psSql);
 				while (tdr.Read())
 				{
-					objProject = new CBReqOption();
-					objProject.DataFromSource(tdr);
-					listBReqOptions.Add(objProject);
-					objProject = null;
+					objOption = new CBReqOption();
+					objOption.DataFromSource(tdr);
+					listBReqOptions.Add(objOption);
+					objOption = null;
 				}
 			}
 			catch(Exception ex)
@@ -574,7 +574,7 @@ namespace SystemBase
 		/// <returns></returns>
 		public static CBReqOptions LoadAll()
 		{
-			CBReqOption objProject;
+			CBReqOption objOption;
 			CBReqOptions listBReqOptions=null;
 			IDataReader tdr=null;
 			CDAL tempDAL = null;
@@ -586,10 +586,10 @@ namespace SystemBase
 				tdr = tempDAL.ExecReader("BReqOptionSelDel_sp", "'" + "zh-tw" + "'","'" + "ALL" + "'");
 				while (tdr.Read())
 				{
-					objProject = new CBReqOption();
-					objProject.DataFromSource(tdr);
-					listBReqOptions.Add(objProject);
-					objProject = null;
+					objOption = new CBReqOption();
+					objOption.DataFromSource(tdr);
+					listBReqOptions.Add(objOption);
+					objOption = null;
 				}
 			}
 			catch(Exception ex)
@@ -616,7 +616,7 @@ namespace SystemBase
 		/// <returns></returns>
 		public static CBReqOptions LoadDetail(string psTypeCode)
 		{
-			CBReqOption objProject;
+			CBReqOption objOption;
 			CBReqOptions listBReqOptions=null;
 			IDataReader tdr=null;
 			CDAL tempDAL = null;
@@ -628,10 +628,10 @@ namespace SystemBase
 				tdr = tempDAL.ExecReader("BReqOptionSelDel_sp", "'" + "zh-tw" + "'","'" + "DETAIL" + "'",CUtility.Quote(psTypeCode));
 				while (tdr.Read())
 				{
-					objProject = new CBReqOption();
-					objProject.DataFromSource(tdr);
-					listBReqOptions.Add(objProject);
-					objProject = null;
+					objOption = new CBReqOption();
+					objOption.DataFromSource(tdr);
+					listBReqOptions.Add(objOption);
+					objOption = null;
 				}
 			}
 			catch(Exception ex)
