@@ -681,16 +681,12 @@ namespace SystemBase
 		/// <returns></returns>
 		public bool LoadBReqOptionItem(int pnOptionID)
 		{
-			CBReqOptionItems lBReqOptionItems  = null;
-			lBReqOptionItems = CBReqOptionItem.LoadDetail(pnOptionID);
-			this.BReqOptionItems = lBReqOptionItems;
+			this.BReqOptionItems = CBReqOptionItem.LoadDetail(pnOptionID);
 			return true;
 		}
 		public bool LoadBReqOptionItem(string psTypeCode, string psOptionCode)
 		{
-			CBReqOptionItems lBReqOptionItems  = null;
-			lBReqOptionItems = CBReqOptionItem.LoadDetail(psTypeCode, psOptionCode);
-			this.BReqOptionItems = lBReqOptionItems;
+			this.BReqOptionItems = CBReqOptionItem.LoadDetail(psTypeCode, psOptionCode);
 			return true;
 		}
 
@@ -700,9 +696,7 @@ namespace SystemBase
 		/// <returns></returns>
 		public bool LoadBReqOptionItem(string psTypeCode)
 		{
-			CBReqOptionItems lBReqOptionItems  = null;
-			lBReqOptionItems = CBReqOptionItem.LoadDetail(psTypeCode);
-			this.BReqOptionItems = lBReqOptionItems;
+			this.BReqOptionItems = CBReqOptionItem.LoadDetail(psTypeCode);
 			return true;
 		}
 		#endregion
@@ -727,8 +721,7 @@ namespace SystemBase
 				CBReqOption loEntity = new CBReqOption();
 				if (loEntity.Load(psTypeCode, psOptionCode))
 				{
-					int lnOptionID = loEntity.OptionID;
-					CBReqOptionItem.DeleteDetail(tempDAL, lnOptionID);
+					CBReqOptionItem.DeleteDetail(tempDAL, loEntity.OptionID);
 				}
 				blnResult = tempDAL.ExecBoolean("BReqOptionSelDel_sp", "'" + "zh-tw" + "'","'" + "DELETE" + "'",CUtility.Quote(psTypeCode), CUtility.Quote(psOptionCode));
 				if (poDAL == null)
