@@ -11,13 +11,13 @@ namespace SystemBase
 		}
 		#region COUNT METHOD
 		public static int GetCount() 
-		{	int pnCount = 0;
+		{	int nCount = 0;
 			CDAL oDAL=null;
 		
 			try
 			{	oDAL= new CDAL(); 
 				oDAL.CmdType = CmdType.StoredProcedure;
-				pnCount= oDAL.ExecInt("BReqOptionItemSelDel_sp", 
+				nCount= oDAL.ExecInt("BReqOptionItemSelDel_sp", 
 					"'zh-tw'",
 					"'COUNT'"
 					);
@@ -28,7 +28,7 @@ namespace SystemBase
 			finally
 			{	oDAL.CloseConn();
 			}
-			return pnCount;
+			return nCount;
 		}
 		#endregion
 
@@ -77,7 +77,7 @@ namespace SystemBase
 		public bool Load(int pnOptionID, string psItemCode) 
 		{	IDataReader dr=null;
 			CDAL oDAL=null;
-			bool pFound=false;
+			bool bFound=false;
 			try
 			{	
 				oDAL = new CDAL(); 
@@ -90,10 +90,10 @@ namespace SystemBase
 				if(dr.Read()==true)         //<--had data
 				{	
 					DataFromSource(dr);
-					pFound = true;
+					bFound = true;
 				}
 				else                      //<-- don't find any item that mit the condition
-				{	pFound = false;
+				{	bFound = false;
 				}
 			}	
 			catch(Exception ex)
@@ -107,12 +107,12 @@ namespace SystemBase
 				}
 				oDAL.CloseConn();
 			}
-			return pFound;
+			return bFound;
 		}
 		public bool Load(int pnItemID) 
 		{	IDataReader dr=null;
 			CDAL oDAL=null;
-			bool pFound=false;
+			bool bFound=false;
 			try
 			{	
 				oDAL = new CDAL(); 
@@ -124,10 +124,10 @@ namespace SystemBase
 				if(dr.Read()==true)         //<--had data
 				{	
 					DataFromSource(dr);
-					pFound = true;
+					bFound = true;
 				}
 				else                      //<-- don't find any item that mit the condition
-				{	pFound = false;
+				{	bFound = false;
 				}
 			}	
 			catch(Exception ex)
@@ -141,7 +141,7 @@ namespace SystemBase
 				}
 				oDAL.CloseConn();
 			}
-			return pFound;
+			return bFound;
 		}
 
 
@@ -165,21 +165,21 @@ namespace SystemBase
 
 		public static CBReqOptionItems LoadBySql(string psSql) 
 		{	CBReqOptionItem item;
-			CBReqOptionItems topics = null;
+			CBReqOptionItems items = null;
 			IDataReader dr = null;
 			CDAL objDAL=null;
 			try
-			{	topics = new CBReqOptionItems();
+			{	items = new CBReqOptionItems();
 				objDAL = new CDAL(); 
 				objDAL.CmdType = CmdType.Text;
 				dr = objDAL.ExecReader(psSql);
 				while (dr.Read())
 				{	item = new CBReqOptionItem();
 					item.DataFromSource(dr);
-					topics.Add(item);
+					items.Add(item);
 					item = null;
 				}
-				return topics;
+				return items;
 			}
 			catch(Exception ex) 
 			{	throw new Exception(ClassName + ".LoadBySql:"+ex.Message);
@@ -217,13 +217,13 @@ namespace SystemBase
 
 		public static CBReqOptionItems LoadDetail(int pnOptionID) 
 		{	CBReqOptionItem item;
-			CBReqOptionItems topics = null;
+			CBReqOptionItems items = null;
 			IDataReader dr = null;
 			CDAL objDAL=null;
 			objDAL = new CDAL(); 
 			objDAL.CmdType = CmdType.StoredProcedure;
 			try
-			{	topics = new CBReqOptionItems();
+			{	items = new CBReqOptionItems();
 				dr = objDAL.ExecReader("BReqOptionItemSelDel_sp", 
 					"'zh-tw'",
 					"'DETAIL_BY_ID'",
@@ -231,10 +231,10 @@ namespace SystemBase
 				while (dr.Read())
 				{	item = new CBReqOptionItem();
 					item.DataFromSource(dr);
-					topics.Add(item);
+					items.Add(item);
 					item = null;
 				}
-				return topics;
+				return items;
 			}
 			catch(Exception ex) 
 			{	throw new Exception(ClassName + ".LoadDetail:"+ex.Message);
@@ -250,13 +250,13 @@ namespace SystemBase
 		}
 		public static CBReqOptionItems LoadDetail(string psTypeCode) 
 		{	CBReqOptionItem item;
-			CBReqOptionItems topics = null;
+			CBReqOptionItems items = null;
 			IDataReader dr = null;
 			CDAL objDAL=null;
 			objDAL = new CDAL(); 
 			objDAL.CmdType = CmdType.StoredProcedure;
 			try
-			{	topics = new CBReqOptionItems();
+			{	items = new CBReqOptionItems();
 				dr = objDAL.ExecReader("BReqOptionItemSelDel_sp", 
 					"'zh-tw'",
 					"'DETAIL_BY_TYPECODE'",
@@ -264,10 +264,10 @@ namespace SystemBase
 				while (dr.Read())
 				{	item = new CBReqOptionItem();
 					item.DataFromSource(dr);
-					topics.Add(item);
+					items.Add(item);
 					item = null;
 				}
-				return topics;
+				return items;
 			}
 			catch(Exception ex) 
 			{	throw new Exception(ClassName + ".LoadDetail:"+ex.Message);
@@ -283,13 +283,13 @@ namespace SystemBase
 		}
 		public static CBReqOptionItems LoadDetail(string psTypeCode,string psOptionCode) 
 		{	CBReqOptionItem item;
-			CBReqOptionItems topics = null;
+			CBReqOptionItems items = null;
 			IDataReader dr = null;
 			CDAL objDAL=null;
 			objDAL = new CDAL(); 
 			objDAL.CmdType = CmdType.StoredProcedure;
 			try
-			{	topics = new CBReqOptionItems();
+			{	items = new CBReqOptionItems();
 				dr = objDAL.ExecReader("BReqOptionItemSelDel_sp", 
 					"'zh-tw'",
 					"'DETAIL'",
@@ -298,10 +298,10 @@ namespace SystemBase
 				while (dr.Read())
 				{	item = new CBReqOptionItem();
 					item.DataFromSource(dr);
-					topics.Add(item);
+					items.Add(item);
 					item = null;
 				}
-				return topics;
+				return items;
 			}
 			catch(Exception ex) 
 			{	throw new Exception(ClassName + ".LoadDetail:"+ex.Message);
