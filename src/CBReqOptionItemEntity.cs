@@ -133,20 +133,20 @@ namespace SystemBase
 		/// </summary>
 
 		public bool Save(CDAL poDAL)
-		{	string pSaveMode = "";
+		{	string sSaveMode = "";
 			CDAL oDAL;
 			if(IsNewAdded)
 			{	if(IsDeleted)
 					return true;
-				pSaveMode  = "NEW";//<--IsNew=True,IsDeleted=False			
+				sSaveMode  = "NEW";//<--IsNew=True,IsDeleted=False			
 			}
 			else
 			{	if(IsDeleted)
-					pSaveMode="DELETE";//<---IsNew=False,IsDeleted=True	
+					sSaveMode="DELETE";//<---IsNew=False,IsDeleted=True	
 				else
-					pSaveMode="EDIT";//<---IsNew=False,IsDeleted=False	
+					sSaveMode="EDIT";//<---IsNew=False,IsDeleted=False	
 			}	
-			if(pSaveMode!="NEW")
+			if(sSaveMode!="NEW")
 			{	if(m_OptionID==0)
 				{	throw new Exception(ClassName+".Save:"+"OptionID can not be empty.");
 				}
@@ -160,7 +160,7 @@ namespace SystemBase
 			}
 			
 			try
-			{	if(pSaveMode=="DELETE")
+			{	if(sSaveMode=="DELETE")
 				{	oDAL.CmdType = CmdType.StoredProcedure;
 					oDAL.ExecNonQuery("BReqOptionItemSelDel_sp","'zh-tw'", 
 					"'DELETE'",
@@ -170,7 +170,7 @@ namespace SystemBase
 				{
 					oDAL.CmdType = CmdType.StoredProcedure;
 					oDAL.ExecNonQuery("BReqOptionItemNewEdt_sp","'zh-tw'", 
-					pSaveMode,
+					sSaveMode,
 					m_OptionID,
 					CUtility.ToSQL(m_ItemCode, "STRING"),
 					"N"+CUtility.ToSQL(m_ItemCDesc, "STRING"),
