@@ -378,11 +378,9 @@ namespace SystemBase
         /// <returns>true</returns>
         public bool LoadBReqOption(string psTypeCode)
         {
-            CBReqOptions lobj = null;
             // Replaces BReqOptions with the loaded detail rows; always returns true, and a failure
             // in LoadDetail propagates.
-            lobj = CBReqOption.LoadDetail(psTypeCode);
-            BReqOptions = lobj;
+            BReqOptions = CBReqOption.LoadDetail(psTypeCode);
             return true;
         }
 
