@@ -339,14 +339,14 @@ namespace SystemBase
 		/// </summary>
 		public static bool Exists(string psTypeCode, string psOptionCode)
 		{
-			bool loExists=false;
+			bool lbExists=false;
 			CDAL tempDAL = null;
 			try
 			{
 
 				tempDAL = new CDAL();
 				tempDAL.CmdType = CmdType.StoredProcedure;
-				loExists = tempDAL.ExecBoolean("BReqOptionSelDel_sp", "'" + "zh-tw" + "'", "'" + "EXISTS" + "'",CUtility.Quote(psTypeCode), CUtility.Quote(psOptionCode));
+				lbExists = tempDAL.ExecBoolean("BReqOptionSelDel_sp", "'" + "zh-tw" + "'", "'" + "EXISTS" + "'",CUtility.Quote(psTypeCode), CUtility.Quote(psOptionCode));
 			}
 			catch(Exception ex)
 			{
@@ -356,7 +356,7 @@ namespace SystemBase
 			{
 				tempDAL.CloseConn();
 			}
-			return loExists;
+			return lbExists;
 		}
 		#endregion
 
