@@ -51,13 +51,13 @@ namespace SystemBase
 		/// </summary>
 		static public bool Exists(string psAreaCode)
 		{
-			bool rvBool = false;
+			bool rvExists = false;
 			CDAL locDAL = null;
 			try
 			{
 				locDAL = new CDAL();
 				locDAL.CmdType = CmdType.StoredProcedure;
-				rvBool = locDAL.ExecBoolean("BAreaSelDel_sp",
+				rvExists = locDAL.ExecBoolean("BAreaSelDel_sp",
 				           CUtility.Quote("zh-tw"),
 				           CUtility.Quote("EXISTS"),
 				           CUtility.Quote(psAreaCode));
@@ -70,7 +70,7 @@ namespace SystemBase
 			{
 				locDAL.CloseConn();
 			}
-			return rvBool;
+			return rvExists;
 		}//Exists()
 		#endregion
 
@@ -84,7 +84,7 @@ namespace SystemBase
 		{
 			IDataReader locIDR = null;
 			CDAL locDAL = null;
-			bool rvBool = false;
+			bool rvFound = false;
 			try
 			{
 				locDAL = new CDAL();
@@ -98,9 +98,9 @@ namespace SystemBase
 				if(locIDR.Read())
 				{
 					DataFromSource(locIDR);
-					rvBool = true;
+					rvFound = true;
 				}else{
-					rvBool = false;
+					rvFound = false;
 				}
 			}
 			catch (System.Exception e)
@@ -117,7 +117,7 @@ namespace SystemBase
 					}
 					locDAL.CloseConn();
 			}
-			return rvBool;
+			return rvFound;
 		}//Load()
 		/// <summary>
 		/// 載入資料 主索引鍵 傳入參數 ID
@@ -128,7 +128,7 @@ namespace SystemBase
 		{
 			IDataReader locIDR = null;
 			CDAL locDAL = null;
-			bool rvBool = false;
+			bool rvFound = false;
 			try
 			{
 				
@@ -141,9 +141,9 @@ namespace SystemBase
 				if(locIDR.Read())
 				{
 					DataFromSource(locIDR);
-					rvBool = true;
+					rvFound = true;
 				}else{
-					rvBool = false;
+					rvFound = false;
 				}
 			}
 			catch (System.Exception e)
@@ -158,7 +158,7 @@ namespace SystemBase
 					}
 					locDAL.CloseConn();
 			}
-			return rvBool;
+			return rvFound;
 		}//Load()
 		#endregion
 		#region #4 分頁：static public CBAreas LoadPage(int pnPageIndex, int pnPageSize)
@@ -168,14 +168,14 @@ namespace SystemBase
 		/// </summary>
 		static public CBAreas LoadPage(int pnPageIndex, int pnPageSize)
 		{
-			CBAreas rvLocCBAreas = null;
+			CBAreas rvCBAreas = null;
 			CBArea locBO;
 			IDataReader locIDR = null;
 			CDAL locDAL = null;
 			
 			try
 			{
-				rvLocCBAreas = new CBAreas();
+				rvCBAreas = new CBAreas();
 				locDAL = new CDAL();
 				locDAL.CmdType = CmdType.StoredProcedure;
 				locIDR = locDAL.ExecReader("BAreaSelDel_sp",
@@ -187,7 +187,7 @@ namespace SystemBase
 				{
 					locBO = new CBArea();
 					locBO.DataFromSource(locIDR);
-					rvLocCBAreas.Add(locBO);
+					rvCBAreas.Add(locBO);
 					locBO = null;
 				}
 			}
@@ -203,7 +203,7 @@ namespace SystemBase
 				}
 				locDAL.CloseConn();
 			}
-			return rvLocCBAreas;
+			return rvCBAreas;
 		}//LoadPage
 		#endregion
 		#region #5 CBAreas LoadBySql(string psSql)
@@ -292,9 +292,7 @@ namespace SystemBase
 		/// </summary>
 		public bool LoadBFactory(string psAreaCode)
 		{
-			CBFactorys locCBFs = null;
-			locCBFs = CBFactory.LoadDetail(psAreaCode);
-			this.BFactorys = locCBFs;
+			this.BFactorys = CBFactory.LoadDetail(psAreaCode);
 			return true;
 		}
 		#region #9 刪除
@@ -304,7 +302,7 @@ namespace SystemBase
 		/// </summary>
 		static public bool Delete(CDAL poDAL, string psAreaCode)
 		{
-			bool rvBool = true;
+			bool rvDeleted = true;
 			CDAL locDAL;
 						
 			if (poDAL == null)
@@ -323,10 +321,9 @@ namespace SystemBase
 				CBArea locBO = new CBArea();
 				if(locBO.Load(psAreaCode))
 				{
-					string locAreaCode = locBO.AreaCode;
-					CBFactory.DeleteDetail(locDAL,locAreaCode);
+					CBFactory.DeleteDetail(locDAL,locBO.AreaCode);
 				}
-				rvBool = locDAL.ExecBoolean("BAreaSelDel_sp",
+				rvDeleted = locDAL.ExecBoolean("BAreaSelDel_sp",
 					CUtility.Quote("zh-tw"),
 				           CUtility.Quote("DELETE"),
 				           CUtility.Quote(psAreaCode));
@@ -345,7 +342,7 @@ namespace SystemBase
 			{
 				if (poDAL == null){locDAL.CloseConn();}
 			}
-			return rvBool;
+			return rvDeleted;
 		}//Delete()
 		#endregion
 	}
