@@ -56,7 +56,7 @@ namespace SystemBase
 		{
 			for (int i = 0; i < arrObj.Length; i++)
 			{
-				CBArea obj = (CBArea)arrObj[i];
+				CBArea obj = arrObj[i];
 				Add(obj);
 			}
 		}
@@ -75,18 +75,18 @@ namespace SystemBase
 		//找到某一筆
 		public CBArea Find(string psAreaCode)
 		{
-			CBArea rvLocCBArea = null;
+			CBArea rvCBArea = null;
 			for (int i = 0; i < Count; i++)
 			{
 				// Uses ordinal, case-sensitive string equality. On duplicate codes the first match
 				// wins, and null is returned when there is no match.
 				if (((CBArea)List[i]).AreaCode == psAreaCode)
 				{
-					rvLocCBArea = (CBArea)List[i];
+					rvCBArea = (CBArea)List[i];
 					break;
 				}
 			}
-			return rvLocCBArea;
+			return rvCBArea;
 		}
 
 		/// <summary>
