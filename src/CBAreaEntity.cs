@@ -211,10 +211,8 @@ namespace SystemBase
                 // what happens to it.
                 if(m_BFactorys != null)
                 {
-                    CBFactory oCBFactory;
-                    foreach(CBFactory roCBFactory in m_BFactorys)
+                    foreach(CBFactory oCBFactory in m_BFactorys)
                     {
-                        oCBFactory = roCBFactory;
                         oCBFactory.Save(loDAL);
                     }
                 }
