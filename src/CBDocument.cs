@@ -58,13 +58,13 @@ namespace SystemBase
 		
 		public static bool Exists(string psRowGuid)
 		{
-			bool bExistified = false;
+			bool bExists = false;
 			CDAL oDALE = null;
 			try
 			{
 				oDALE = new CDAL();
 				oDALE.CmdType = CmdType.StoredProcedure;
-				bExistified = oDALE.ExecBoolean("BDocumentSelDel_sp", "'zh-tw'", "'EXISTS'", CUtility.Quote(psRowGuid));
+				bExists = oDALE.ExecBoolean("BDocumentSelDel_sp", "'zh-tw'", "'EXISTS'", CUtility.Quote(psRowGuid));
 			}
 			catch(Exception e)
 			{
@@ -74,7 +74,7 @@ namespace SystemBase
 			{
 				oDALE.CloseConn();
 			}
-			return bExistified;
+			return bExists;
 		}
 
 		
@@ -82,7 +82,7 @@ namespace SystemBase
 		{
 			IDataReader oRdLOne = null;
 			CDAL oDALL = null;
-			bool bExistified = false;
+			bool bLoaded = false;
 			try
 			{
 				oDALL = new CDAL();
@@ -91,10 +91,10 @@ namespace SystemBase
 				if(oRdLOne.Read())
 				{
 					DataFromSource(oRdLOne);
-					bExistified = true;
+					bLoaded = true;
 				}
 				else
-					bExistified = false;
+					bLoaded = false;
 			}
 			catch ( Exception e )
 			{
@@ -110,14 +110,14 @@ namespace SystemBase
 				}
 				oDALL.CloseConn();
 			}
-			return bExistified;
+			return bLoaded;
 		}
 		
 		public bool LoadWithContent(string psRowGuid)
 		{
 			IDataReader oRdLOne = null;
 			CDAL oDALL = null;
-			bool bExistified = false;
+			bool bLoaded = false;
 			try
 			{
 				oDALL = new CDAL();
@@ -126,10 +126,10 @@ namespace SystemBase
 				if(oRdLOne.Read())
 				{
 					DataFromSource(oRdLOne);
-					bExistified = true;
+					bLoaded = true;
 				}
 				else
-					bExistified = false;
+					bLoaded = false;
 			}
 			catch ( Exception e )
 			{
@@ -145,7 +145,7 @@ namespace SystemBase
 				}
 				oDALL.CloseConn();
 			}
-			return bExistified;
+			return bLoaded;
 		}
         #region "Paging"
 		public static CBDocuments LoadPage(int pnPageIndex, int pnPageSize)
@@ -309,18 +309,18 @@ namespace SystemBase
 		
 		public static bool UpdateReqNO(CDAL oDAL, string psReqNO, CBDocuments objs )
 		{
-			string oTmp, oLink;
+			string sql, oLink;
 			bool bOwnDAL = (oDAL == null);
 			try
 			{
 				if(objs.Count > 0)
 				{	
-					oTmp = " update BDocument set ReqNO=" + CUtility.Quote(psReqNO) + " where ";
+					sql = " update BDocument set ReqNO=" + CUtility.Quote(psReqNO) + " where ";
 					oLink = string.Empty;
 					for(int i=0; i < objs.Count ; i++)
 					{
-						oTmp += oLink;
-						oTmp = oTmp + " RowID=" + CUtility.Quote(objs[i].RowID);
+						sql += oLink;
+						sql = sql + " RowID=" + CUtility.Quote(objs[i].RowID);
 						oLink = " Or ";
 					}
 					
@@ -328,7 +328,7 @@ namespace SystemBase
 						oDAL = new CDAL();
 
 					oDAL.CmdType = CmdType.Text;
-					oDAL.ExecNonQuery(oTmp);
+					oDAL.ExecNonQuery(sql);
 					
 					if(bOwnDAL)
 						oDAL.CloseConn();
