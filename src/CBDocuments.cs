@@ -31,7 +31,7 @@ namespace SystemBase
 		{
 			for(int i=0; i<arrObj.Length; i++)
 			{
-				CBDocument o = (CBDocument) arrObj[i];
+				CBDocument o = arrObj[i];
 				Add(o);
 			}
 		}
@@ -86,7 +86,7 @@ namespace SystemBase
 		{
 			for(int i=0; i<arrObj.Length; i++)
 			{
-				CBDocument o = (CBDocument)arrObj[i];
+				CBDocument o = arrObj[i];
 				Add(o);
 			}
 		}
@@ -112,10 +112,10 @@ namespace SystemBase
 		
 		public CBDocument Find(string psGuidNO)
 		{
-			CBDocument obj = (CBDocument)null;
+			CBDocument obj = null;
 			for(int i=0; i<Count; i++ )
 			{
-				if( ((CBDocument)List[i]).RowID == psGuidNO && ((CBDocument)List[i]).RowID == psGuidNO)
+				if( ((CBDocument)List[i]).RowID == psGuidNO)
 				{
 					obj = (CBDocument)List[i];
 					break;
@@ -127,7 +127,7 @@ namespace SystemBase
 		
 		public CBDocument FindByOrder(int pnAddedOrderNo)
 		{
-			CBDocument obj = (CBDocument)null;
+			CBDocument obj = null;
 			for(int i=0; i<Count; i++)
 			{
 				if( ((CBDocument)List[i]).AddedOrderNo == pnAddedOrderNo)
