@@ -451,7 +451,7 @@ namespace SystemBase
 			
 			// A NULL length becomes 0. Other values are parsed from their string form, so the
 			// column must hold a whole number.
-			m_FileLength = Convert.ToInt32((pdr["FileLength"] == System.DBNull.Value) ? 0 : Convert.ToInt32(pdr["FileLength"].ToString()));
+			m_FileLength = (pdr["FileLength"] == System.DBNull.Value) ? 0 : Convert.ToInt32(pdr["FileLength"].ToString());
 			
 			m_FileContent = pdr["FileContent"] == System.DBNull.Value ? null : (byte[])pdr["FileContent"];
 			
