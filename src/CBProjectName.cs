@@ -46,13 +46,13 @@ namespace SystemBase
 		/// <returns>key exists or not</returns>
 		public static bool Exists(string psCode)
 		{
-			bool nReturn = false;
+			bool bReturn = false;
 			PelbeRiaDal.CDAL oDal = null;
 			try
 			{
 				oDal = new PelbeRiaDal.CDAL();
 				oDal.CmdType = PelbeRiaDal.CmdType.StoredProcedure;
-				nReturn = oDal.ExecBoolean("BProjectNameSelDel_sp"
+				bReturn = oDal.ExecBoolean("BProjectNameSelDel_sp"
 					,"'" + "zh-tw" + "'"
 					,"'EXISTS'"
 					,PelbeRiaDal.CUtility.Quote(psCode));
@@ -65,7 +65,7 @@ namespace SystemBase
 			{
 				oDal.CloseConn();
 			}
-			return nReturn;
+			return bReturn;
 		}
 
 		/// <summary>
@@ -77,7 +77,7 @@ namespace SystemBase
 		{
 			System.Data.IDataReader oReader=null;
 			PelbeRiaDal.CDAL oDal = null;
-			bool nReturn = false;
+			bool bReturn = false;
 			try
 			{
 				oDal = new PelbeRiaDal.CDAL();
@@ -89,11 +89,11 @@ namespace SystemBase
 				if(oReader.Read())
 				{
 					DataFromSource(oReader);
-					nReturn = true;
+					bReturn = true;
 				}
 				else
 				{
-					nReturn = false;
+					bReturn = false;
 				}
 			}
 			catch(Exception err)
@@ -109,7 +109,7 @@ namespace SystemBase
 				}
 				oDal.CloseConn();
 			}
-			return nReturn;
+			return bReturn;
 		}
 
 		/// <summary>
@@ -121,7 +121,7 @@ namespace SystemBase
 		{
 			System.Data.IDataReader oReader=null;
 			PelbeRiaDal.CDAL oDal = null;
-			bool nReturn = false;
+			bool bReturn = false;
 			try
 			{
 				oDal = new PelbeRiaDal.CDAL();
@@ -133,11 +133,11 @@ namespace SystemBase
 				if(oReader.Read())
 				{
 					DataFromSource(oReader);
-					nReturn = true;
+					bReturn = true;
 				}
 				else
 				{
-					nReturn = false;
+					bReturn = false;
 				}
 			}
 			catch(Exception err)
@@ -153,7 +153,7 @@ namespace SystemBase
 				}
 				oDal.CloseConn();
 			}
-			return nReturn;
+			return bReturn;
 		}
 		/// <summary>
 		/// Get Project name by project code
@@ -387,7 +387,7 @@ namespace SystemBase
 		/// <returns>true or false</returns>
 		public static bool DeleteDetail(PelbeRiaDal.CDAL poDAL, string psSysType )
 		{
-			bool nReturn = false;
+			bool bReturn = false;
 			PelbeRiaDal.CDAL oDal;
 			if (poDAL == null)
 			{
@@ -406,7 +406,7 @@ namespace SystemBase
 					,"'DELETE_DETAIL'"
 					,PelbeRiaDal.CUtility.Quote(psSysType));
 				
-				nReturn = true;
+				bReturn = true;
 			}
 			catch(Exception err)
 			{
@@ -419,7 +419,7 @@ namespace SystemBase
 					oDal.CloseConn();
 				}
 			}
-			return nReturn;
+			return bReturn;
 		}
 
 		/// <summary>
@@ -430,7 +430,7 @@ namespace SystemBase
 		/// <returns>success or not</returns>
 		public static bool Delete(PelbeRiaDal.CDAL poDAL,string psCode)
 		{
-			bool nReturn = true;
+			bool bReturn = true;
 			PelbeRiaDal.CDAL oDal;
 			if (poDAL == null)
 			{
@@ -449,7 +449,7 @@ namespace SystemBase
 					 "'DELETE'",
 					 PelbeRiaDal.CUtility.Quote(psCode));
 				
-				nReturn = true;
+				bReturn = true;
 			}
 			catch(Exception err)
 			{
@@ -462,7 +462,7 @@ namespace SystemBase
 					oDal.CloseConn();
 				}
 			}
-			return nReturn;
+			return bReturn;
 		}
 		#endregion
 	}
