@@ -718,7 +718,7 @@ namespace SystemBase
         {
             for (int i = 0; i < arrObj.Length; i++)
             {
-                CAttachment obj = (CAttachment)arrObj[i];
+                CAttachment obj = arrObj[i];
                 this.Add(obj);
             }
         }
@@ -727,8 +727,7 @@ namespace SystemBase
         {
             get
             {
-                CAttachment obj = (CAttachment)List[index];
-                return (CAttachment)obj;
+                return (CAttachment)List[index];
             }
         }
         public bool Contains(CAttachment obj)
@@ -758,7 +757,7 @@ namespace SystemBase
         {
             for (int i = 0; i < arrObj.Length; i++)
             {
-                CAttachment obj = (CAttachment)arrObj[i];
+                CAttachment obj = arrObj[i];
                 this.Add(obj);
             }
         }
