@@ -63,7 +63,7 @@ namespace SystemBase
 		{
 			for(int i=0;i<arrObj.Length;i++)
 			{
-				CPubAttachment item = (CPubAttachment)arrObj[i];
+				CPubAttachment item = arrObj[i];
 				this.Add(item);
 			}
 		}
